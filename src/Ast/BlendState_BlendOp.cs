@@ -1,0 +1,33 @@
+using ActiproSoftware.SyntaxEditor;
+
+namespace CaltaZa.Ast {
+	public class BlendState_BlendOp : RangeObject {
+		protected const byte BlendState_BlendOpContextIDBase = (byte)5;
+
+		/// <summary>Initializes a new instance of the <see cref="BlendState_BlendOp"/> class.</summary>
+		public BlendState_BlendOp(): base() {}
+
+		/// <summary>Initializes a new instance of the <see cref="BlendState_BlendOp"/> class with the specified <see cref="TextRange"/>.</summary>
+		/// <param name="textRange">The <see cref="TextRange"/> which this node represents.</param>
+		public BlendState_BlendOp(TextRange textRange): base(textRange) {}
+
+		/// <summary>Visits the <see cref="BlendState_BlendOp"/> node.</summary>
+		/// <param name="visitor">The <see cref="AstVisitor"/> which is visiting nodes.</param>
+		protected override void AcceptCore(AstVisitor visitor) {
+			if (visitor.OnVisiting(this)) {
+				if (this.ChildNodeCount > 0) 
+					this.AcceptChildren(visitor, this.ChildNodes);
+			}
+			
+			visitor.OnVisited(this);
+		}
+
+		/// <summary>
+		/// Gets a string identifying the AST node type.
+		/// </summary>
+		public override HlslNodeType NodeType {
+			get { return HlslNodeType.BlendState_BlendOp; }
+		}
+
+	}
+}

@@ -1,0 +1,33 @@
+using ActiproSoftware.SyntaxEditor;
+
+namespace CaltaZa.Ast {
+	public class Float4x4Semantics : RangeObject {
+		protected const byte Float4x4SemanticsContextIDBase = (byte)5;
+
+		/// <summary>Initializes a new instance of the <see cref="Float4x4Semantics"/> class.</summary>
+		public Float4x4Semantics(): base() {}
+
+		/// <summary>Initializes a new instance of the <see cref="Float4x4Semantics"/> class with the specified <see cref="TextRange"/>.</summary>
+		/// <param name="textRange">The <see cref="TextRange"/> which this node represents.</param>
+		public Float4x4Semantics(TextRange textRange): base(textRange) {}
+
+		/// <summary>Visits the <see cref="Float4x4Semantics"/> node.</summary>
+		/// <param name="visitor">The <see cref="AstVisitor"/> which is visiting nodes.</param>
+		protected override void AcceptCore(AstVisitor visitor) {
+			if (visitor.OnVisiting(this)) {
+				if (this.ChildNodeCount > 0) 
+					this.AcceptChildren(visitor, this.ChildNodes);
+			}
+			
+			visitor.OnVisited(this);
+		}
+
+		/// <summary>
+		/// Gets a string identifying the AST node type.
+		/// </summary>
+		public override HlslNodeType NodeType {
+			get { return HlslNodeType.Float4x4Semantics; }
+		}
+
+	}
+}

@@ -1,0 +1,52 @@
+using ActiproSoftware.SyntaxEditor;
+
+namespace CaltaZa.Ast {
+    /// <summary>
+    /// Named sampler declaration whose parameters are its child nodes.
+    /// </summary>
+    public class SamplerDeclare : RangeObject {
+        public SamplerDeclare() { }
+
+        public SamplerDeclare(TextRange textRange) :
+            base(textRange) { }
+
+        protected override void AcceptCore(AstVisitor visitor) {
+            if (visitor.OnVisiting(this) && base.ChildNodeCount > 0)
+                base.AcceptChildren(visitor, base.ChildNodes);
+            visitor.OnVisited(this);
+        }
+
+        public override HlslNodeType NodeType {
+            get {
+                return HlslNodeType.SamplerDeclare;
+            }
+        }
+
+        public string Name {
+            get {
+                return name;
+            }
+            set {
+                name = value;
+            }
+        }
+
+        /// <summary>
+        /// Each call returns a new view over the children tagged ParameterContextID.
+        /// </summary>
+        public IAstNodeList Parameters {
+            get {
+                return new AstNodeListWrapper(this, ParameterContextID);
+            }
+        }
+
+        /// <summary>
+        /// Parameters use ID 5. Derived classes begin at 6, which keeps their lists separate.
+        /// </summary>
+        public const byte ParameterContextID = (byte)5;
+
+        protected const byte SamplerDeclareContextIDBase = (byte)6;
+
+        private string name;
+    }
+}

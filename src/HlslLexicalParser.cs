@@ -1,0 +1,2125 @@
+using System;
+using System.IO;
+using System.Collections.Generic;
+using ActiproSoftware.SyntaxEditor;
+using CaltaZa.hlsl;
+using NCalc;
+
+namespace CaltaZa
+{
+    /// <summary>
+    /// Lexer for the shader editor. Beyond the current token it keeps state between calls: the asm
+    /// flag, typedef and struct names with the offsets where they were declared, macro definitions,
+    /// directive ranges, and per-offset branch flags for #else/#elif.
+    /// </summary>
+    class HlslLexicalParser : IMergableLexicalParser
+    {
+        private bool asm;
+
+        #region Keyword
+        Dictionary<string, int> caseSensitiveKeywords = new Dictionary<string, int>();
+        Dictionary<string, EmbeddedFunctionData> embeddedfunclist = new Dictionary<string, EmbeddedFunctionData>();
+        Dictionary<string, EmbeddedFunctionData> objectfunclist = new Dictionary<string, EmbeddedFunctionData>();
+        List<TypeData> typelist = new List<TypeData>();
+        Dictionary<string, int> typedeflist = new Dictionary<string, int>();
+        Dictionary<string, int> notSensitiveKeywords = new Dictionary<string, int>();
+        #endregion
+
+        #region PreProcessor
+        public List<TextRange> ppRangeList = new List<TextRange>();
+        public Dictionary<string, PPDefineData> ppDefineItems = new Dictionary<string, PPDefineData>();
+        public Dictionary<int, bool> ppIfBool = new Dictionary<int, bool>();
+        #endregion
+
+
+        public HlslLexicalParser(bool caseSensitive)
+        {
+            // Token IDs 28–103 are the case-sensitive HLSL keywords, and leading underscores in
+            // the key names are dropped. Dictionary.Add throws on a duplicate, so any key
+            // appearing twice here or below breaks construction.
+            for (int ind = 28; ind < 104; ind++)
+            {
+                caseSensitiveKeywords.Add(HlslTokenID.GetTokenKey(ind).TrimStart('_'), ind);
+            }
+            for (int ind = 106; ind < 125; ind++)
+            {
+                notSensitiveKeywords.Add(HlslTokenID.GetTokenKey(ind).TrimStart('_'), ind);
+            }
+            for (int ind = 13; ind < 26; ind++)
+            {
+                // Type names are lowercased for the prefix match in ParseIdentifier.
+                typelist.Add(new TypeData(HlslTokenID.GetTokenKey(ind).TrimStart('_').ToLowerInvariant(), ind));
+            }
+
+            using (StringReader sr = new StringReader(Properties.Resources.EmbeddedFunctions))
+            {
+                while (sr.Peek() > -1)
+                {
+                    // Each resource line is '|'-separated with at least five fields, and the first
+                    // field is the function name. A name repeated across the two built-in lists
+                    // throws. Object functions skip repeats, so overloads keep their first entry.
+                    string[] linedata = sr.ReadLine().Split('|');
+                    if (linedata.Length >= 5)
+                    {
+                        embeddedfunclist.Add(linedata[0], new EmbeddedFunctionData(linedata));
+                    }
+                }
+            }
+            using (StringReader sr = new StringReader(Properties.Resources.EmbeddedFunction_SM5))
+            {
+                while (sr.Peek() > -1)
+                {
+                    string[] linedata = sr.ReadLine().Split('|');
+                    if (linedata.Length >= 5)
+                    {
+                        embeddedfunclist.Add(linedata[0], new EmbeddedFunctionData(linedata));
+                    }
+                }
+            }
+            using (StringReader sr = new StringReader(Properties.Resources.Texture2DFunction_SM5))
+            {
+                while (sr.Peek() > -1)
+                {
+                    string[] linedata = sr.ReadLine().Split('|');
+                    if (linedata.Length >= 5)
+                    {
+                        if (!objectfunclist.ContainsKey(linedata[0]))
+                        {
+                            objectfunclist.Add(linedata[0], new EmbeddedFunctionData(linedata));
+                        }
+                    }
+                }
+            }
+            // C++ words that are reserved but unused in HLSL are mapped to J_WHITESPACE so they
+            // are not shown as identifiers.
+            caseSensitiveKeywords.Add("auto", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("catch", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("char", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("class", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("const_cast", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("delete", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("dynamic_cast", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("enum", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("explicit", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("friend", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("goto", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("long", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("mutable", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("new", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("operator", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("private", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("protected", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("public", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("reinterpret_cast", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("short", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("signed", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("sizeof", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("static_cast", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("template", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("this", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("throw", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("try", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("typename", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("union", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("unsigned", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("using", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("virtual", (int)HlslTokenID.J_WHITESPACE);
+            caseSensitiveKeywords.Add("vs_4_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("vs_4_1", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("vs_5_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("ps_4_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("ps_4_1", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("ps_5_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("gs_4_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("gs_4_1", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("gs_5_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("ds_5_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("hs_5_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("cs_4_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("cs_4_1", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("cs_5_0", (int)HlslTokenID.K_TARGET);
+
+            // These keys must be upper case because lookups use sstr.ToUpper().
+            notSensitiveKeywords.Add("MIN_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_POINT_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_POINT_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_LINEAR_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_LINEAR_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("ANISOTROPIC", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_POINT_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_POINT_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_LINEAR_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_LINEAR_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("COMPARISON_ANISOTROPIC", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("TEXT_1BIT", (int)HlslTokenID.K_FILTER);
+
+            notSensitiveKeywords.Add("NEVER", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("LESS", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("EQUAL", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("LESS_EQUAL", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("GREATER", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("NOT_EQUAL", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("GREATER_EQUAL", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("ALWAYS", (int)HlslTokenID.K_CMPFUNC);
+
+            notSensitiveKeywords.Add("WRAP", (int)HlslTokenID.K_TEXS);
+            notSensitiveKeywords.Add("MIRROR", (int)HlslTokenID.K_TEXS);
+            notSensitiveKeywords.Add("CLAMP", (int)HlslTokenID.K_TEXS);
+            notSensitiveKeywords.Add("BORDER", (int)HlslTokenID.K_TEXS);
+            notSensitiveKeywords.Add("MIRROR_ONCE", (int)HlslTokenID.K_TEXS);
+
+            notSensitiveKeywords.Add("ALPHATOCOVERAGEENABLE", (int)HlslTokenID.K_BSTATE_BOOL);
+            notSensitiveKeywords.Add("BLENDENABLE", (int)HlslTokenID.K_BSTATE_BOOL);
+            notSensitiveKeywords.Add("SRCBLEND", (int)HlslTokenID.K_BSTATE);
+            notSensitiveKeywords.Add("DESTBLEND", (int)HlslTokenID.K_BSTATE);
+            notSensitiveKeywords.Add("BLENDOP", (int)HlslTokenID.K_BOP);
+            notSensitiveKeywords.Add("SRCBLENDALPHA", (int)HlslTokenID.K_BSTATE);
+            notSensitiveKeywords.Add("DESTBLENDALPHA", (int)HlslTokenID.K_BSTATE);
+            notSensitiveKeywords.Add("BLENDOPALPHA", (int)HlslTokenID.K_BOP);
+            notSensitiveKeywords.Add("RENDERTARGETWRITEMASK", (int)HlslTokenID.K_BSTATE_INT);
+
+            notSensitiveKeywords.Add("DEPTHENABLE", (int)HlslTokenID.K_DSS_BOOL);
+            notSensitiveKeywords.Add("DEPTHWRITEMASK", (int)HlslTokenID.K_DSS_INT);
+            notSensitiveKeywords.Add("DEPTHFUNC", (int)HlslTokenID.K_DSS_CMP);
+            notSensitiveKeywords.Add("STENCILENABLE", (int)HlslTokenID.K_DSS_BOOL);
+            notSensitiveKeywords.Add("STENCILREADMASK", (int)HlslTokenID.K_DSS_INT);
+            notSensitiveKeywords.Add("STENCILWRITEMASK", (int)HlslTokenID.K_DSS_INT);
+            notSensitiveKeywords.Add("FRONTFACESTENCILFAIL", (int)HlslTokenID.K_DSS_STENCIL);
+            notSensitiveKeywords.Add("FRONTFACESTENCILZFAIL", (int)HlslTokenID.K_DSS_STENCIL);
+            notSensitiveKeywords.Add("FRONTFACESTENCILPASS", (int)HlslTokenID.K_DSS_STENCIL);
+            notSensitiveKeywords.Add("FRONTFACESTENCILFUNC", (int)HlslTokenID.K_DSS_CMP);
+            notSensitiveKeywords.Add("BACKFACESTENCILFAIL", (int)HlslTokenID.K_DSS_STENCIL);
+            notSensitiveKeywords.Add("BACKFACESTENCILZFAIL", (int)HlslTokenID.K_DSS_STENCIL);
+            notSensitiveKeywords.Add("BACKFACESTENCILPASS", (int)HlslTokenID.K_DSS_STENCIL);
+            notSensitiveKeywords.Add("BACKFACESTENCILFUNC", (int)HlslTokenID.K_DSS_CMP);
+
+            notSensitiveKeywords.Add("FILLMODE", (int)HlslTokenID.K_RS_FILLMODE);
+            notSensitiveKeywords.Add("CULLMODE", (int)HlslTokenID.K_RS_CULLMODE);
+            notSensitiveKeywords.Add("FRONTCOUNTERCLOCKWISE", (int)HlslTokenID.K_RS_BOOL);
+            notSensitiveKeywords.Add("DEPTHBIAS", (int)HlslTokenID.K_RS_INT);
+            notSensitiveKeywords.Add("DEPTHBIASCLAMP", (int)HlslTokenID.K_RS_INT);
+            notSensitiveKeywords.Add("SLOPESCALEDDEPTHBIAS", (int)HlslTokenID.K_RS_INT);
+            notSensitiveKeywords.Add("ZCLIPENABLE", (int)HlslTokenID.K_RS_BOOL);
+            notSensitiveKeywords.Add("SCISSORENABLE", (int)HlslTokenID.K_RS_BOOL);
+            notSensitiveKeywords.Add("MULTISAMPLEENABLE", (int)HlslTokenID.K_RS_BOOL);
+            notSensitiveKeywords.Add("ANTIALIASEDLINEENABLE", (int)HlslTokenID.K_RS_BOOL);
+
+            notSensitiveKeywords.Add("ZERO", (int)HlslTokenID.K_COLOR);
+            notSensitiveKeywords.Add("ONE", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("SRC_COLOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("INV_SRC_COLOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("SRC_ALPHA", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("INV_SRC_ALPHA", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("DEST_ALPHA", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("INV_DEST_ALPHA", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("DEST_COLOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("INV_DEST_COLOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("SRC_ALPHA_SAT", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("BLEND_FACTOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("INV_BLEND_FACTOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("SRC1_COLOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("INV_SRC1_COLOR", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("SRC1_ALPHA", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("INV_SRC1_ALPHA", (int)HlslTokenID.K_COLOR_EX);
+
+            notSensitiveKeywords.Add("ADD", (int)HlslTokenID.K_BLENDOP);
+            notSensitiveKeywords.Add("SUBTRACT", (int)HlslTokenID.K_BLENDOP);
+            notSensitiveKeywords.Add("REV_SUBTRACT", (int)HlslTokenID.K_BLENDOP);
+            notSensitiveKeywords.Add("MIN", (int)HlslTokenID.K_BLENDOP);
+            notSensitiveKeywords.Add("MAX", (int)HlslTokenID.K_BLENDOP);
+
+            notSensitiveKeywords.Add("KEEP", (int)HlslTokenID.K_STENCILOP);
+            notSensitiveKeywords.Add("REPLACE", (int)HlslTokenID.K_STENCILOP);
+            notSensitiveKeywords.Add("INCR_SAT", (int)HlslTokenID.K_STENCILOP);
+            notSensitiveKeywords.Add("DECR_SAT", (int)HlslTokenID.K_STENCILOP);
+            notSensitiveKeywords.Add("INVERT", (int)HlslTokenID.K_STENCILOP);
+            notSensitiveKeywords.Add("INCR", (int)HlslTokenID.K_STENCILOP);
+            notSensitiveKeywords.Add("DECR", (int)HlslTokenID.K_STENCILOP);
+
+            notSensitiveKeywords.Add("WIREFRAME", (int)HlslTokenID.K_FILLMODE);
+            notSensitiveKeywords.Add("SOLID", (int)HlslTokenID.K_FILLMODE);
+
+            notSensitiveKeywords.Add("NONE", (int)HlslTokenID.K_CULLMODE);
+            notSensitiveKeywords.Add("FRONT", (int)HlslTokenID.K_CULLMODE);
+            notSensitiveKeywords.Add("BACK", (int)HlslTokenID.K_CULLMODE);
+            // Turns off NCalc's parsed-expression cache. Every macro body and #if line then gets
+            // its own parse, instead of sharing one by text with other Expression objects.
+            Expression.CacheEnabled = false;
+        }
+
+        #region IMergableLexicalParser メンバ
+        /// <summary>
+        /// Called before each parse pass. Macro, range and branch state is rebuilt from scratch.
+        /// Typedef names declared after the start of the reparsed range are dropped because they
+        /// will be found again, while names declared earlier are kept.
+        /// </summary>
+        public void Initialize(TextRange parseTextRange)
+        {
+            asm = false;
+            ppRangeList.Clear();
+            ppDefineItems.Clear();
+            ppIfBool.Clear();
+            List<string> rml = new List<string>();
+            foreach (string name in typedeflist.Keys)
+            {
+                if (typedeflist[name] > parseTextRange.StartOffset)
+                {
+                    rml.Add(name);
+                }
+            }
+            foreach (var s in rml)
+            {
+                typedeflist.Remove(s);
+            }
+        }
+
+        public ITokenLexicalParseData GetLexicalStateDefaultTokenLexicalParseData(ITextBufferReader reader, ILexicalState lexicalState)
+        {
+            return new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)lexicalState.DefaultTokenID);
+        }
+
+        public MatchType GetNextTokenLexicalParseData(ITextBufferReader reader, ILexicalState lexicalState, ref ITokenLexicalParseData lexicalParseData)
+        {
+            int nResult = 0;
+            char ch = reader.Read();
+
+            if (char.IsLetter(ch) || (ch == '_'))
+            {
+                // Any identifier, or any token from the switch below including a newline, clears
+                // asm. Only spaces and tabs may come between "asm" and its '{'.
+                asm = false;
+                nResult = this.ParseIdentifier(reader, ch);
+            }
+            else if (ch != '\n' && char.IsWhiteSpace(ch))
+            {
+                // Whitespace stops before '\n' so that every line end comes out as its own J_EOL
+                // token.
+                while (reader.Peek() != '\n' && char.IsWhiteSpace(reader.Peek()))
+                {
+                    reader.Read();
+                }
+                nResult = (int)HlslTokenID.WHITESPACE;
+            }
+            else
+            {
+                nResult = (int)HlslTokenID.UNKNOWN;
+
+                switch (ch)
+                {
+                    case ',': nResult = (int)HlslTokenID.COMMA;
+                        break;
+                    case '.':
+                        nResult = (int)HlslTokenID.PERIOD;
+                        if (reader.Peek() >= '0' && reader.Peek() <= '9')
+                        {
+                            // Number here
+                            nResult = this.ParseNumber(reader, ch);
+                        }
+                        break;
+                    case '(': nResult = (int)HlslTokenID.LPAREN;
+                        break;
+                    case ')': nResult = (int)HlslTokenID.RPAREN;
+                        break;
+                    case ':': nResult = (int)HlslTokenID.COLON;
+                        break;
+                    case ';': nResult = (int)HlslTokenID.SEMICOLON;
+                        break;
+                    case '\n': nResult = (int)HlslTokenID.J_EOL;
+                        break;
+                    case '{':
+                        nResult = (int)HlslTokenID.LBRACE;
+                        // After the asm keyword, the next '{' swallows everything up to the first
+                        // '}' as one ASM token, with no nesting. An unterminated block runs to the
+                        // end of the text.
+                        if (asm)
+                        {
+                            while (ch != '}' && !reader.IsAtEnd)
+                            {
+                                ch = reader.Read();
+                            }
+                            nResult = (int)HlslTokenID.ASM;
+                        }
+                        break;
+                    case '}': nResult = (int)HlslTokenID.RBRACE;
+                        break;
+                    case '[': nResult = (int)HlslTokenID.LBRACKET;
+                        break;
+                    case ']': nResult = (int)HlslTokenID.RBRACKET;
+                        break;
+                    case '/':
+                        // Comment?
+                        nResult = (int)HlslTokenID.OP_UNKNOWN1;
+                        switch (reader.Peek())
+                        {
+                            // C++/C# Styled comments
+                            case '/': nResult = this.ParseSingleLineComment(reader);
+                                break;
+                            case '*': nResult = this.ParseMultiLineComment(reader);
+                                break;
+                            default:
+                                if (reader.Peek() == '=')
+                                {
+                                    reader.Read();
+                                    nResult = (int)HlslTokenID.OP_DIVEQ;
+                                }
+                                break;
+                        }
+                        break;
+                    case '>':
+                        switch (reader.Peek())
+                        {
+                            case '<':
+                                reader.Read();
+                                if (reader.Peek() == '=')
+                                {
+                                    reader.Read();
+                                    nResult = (int)HlslTokenID.OP_SRIGHTEQ;
+                                }
+                                else
+                                {
+                                    nResult = (int)HlslTokenID.OP_RIGHT2LEFT;
+                                }
+                                break;
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_GEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_GT;
+                                break;
+                        }
+                        break;
+                    case '<':
+                        switch (reader.Peek())
+                        {
+                            case '<':
+                                reader.Read();
+                                if (reader.Peek() == '=')
+                                {
+                                    reader.Read();
+                                    nResult = (int)HlslTokenID.OP_SLEFTEQ;
+                                }
+                                else
+                                {
+                                    nResult = (int)HlslTokenID.OP_LEFT2RIGHT;
+                                }
+                                break;
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_LEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_NOTEQ;
+                                break;
+                        }
+                        break;
+                    case '=':
+                        switch (reader.Peek())
+                        {
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_EQEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_EQ;
+                                break;
+                        }
+                        break;
+                    case '!':
+                        switch (reader.Peek())
+                        {
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_NEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_UNKNOWN2;
+                                break;
+                        }
+                        break;
+                    case '#':
+                        nResult = (int)HlslTokenID.OP_MELODY;
+                        {
+                            int indexstart = reader.Offset;
+                            // A '#' starts a directive only when nothing but spaces or tabs come
+                            // before it on its line. This walks back to check, then restores the
+                            // offset. A '#' in the middle of a line stays an OP_MELODY token.
+                            char prech = reader.ReadReverse();
+                            while (char.IsWhiteSpace(reader.PeekReverse()) && reader.PeekReverse() != '\n')
+                            {
+                                prech = reader.ReadReverse();
+                            }
+                            if (reader.PeekReverse() == '\n' || reader.IsAtStart == true)
+                            {    //行最初の時に限り
+                                reader.Offset = indexstart;
+                                // indexstart now points at the '#' itself, so the recorded range
+                                // covers the whole directive. For a skipped block it runs on to
+                                // wherever ParsePreProcessorItem left the reader.
+                                indexstart--;
+                                nResult = ParsePreProcessorItem(reader, ch);
+                                if (nResult == (int)HlslTokenID.PP_EDIT || nResult == (int)HlslTokenID.PP_PASSIVE)
+                                {
+                                    ppRangeList.Add(new TextRange(indexstart, reader.Offset));
+                                }
+                            }
+                            else
+                            {
+                                reader.Offset = indexstart;
+                            }
+                        }
+                        break;
+                    case '?':
+                        nResult = (int)HlslTokenID.OP_Q;
+                        break;
+                    case '+':
+                        switch (reader.Peek())
+                        {
+                            case '+':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_PP;
+                                break;
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_ADDEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_ADD;
+                                break;
+                        }
+                        break;
+                    case '-':
+                        switch (reader.Peek())
+                        {
+                            case '-':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_MM;
+                                break;
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_SUBEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_SUB;
+                                break;
+                        }
+                        break;
+                    case '*':
+                        switch (reader.Peek())
+                        {
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_MULEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_MUL;
+                                break;
+                        }
+                        break;
+                    case '%':
+                        switch (reader.Peek())
+                        {
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_MODEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_MOD;
+                                break;
+                        }
+                        break;
+                    case '|':
+                        switch (reader.Peek())
+                        {
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_ORWEQ;
+                                break;
+                            case '|':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_OROR;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_ORW;
+                                break;
+                        }
+                        break;
+                    case '&':
+                        switch (reader.Peek())
+                        {
+                            case '&':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_AND;
+                                break;
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_ANDEQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_ANDW;
+                                break;
+                        }
+                        break;
+                    case '^':
+                        switch (reader.Peek())
+                        {
+                            case '=':
+                                reader.Read();
+                                nResult = (int)HlslTokenID.OP_XOREQ;
+                                break;
+                            default:
+                                nResult = (int)HlslTokenID.OP_XOR;
+                                break;
+                        }
+                        break;
+                    case '"':
+                        // There are no escape sequences. An unterminated string runs to the end of
+                        // the text and is still reported as LITERAL.
+                        while (reader.Peek() != '"')
+                        {
+                            reader.Read();
+                            if (reader.IsAtEnd)
+                            {
+                                nResult = (int)HlslTokenID.UNKNOWN;
+                                break;
+                            }
+                        }
+                        reader.Read();
+                        nResult = (int)HlslTokenID.LITERAL;
+                        break;
+                    case '\'':
+                        // Accepts exactly one character between quotes. An empty pair or a longer
+                        // run gives UNKNOWN.
+                        if (reader.Peek() != '\'')
+                        {
+                            reader.Read();
+                            if (reader.Peek() == '\'')
+                            {
+                                reader.Read();
+                                nResult = (int)HlslTokenID.CHAR;
+                                break;
+                            }
+                        }
+                        nResult = (int)HlslTokenID.UNKNOWN;
+                        break;
+
+                    default:
+                        if ((ch >= '0' && ch <= '9'))
+                        {
+                            nResult = this.ParseNumber(reader, ch);
+                        }
+                        break;
+                }
+                asm = false;
+            }
+
+            if (nResult != (int)HlslTokenID.UNKNOWN)
+            {
+                lexicalParseData = new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)nResult);
+                return MatchType.Success;
+            }
+
+            // On no match the one character read is given back, so the editor's fallback sees it
+            // again.
+            reader.ReadReverse();
+            return MatchType.NoMatch;
+        }
+        #endregion
+
+        protected virtual int ParseIdentifier(ITextBufferReader reader, char ch)
+        {
+            // indexorg marks the first character of the identifier, which was already read by the
+            // caller.
+            int indexorg = reader.Offset - 1;
+
+            while (!reader.IsAtEnd)
+            {
+                char prech = reader.Read();
+                if (!(char.IsLetterOrDigit(prech) || (prech == '_')))
+                {
+                    reader.ReadReverse();
+                    break;
+                }
+            }
+
+            // Identifiers starting with '_' skip every lookup and are always IDENTIFIER.
+            if (char.IsLetter(ch)) // Keyword switch
+            {
+                int res;
+                string sstr = reader.GetSubstring(indexorg, reader.Offset - indexorg);
+                // Built-in and object function names count as functions only when the next
+                // non-whitespace character, newlines included, is '('. The offset is restored so
+                // that whitespace is lexed as its own token.
+                if (embeddedfunclist.ContainsKey(sstr))
+                {
+                    int index = reader.Offset;
+                    while (char.IsWhiteSpace(reader.Peek()))
+                    {
+                        reader.Read();
+                    }
+                    reader.Offset = index;
+                    if (reader.Peek() == '(')
+                    {
+                        return (int)HlslTokenID.J_IDENTIFIER_EMBED;
+                    }
+                }
+                if (objectfunclist.ContainsKey(sstr))
+                {
+                    int index = reader.Offset;
+                    while (char.IsWhiteSpace(reader.Peek()))
+                    {
+                        reader.Read();
+                    }
+                    reader.Offset = index;
+                    if (reader.Peek() == '(')
+                    {
+                        return (int)HlslTokenID.J_IDENTIFIER_FUNCTION;
+                    }
+                }
+                // State keywords match in any case because their keys are stored in upper case.
+                // The HLSL keywords match only as written.
+                if (caseSensitiveKeywords.TryGetValue(sstr, out res) || notSensitiveKeywords.TryGetValue(sstr.ToUpper(), out res))
+                {
+                    // For typedef, the last identifier before the next ';' is recorded with the
+                    // offset just past "typedef". Example: "typedef float3 Vec;" records "Vec". An
+                    // existing name keeps its earlier offset. The reader is restored afterwards,
+                    // so only "typedef" is consumed.
+                    if (sstr == "typedef")
+                    {
+                        indexorg = reader.Offset;
+                        while (!reader.IsAtEnd)
+                        {
+                            char prech = reader.Read();
+                            if (prech == ';')
+                            {
+                                reader.ReadReverse();
+                                prech = reader.ReadReverse();
+                                while (prech == '\n' || char.IsWhiteSpace(prech))
+                                {
+                                    prech = reader.ReadReverse();
+                                }
+                                int lrindex = reader.Offset;
+                                while (!reader.IsAtStart && (char.IsLetterOrDigit(prech) || (prech == '_')))
+                                {
+                                    prech = reader.ReadReverse();
+                                }
+                                if (reader.Offset < lrindex)
+                                {
+                                    string name = reader.GetSubstring(reader.Offset + 1, lrindex - reader.Offset);
+                                    if (!typedeflist.ContainsKey(name))
+                                    {
+                                        typedeflist.Add(name, indexorg);
+                                    }
+                                }
+                                break;
+                            }
+                        }
+                        reader.Offset = indexorg;
+                    }
+                    // For struct, the identifier just before the next '{' is recorded. Unlike a
+                    // typedef, it replaces any earlier entry, so the newest declaration offset
+                    // wins.
+                    if (sstr == "struct")
+                    {
+                        indexorg = reader.Offset;
+                        while (!reader.IsAtEnd)
+                        {
+                            char prech = reader.Read();
+                            if (prech == '{')
+                            {
+                                reader.ReadReverse();
+                                prech = reader.ReadReverse();
+                                while (prech == '\n' || char.IsWhiteSpace(prech))
+                                {
+                                    prech = reader.ReadReverse();
+                                }
+                                int lrindex = reader.Offset;
+                                while (!reader.IsAtStart && (char.IsLetterOrDigit(prech) || (prech == '_')))
+                                {
+                                    prech = reader.ReadReverse();
+                                }
+                                if (reader.Offset < lrindex)
+                                {
+                                    string name = reader.GetSubstring(reader.Offset + 1, lrindex - reader.Offset);
+                                    if (typedeflist.ContainsKey(name))
+                                    {
+                                        typedeflist.Remove(name);
+                                    }
+                                    typedeflist.Add(name, indexorg);
+                                }
+                                break;
+                            }
+                        }
+                        reader.Offset = indexorg;
+                    }
+                    else if (sstr == "asm")
+                    {
+                        asm = true;
+                    }
+                    return res;
+                }
+                else if (ppDefineItems.ContainsKey(sstr))
+                {
+                    return (int)HlslTokenID.PP_MACRO;
+                }
+                // Matches a scalar type name with an optional vector or matrix suffix of 1–4. With
+                // "float": float, float3 and float4x4 match, float5 and float4x5 do not. The first
+                // list entry whose name is a prefix decides.
+                int typeindex = -1;
+                foreach (var type in typelist)
+                {
+                    int len = type.name.Length;
+                    if (len <= sstr.Length)
+                    {
+                        if (type.name == sstr.Substring(0, len))
+                        {
+                            if (len == sstr.Length)
+                            {
+                                typeindex = type.index;
+                                break;
+                            }
+                            if (len + 1 == sstr.Length && sstr[len] >= '1' && sstr[len] <= '4')
+                            {
+                                typeindex = type.index;
+                                break;
+                            }
+                            if (len + 3 == sstr.Length && sstr[len] >= '1' && sstr[len] <= '4' && sstr[len + 1] == 'x' && sstr[len + 2] >= '1' && sstr[len + 2] <= '4')
+                            {
+                                typeindex = type.index;
+                                break;
+                            }
+                        }
+                    }
+                }
+                if (typeindex >= 0)
+                {
+                    // Trailing spaces are consumed into the type token so that a following '(' can
+                    // be seen.
+                    while (reader.Peek() != '\n' && char.IsWhiteSpace(reader.Peek()))
+                    {
+                        reader.Read();
+                    }
+                    if (reader.Peek() == '(')
+                    {
+                        // Constructor token IDs sit 6 places after their type IDs in HlslTokenID.
+                        // "float3(" therefore colours as a constructor call.
+                        typeindex += 6; //Constructor
+                    }
+                    return typeindex;
+                }
+                string lstr = sstr.ToLower();
+                if (lstr == "texture1d" || lstr == "texture2d" || lstr == "texture2darray" || lstr == "texture3d" ||
+                    lstr == "texturecube" || lstr == "texturecubearray" || lstr == "texture2dms" || lstr == "texture2dmsarray")
+                {
+                    return (int)HlslTokenID.OBJECT;
+                }
+                int resultdif;
+                // A user type only counts after the position where it was declared.
+                if (typedeflist.TryGetValue(sstr, out resultdif) && resultdif < indexorg)
+                {
+                    return (int)HlslTokenID.K_USER;
+                }
+            }
+            return (int)HlslTokenID.IDENTIFIER;
+        }
+
+        /// <summary>
+        /// Returns the token ID for the next multi-line comment.
+        /// </summary>
+        protected virtual int ParseMultiLineComment(ITextBufferReader reader)
+        {
+            //  Consume the * 
+            reader.Read();
+
+            // An unterminated comment runs to the end of the text. A '*' as the very last
+            // character is consumed as part of it.
+            while (reader.Offset < reader.Length)
+            {
+                if (reader.Peek() == '*')
+                {
+                    if (reader.Offset + 1 < reader.Length)
+                    {
+                        if (reader.Peek(2) == '/')
+                        {
+                            reader.Read();
+                            reader.Read();
+                            break;
+                        }
+                    }
+                    else
+                    {
+                        reader.Read();
+                        break;
+                    }
+                }
+                reader.Read();
+            }
+
+            return (int)HlslTokenID.COMMENT_MULTILINE;
+        }
+
+        /// <summary>
+        /// Returns the token ID for the next number.
+        /// </summary>
+        protected virtual int ParseNumber(ITextBufferReader reader, char ch)
+        {
+            bool real = false;
+
+            if (ch == '.')
+            {
+                if (char.IsNumber(reader.Peek()))
+                {
+                    real = true;
+                    reader.Read();
+                }
+                else
+                {
+                    return (int)HlslTokenID.UNKNOWN;
+                }
+            }
+            else if (ch == '0')		//Hex Number
+            {
+                if (reader.Peek() == 'x')
+                {
+                    reader.Read();
+                    while ((reader.Peek() >= '0' && reader.Peek() <= '9') ||
+                           (reader.Peek() >= 'a' && reader.Peek() <= 'f') ||
+                           (reader.Peek() >= 'A' && reader.Peek() <= 'F'))
+                    {
+                        reader.Read();
+                    }
+                    return (int)HlslTokenID.INTEGER;
+                }
+                else if (reader.Peek() >= '0' && reader.Peek() <= '7')  //Octal Number
+                {
+                    while (reader.Peek() >= '0' && reader.Peek() <= '7')
+                        reader.Read();
+                    return (int)HlslTokenID.INTEGER;
+                }
+            }
+
+            if (reader.Peek() == '.' && real == false)
+            {
+                real = true;
+                reader.Read();
+            }
+
+            while (char.IsNumber(reader.Peek()))
+            {
+                reader.Read();
+                if (reader.Peek() == '.' && !real)
+                {
+                    real = true;
+                    reader.Read();
+                }
+            }
+            if (real)
+            {
+                if (reader.Peek() == 'h' || reader.Peek() == 'H' || reader.Peek() == 'f' || reader.Peek() == 'F')
+                {
+                    reader.Read();
+                }
+                return (int)HlslTokenID.REAL;
+            }
+            if (reader.Peek() == 'u' || reader.Peek() == 'U' ||
+                reader.Peek() == 'l' || reader.Peek() == 'L')
+            {
+                reader.Read();
+            }
+            return (int)HlslTokenID.INTEGER;
+        }
+
+        /// <summary>
+        /// Returns the token ID for the next single line comment.
+        /// </summary>
+        protected virtual int ParseSingleLineComment(ITextBufferReader reader)
+        {
+            reader.Read();
+            while (!reader.IsAtEnd && reader.Peek() != '\n')
+            {
+                reader.Read();
+            }
+            return (int)HlslTokenID.COMMENT_SINGLE;
+        }
+
+        /// <summary>
+        /// Reads the directive word right after '#'. Because it stops at whitespace, "# define" is
+        /// not recognised, and unknown words return -1.
+        /// </summary>
+        protected virtual int IdentifyPreProcessor(ITextBufferReader reader, char ch)
+        {
+            int nResult = -1;
+
+            if (ch == '#')
+            {
+                int offset = reader.Offset - 1;
+
+                ch = reader.Read();
+                while (!reader.IsAtEnd && (!char.IsWhiteSpace(reader.Peek()) && reader.Peek() != '\n'))
+                {
+                    reader.Read();
+                }
+
+                switch (reader.GetSubstring(offset, reader.Offset - offset))
+                {
+                    case "#define"://マクロ定義
+                        nResult = (int)HlslTokenID.PP_DEFINE;
+                        break;
+
+                    case "#if":
+                        nResult = (int)HlslTokenID.PP_IF;
+                        break;
+
+                    case "#ifdef":
+                        nResult = (int)HlslTokenID.PP_IFDEF;
+                        break;
+
+                    case "#ifndef":
+                        nResult = (int)HlslTokenID.PP_IFNDEF;
+                        break;
+
+                    case "#elif":
+                        nResult = (int)HlslTokenID.PP_ELIF;
+                        break;
+
+                    case "#else":
+                        nResult = (int)HlslTokenID.PP_ELSE;
+                        break;
+
+                    case "#endif"://ifの終了
+                        nResult = (int)HlslTokenID.PP_ENDIF;
+                        break;
+
+                    case "#error":
+                        nResult = (int)HlslTokenID.PP_ERROR;
+                        break;
+
+                    case "#include":
+                        nResult = (int)HlslTokenID.PP_INCLUDE;
+                        break;
+
+                    case "#line":
+                        nResult = (int)HlslTokenID.PP_LINE;
+                        break;
+
+                    case "#undef":
+                        nResult = (int)HlslTokenID.PP_UNDEF;
+                        break;
+                }
+            }
+            return nResult;
+        }
+
+        protected virtual int ParsePreProcessorItem(ITextBufferReader reader, char ch)
+        {
+            int indexorg = reader.Offset;
+            int PPToken = IdentifyPreProcessor(reader, ch);
+            if (PPToken >= 0)
+            {
+                switch (PPToken)
+                {
+                    case (int)HlslTokenID.PP_UNDEF:
+                        {
+                            List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
+                            string name;
+                            string[] args;
+                            Expression exp;
+                            GetArguments(pptorkenlist, out name, out args, out exp);
+                            if (!string.IsNullOrEmpty(name) && ppDefineItems.ContainsKey(name))
+                            {
+                                ppDefineItems.Remove(name);
+                            }
+                        }
+                        return (int)HlslTokenID.PP_EDIT;
+                    case (int)HlslTokenID.PP_DEFINE:
+                        {
+                            List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
+                            string name;
+                            string[] args;
+                            Expression exp;
+                            GetArguments(pptorkenlist, out name, out args, out exp);
+                            if (!string.IsNullOrEmpty(name))
+                            {
+                                if (ppDefineItems.ContainsKey(name))
+                                {
+                                    ppDefineItems.Remove(name);
+                                }
+                                PPDefineData data = new PPDefineData(exp, args);
+                                ppDefineItems.Add(name, data);//追加
+                            }
+                        }
+                        return (int)HlslTokenID.PP_EDIT;
+                    case (int)HlslTokenID.PP_IF:
+                    case (int)HlslTokenID.PP_ELIF:
+                        {
+                            List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
+                            int endindex = reader.Offset;
+                            if (pptorkenlist.Count > 0)
+                            {
+                                string strings = "";
+                                // Builds a plain expression string for NCalc. Each identifier is
+                                // replaced by its macro's evaluated value, or by "0" when it is
+                                // undefined or has no body. Example: with "#define W(x) x*2", the
+                                // line "#if W(3) > 4" becomes "6>4", which is true.
+                                for (int i = 0; i < pptorkenlist.Count; i++)
+                                {
+                                    if (pptorkenlist[i].ID == (int)HlslTokenID.IDENTIFIER)
+                                    {
+                                        string name = pptorkenlist[i].item.ToString();
+                                        if (ppDefineItems.ContainsKey(name))
+                                        {
+                                            PPDefineData dataed = ppDefineItems[name];
+                                            if (dataed.expression != null)
+                                            {
+                                                string[] args;
+                                                // For a function-like macro this consumes the
+                                                // argument tokens, so the loop carries on after the
+                                                // closing ')'. Arguments are only bound when their
+                                                // count matches the parameter count.
+                                                i = GetArguments(pptorkenlist, i + 1, out args);
+                                                if (args.Length > 0 && args.Length == dataed.parameters.Length)
+                                                {
+                                                    for (int aind = 0; aind < args.Length; aind++)
+                                                    {
+                                                        float argff;
+                                                        // Arguments that are not plain numbers are bound as
+                                                        // 0. This writes into the stored Expression, so the
+                                                        // values stay on that macro until its next use.
+                                                        if (float.TryParse(args[aind], out argff))
+                                                        {
+                                                            dataed.expression.Parameters[dataed.parameters[aind]] = argff;
+                                                        }
+                                                        else
+                                                        {
+                                                            dataed.expression.Parameters[dataed.parameters[aind]] = 0;
+                                                        }
+                                                    }
+                                                }
+                                                if (!dataed.expression.HasErrors())
+                                                {
+                                                    try
+                                                    {
+                                                        object ob;
+                                                        if (!dataed.expression.HasErrors())
+                                                        {
+                                                            ob = dataed.expression.Evaluate();
+                                                        }
+                                                        else
+                                                        {
+                                                            ob = 0;
+                                                        }
+                                                        strings += ob.ToString();
+                                                    }
+                                                    catch (Exception)
+                                                    {
+                                                        strings += "0";
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    strings += "0";
+                                                }
+                                            }
+                                            else
+                                            {
+                                                strings += "0";
+                                            }
+                                        }
+                                        else
+                                        {
+                                            strings += "0";
+                                        }
+                                    }
+                                    else if (pptorkenlist[i].item != null)
+                                    {
+                                        strings += pptorkenlist[i].item.ToString();
+                                    }
+                                }
+                                try
+                                {
+                                    if (!string.IsNullOrEmpty(strings))
+                                    {
+                                        object ob;
+                                        Expression exp = new Expression(strings);
+                                        if (!exp.HasErrors())
+                                        {
+                                            ob = exp.Evaluate();
+                                        }
+                                        else
+                                        {
+                                            ob = 0;
+                                        }
+                                        bool outb;
+                                        // For an #elif, a stored flag keyed by this directive's
+                                        // offset decides whether a false condition starts a skip.
+                                        // Without a flag, the #elif acts like a fresh #if.
+                                        if (PPToken == (int)HlslTokenID.PP_ELIF && ppIfBool.ContainsKey(indexorg))
+                                        {
+                                            outb = ppIfBool[indexorg];
+                                        }
+                                        else
+                                        {
+                                            outb = true;
+                                        }
+                                        // Only a bool false result deactivates the block. A
+                                        // numeric result such as the one from "#if 0" is an int,
+                                        // not a bool, so its block stays active. A condition that
+                                        // fails to parse becomes 0 the same way.
+                                        if ((ob is bool && (bool)ob == false) && outb)
+                                        {
+                                            // Skips the inactive block, counting nested
+                                            // #if/#ifdef/#ifndef on a stack. Only an #else, #elif
+                                            // or #endif at depth 0 ends the skip.
+                                            Stack<string> ifList = new Stack<string>();
+                                            string PreP = SearchPreProcessor(reader);
+                                            while (!string.IsNullOrEmpty(PreP))
+                                            {
+                                                switch (PreP)
+                                                {
+                                                    case "if":
+                                                    case "ifdef":
+                                                    case "ifndef":
+                                                        ifList.Push("if");
+                                                        break;
+                                                    case "endif":
+                                                        if (ifList.Count > 0)
+                                                        {
+                                                            ifList.Pop();
+                                                            break;
+                                                        }
+                                                        // At the matching #endif, the rest of that line is
+                                                        // consumed too. The passive range therefore covers
+                                                        // the #endif line, and the lexer resumes on the
+                                                        // following line.
+                                                        while (reader.Peek() != '\n' && !reader.IsAtEnd)
+                                                        {
+                                                            reader.Read();
+                                                        }
+                                                        reader.Read();
+
+                                                        return (int)HlslTokenID.PP_PASSIVE;
+                                                    case "else":
+                                                    case "elif":
+                                                        if (ifList.Count != 0)
+                                                        {
+                                                            break;
+                                                        }
+                                                        // Backs up to the '#' of the #else/#elif and records
+                                                        // false for that offset. It then steps one more
+                                                        // character back, so the lexer next meets that
+                                                        // directive afresh and handles it through the
+                                                        // PP_ELSE/PP_ELIF path.
+                                                        while (reader.Peek() != '#' && !reader.IsAtStart)
+                                                        {
+                                                            reader.ReadReverse();
+                                                        }
+                                                        if (ppIfBool.ContainsKey(reader.Offset))
+                                                        {
+                                                            ppIfBool.Remove(reader.Offset);
+                                                        }
+                                                        ppIfBool.Add(reader.Offset, false);
+                                                        reader.ReadReverse();
+
+                                                        return (int)HlslTokenID.PP_PASSIVE;
+                                                }
+                                                PreP = SearchPreProcessor(reader);
+                                            }
+                                            reader.Offset = endindex;
+                                            return (int)HlslTokenID.PP_EDIT;
+                                        }
+                                        else
+                                        {
+                                            // In an active block the body is lexed normally. This
+                                            // only scans ahead to mark each depth-0 #else/#elif
+                                            // with true, then restores the reader to the end of
+                                            // the #if line.
+                                            Stack<string> ifList = new Stack<string>();
+                                            string PreP = SearchPreProcessor(reader);
+                                            while (!string.IsNullOrEmpty(PreP))
+                                            {
+                                                switch (PreP)
+                                                {
+                                                    case "if":
+                                                    case "ifdef":
+                                                    case "ifndef":
+                                                        ifList.Push("if");
+                                                        break;
+                                                    case "endif":
+                                                        if (ifList.Count > 0)
+                                                        {
+                                                            ifList.Pop();
+                                                            break;
+                                                        }
+                                                        reader.Offset = endindex;
+                                                        return (int)HlslTokenID.PP_EDIT;
+                                                    case "else":
+                                                    case "elif":
+                                                        if (ifList.Count == 0)
+                                                        {
+                                                            if (ppIfBool.ContainsKey(reader.Offset))
+                                                            {
+                                                                ppIfBool.Remove(reader.Offset);
+                                                            }
+                                                            ppIfBool.Add(reader.Offset, true);
+                                                        }
+                                                        break;
+                                                }
+                                                PreP = SearchPreProcessor(reader);
+                                            }
+                                            reader.Offset = endindex;
+                                            return (int)HlslTokenID.PP_EDIT;
+                                        }
+                                    }
+                                }
+                                catch (Exception)
+                                {
+
+                                }
+                            }
+                        }
+                        break;
+                    case (int)HlslTokenID.PP_IFDEF:
+                    case (int)HlslTokenID.PP_IFNDEF:
+                        {
+                            List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
+                            int endindex = reader.Offset;
+                            if (pptorkenlist.Count > 0)
+                            {
+                                if (pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER)
+                                {
+                                    // #ifdef/#ifndef look only at the first identifier. The branch
+                                    // logic below mirrors #if's, except that its nesting counter
+                                    // only sees "if".
+                                    string name = pptorkenlist[0].item.ToString();
+                                    bool ifdef = false;
+                                    if (name != null)
+                                    {
+                                        ifdef = ppDefineItems.ContainsKey(name);
+                                    }
+                                    if ((ifdef == true && PPToken == (int)HlslTokenID.PP_IFNDEF) ||
+                                        (ifdef == false && PPToken == (int)HlslTokenID.PP_IFDEF))
+                                    {
+                                        Stack<string> ifList = new Stack<string>();
+                                        string PreP = SearchPreProcessor(reader);
+                                        while (!string.IsNullOrEmpty(PreP))
+                                        {
+                                            switch (PreP)
+                                            {
+                                                case "if":
+                                                    ifList.Push("if");
+                                                    break;
+                                                case "endif":
+                                                    if (ifList.Count > 0)
+                                                    {
+                                                        ifList.Pop();
+                                                        break;
+                                                    }
+                                                    while (reader.Peek() != '\n' && !reader.IsAtEnd)
+                                                    {
+                                                        reader.Read();
+                                                    }
+                                                    reader.Read();
+
+                                                    return (int)HlslTokenID.PP_PASSIVE;
+                                                case "else":
+                                                case "elif":
+                                                    if (ifList.Count != 0)
+                                                    {
+                                                        break;
+                                                    }
+                                                    while (reader.Peek() != '#' && !reader.IsAtStart)
+                                                    {
+                                                        reader.ReadReverse();
+                                                    }
+                                                    if (ppIfBool.ContainsKey(reader.Offset))
+                                                    {
+                                                        ppIfBool.Remove(reader.Offset);
+                                                    }
+                                                    ppIfBool.Add(reader.Offset, false);
+                                                    reader.ReadReverse();
+
+                                                    return (int)HlslTokenID.PP_PASSIVE;
+                                            }
+                                            PreP = SearchPreProcessor(reader);
+                                        }
+                                        reader.Offset = endindex;
+                                        return (int)HlslTokenID.PP_EDIT;
+                                    }
+                                    else
+                                    {
+                                        Stack<string> ifList = new Stack<string>();
+                                        string PreP = SearchPreProcessor(reader);
+                                        while (!string.IsNullOrEmpty(PreP))
+                                        {
+                                            switch (PreP)
+                                            {
+                                                case "if":
+                                                    ifList.Push("if");
+                                                    break;
+                                                case "endif":
+                                                    if (ifList.Count > 0)
+                                                    {
+                                                        ifList.Pop();
+                                                        break;
+                                                    }
+                                                    reader.Offset = endindex;
+                                                    return (int)HlslTokenID.PP_EDIT;
+                                                case "else":
+                                                case "elif":
+                                                    if (ifList.Count == 0)
+                                                    {
+                                                        if (ppIfBool.ContainsKey(reader.Offset))
+                                                        {
+                                                            ppIfBool.Remove(reader.Offset);
+                                                        }
+                                                        ppIfBool.Add(reader.Offset, true);
+                                                    }
+                                                    break;
+                                            }
+                                            PreP = SearchPreProcessor(reader);
+                                        }
+                                        reader.Offset = endindex;
+                                        return (int)HlslTokenID.PP_EDIT;
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                    case (int)HlslTokenID.PP_ELSE:
+                        {
+                            int sind = reader.Offset + 1;
+                            // An #else with a stored true flag has its body skipped up to the
+                            // matching #endif. An #else with no stored flag is left active.
+                            if (ppIfBool.ContainsKey(indexorg))
+                            {
+                                if (ppIfBool[indexorg])
+                                {
+                                    Stack<string> ifList = new Stack<string>();
+                                    string PreP = SearchPreProcessor(reader);
+                                    while (!string.IsNullOrEmpty(PreP))
+                                    {
+                                        switch (PreP)
+                                        {
+                                            case "if":
+                                                ifList.Push("if");
+                                                break;
+                                            case "endif":
+                                                if (ifList.Count > 0)
+                                                {
+                                                    ifList.Pop();
+                                                    break;
+                                                }
+                                                // Leaves the reader just before the '#' of the
+                                                // closing #endif, so that #endif is lexed as its own
+                                                // directive.
+                                                while (reader.PeekReverse() != '#' && !reader.IsAtStart)
+                                                {
+                                                    reader.ReadReverse();
+                                                }
+                                                reader.ReadReverse();
+                                                return (int)HlslTokenID.PP_PASSIVE;
+                                        }
+                                        PreP = SearchPreProcessor(reader);
+                                    }
+                                    reader.Offset = sind;
+                                    return (int)HlslTokenID.PP_EDIT;
+                                }
+                            }
+                            else
+                            {
+                                reader.Offset = sind;
+                                return (int)HlslTokenID.PP_EDIT;
+                            }
+                        }
+                        break;
+                    case (int)HlslTokenID.PP_ENDIF:
+                        return (int)HlslTokenID.PP_EDIT;
+                }
+            }
+
+            // Unrecognised directives and unevaluable conditions end up here and colour as
+            // whitespace.
+            return (int)HlslTokenID.WHITESPACE;
+        }
+
+        /// <summary>
+        /// Splits a #define/#undef line into its name, parameters and body. Example: "#define
+        /// M(a,b) a+b" gives name "M", args {"a","b"} and the body "[a]+[b]", where the brackets
+        /// make NCalc treat a and b as parameters. For "#define N 5", args is empty and the body is
+        /// "5".
+        /// </summary>
+        protected void GetArguments(List<PPTokenData> pptokenlist, out string name, out string[] args, out Expression exp)
+        {
+            if (pptokenlist.Count > 0 && pptokenlist[0].ID == (int)HlslTokenID.IDENTIFIER)
+            {
+                name = pptokenlist[0].item.ToString();
+                args = new string[0];
+                int lp = 0;
+                // Whitespace is dropped during tokenizing, so "#define A (1)" is also read as
+                // function-like, with a parameter list "(1)".
+                if (pptokenlist.Count > 2 && pptokenlist[1].item != null && pptokenlist[1].item.ToString() == "(")
+                {
+                    lp = 2;
+                    string str = pptokenlist[lp].item.ToString();
+                    // Parameter names are joined without separators and then split on commas. That
+                    // works only because the comma token is kept in the list.
+                    for (lp += 1; lp < pptokenlist.Count && pptokenlist[lp].item.ToString() != ")"; lp++)
+                    {
+                        str += pptokenlist[lp].item.ToString();
+                    }
+                    args = str.Split(',');
+                }
+                string strings = "";
+                for (int i = lp + 1; i < pptokenlist.Count; i++)
+                {
+                    if (pptokenlist[i].item != null)
+                    {
+                        string arg = pptokenlist[i].item.ToString();
+                        for (int j = 0; j < args.Length; j++)
+                        {
+                            if (args[j] == arg)
+                            {
+                                arg = "[" + arg + "]";
+                            }
+                        }
+                        strings += arg;
+                    }
+                }
+                // A define with an empty body gets a null expression. It then counts as 0 inside
+                // #if but still as defined for #ifdef.
+                if (!string.IsNullOrEmpty(strings))
+                {
+                    try
+                    {
+                        exp = new Expression(strings);
+                    }
+                    catch (Exception)
+                    {
+                        exp = null;
+                    }
+                }
+                else
+                {
+                    exp = null;
+                }
+            }
+            else
+            {
+                name = null;
+                args = null;
+                exp = null;
+            }
+        }
+
+        /// <summary>
+        /// Reads a call's argument list that starts at index start. It returns the index of the
+        /// closing ')', or the last index reached when there is no ')'. When no '(' follows, it
+        /// returns start-1, so the caller re-reads from start.
+        /// </summary>
+        protected int GetArguments(List<PPTokenData> pptokenlist, int start, out string[] args)
+        {
+            args = new string[0];
+            int lp = start - 1;
+            if (pptokenlist.Count > lp + 1 && pptokenlist[lp + 1].item.ToString() == "(")
+            {
+                lp += 2;
+                string str = pptokenlist[lp].item.ToString();
+                for (lp += 1; lp < pptokenlist.Count && pptokenlist[lp].item.ToString() != ")"; lp++)
+                {
+                    str += pptokenlist[lp].item.ToString();
+                }
+                args = str.Split(',');
+            }
+            return lp;
+        }
+
+        /// <summary>
+        /// Tokenizes the rest of the current directive line. A backslash continues it onto the next
+        /// line. Whitespace is discarded, and numbers are stored as float values.
+        /// </summary>
+        protected virtual List<PPTokenData> ParesePreProcessor(ITextBufferReader reader)
+        {
+            int nResult = -1;
+            char ch;
+            bool nextLine = false;
+            List<PPTokenData> pptorkenlist = new List<PPTokenData>();
+
+            while (reader.Peek() != '\n' || nextLine)
+            {
+                if (reader.IsAtEnd)
+                {
+                    break;
+                }
+                ch = reader.Read();
+                if (char.IsLetter(ch) || (ch == '_'))
+                {
+                    nextLine = false;
+                    string text;
+                    nResult = this.ParsePPIdentifier(reader, ch, out text);
+                    pptorkenlist.Add(new PPTokenData(nResult, text));
+                }
+                else if (ch == '\n')
+                {
+                }
+                else if (char.IsWhiteSpace(ch))
+                {
+                    while (reader.Peek() != '\n' && char.IsWhiteSpace(reader.Peek()))
+                    {
+                        reader.Read();
+                    }
+                    nResult = (int)HlslTokenID.WHITESPACE;
+                }
+                else
+                {
+                    nextLine = false;
+                    nResult = (int)HlslTokenID.UNKNOWN;
+
+                    switch (ch)
+                    {
+                        // continue keeps nextLine true, so the newline that follows does not end
+                        // the loop.
+                        case '\\':
+                            nextLine = true;
+                            continue;
+                        case '(':
+                            nResult = (int)HlslTokenID.LPAREN;
+                            pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
+                            break;
+                        case ')':
+                            nResult = (int)HlslTokenID.RPAREN;
+                            pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
+                            break;
+                        case ':':
+                            nResult = (int)HlslTokenID.COLON;
+                            pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
+                            break;
+                        case '?':
+                            nResult = (int)HlslTokenID.OP_Q;
+                            pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
+                            break;
+                        case ';':
+                            nResult = (int)HlslTokenID.SEMICOLON;
+                            pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
+                            break;
+                        case ',':
+                            nResult = (int)HlslTokenID.COMMA;
+                            pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
+                            break;
+                        case '!':
+                            nResult = (int)HlslTokenID.OP_UNKNOWN2;
+                            string bs = ch.ToString();
+                            ch = reader.Peek();
+                            if (ch == '=')
+                            {
+                                bs += reader.Read();
+                                nResult = (int)HlslTokenID.OP_NEQ;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '+':
+                            nResult = (int)HlslTokenID.OP_ADD;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            switch (ch)
+                            {
+                                case '+':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_PP;
+                                    break;
+                                case '=':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_ADDEQ;
+                                    break;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '-':
+                            nResult = (int)HlslTokenID.OP_SUB;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            switch (ch)
+                            {
+                                case '-':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_MM;
+                                    break;
+                                case '=':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_SUBEQ;
+                                    break;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '*':
+                            nResult = (int)HlslTokenID.OP_MUL;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            if (ch == '=')
+                            {
+                                bs += reader.Read();
+                                nResult = (int)HlslTokenID.OP_MULEQ;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '/':
+                            nResult = (int)HlslTokenID.OP_UNKNOWN2;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            if (ch == '=')
+                            {
+                                bs += reader.Read();
+                                nResult = (int)HlslTokenID.OP_DIVEQ;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '%':
+                            nResult = (int)HlslTokenID.OP_MOD;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            if (ch == '=')
+                            {
+                                bs += reader.Read();
+                                nResult = (int)HlslTokenID.OP_MODEQ;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '&':
+                            nResult = (int)HlslTokenID.OP_ANDW;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            switch (ch)
+                            {
+                                case '&':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_AND;
+                                    break;
+                                case '=':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_ANDEQ;
+                                    break;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '|':
+                            nResult = (int)HlslTokenID.OP_ORW;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            switch (ch)
+                            {
+                                case '=':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_ORWEQ;
+                                    break;
+                                case '|':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_OROR;
+                                    break;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '=':
+                            nResult = (int)HlslTokenID.OP_EQ;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            if (ch == '=')
+                            {
+                                bs += reader.Read();
+                                nResult = (int)HlslTokenID.OP_EQEQ;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '<':
+                            nResult = (int)HlslTokenID.OP_NOTEQ;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            switch (ch)
+                            {
+                                case '<':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_LEFT2RIGHT;
+                                    ch = reader.Peek();
+                                    if (ch == '=')
+                                    {
+                                        bs += reader.Read();
+                                        nResult = (int)HlslTokenID.OP_SLEFTEQ;
+                                    }
+                                    break;
+                                case '=':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_LEQ;
+                                    break;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        case '>':
+                            nResult = (int)HlslTokenID.OP_GT;
+                            bs = ch.ToString();
+                            ch = reader.Peek();
+                            switch (ch)
+                            {
+                                case '=':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_GEQ;
+                                    break;
+                                case '>':
+                                    bs += reader.Read();
+                                    nResult = (int)HlslTokenID.OP_RIGHT2LEFT;
+                                    ch = reader.Peek();
+                                    if (ch == '=')
+                                    {
+                                        bs += reader.Read();
+                                        nResult = (int)HlslTokenID.OP_SRIGHTEQ;
+                                    }
+                                    break;
+                            }
+                            pptorkenlist.Add(new PPTokenData(nResult, bs));
+                            break;
+                        // '"', '#', '$' and the quote character add a token with a null item.
+                        // Callers skip null items when they join text.
+                        case '"':
+                        case '#':
+                        case '$':
+                        case '\'':
+                        case '.':
+                        case '0':
+                        case '1':
+                        case '2':
+                        case '3':
+                        case '4':
+                        case '5':
+                        case '6':
+                        case '7':
+                        case '8':
+                        case '9':
+                            if ((ch >= '0' && ch <= '9') || ch == '.')
+                            {
+                                float number;
+                                nResult = this.PPParseNumber(reader, ch, out number);
+                                pptorkenlist.Add(new PPTokenData(nResult, number));
+                            }
+                            else
+                            {
+                                pptorkenlist.Add(new PPTokenData(nResult, null));
+                            }
+                            break;
+
+                        default:
+                            break;
+                    }
+                }
+            }
+            return pptorkenlist;
+        }
+
+        /// <summary>
+        /// Looks back from the current offset for the nearest #define or #undef of name. It returns
+        /// null when an #undef comes first or nothing is found, and "" for a define with no
+        /// evaluable body. The reader offset is always restored.
+        /// </summary>
+        protected virtual string GetPreProcessorDefineValue(ITextBufferReader reader, string name)
+        {
+            int start = reader.Offset;
+            string str;
+            while (!string.IsNullOrEmpty((str = SearchPreProcessorReverse(reader))))
+            {
+                switch (str)
+                {
+                    case "undef":
+                        {
+                            int index = reader.Offset;
+                            reader.Offset += str.Length;
+                            List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
+                            if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER && pptorkenlist[0].item.ToString() == name)
+                            {
+                                reader.Offset = start;
+                                return null;
+                            }
+                            reader.Offset = index;
+                        }
+                        break;
+                    case "define":
+                        {
+                            int index = reader.Offset;
+                            reader.Offset += str.Length + 2;
+                            List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
+                            if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER && pptorkenlist[0].item.ToString() == name)
+                            {
+                                string strings = "";
+                                for (int i = 1; i < pptorkenlist.Count; i++)
+                                {
+                                    if (pptorkenlist[i].item != null)
+                                    {
+                                        strings += pptorkenlist[i].item.ToString();
+                                    }
+                                }
+                                try
+                                {
+                                    pptorkenlist[0].item.ToString();
+                                    if (!string.IsNullOrEmpty(strings))
+                                    {
+                                        object result;
+                                        try
+                                        {
+                                            if (!(new Expression(strings)).HasErrors())
+                                                result = (new Expression(strings)).Evaluate();
+                                            else
+                                                result = 0;
+                                        }
+                                        catch (Exception)
+                                        {
+                                            result = 0;
+                                        }
+                                        reader.Offset = start;
+                                        return result.ToString();
+                                    }
+                                }
+                                catch (EvaluationException) { }
+                                return "";
+                            }
+                            reader.Offset = index;
+                        }
+                        break;
+                }
+            }
+            reader.Offset = start;
+            return null;
+        }
+
+        /// <summary>
+        /// Moves back to the previous '#' and returns the directive word after it. The reader is
+        /// left one character before that '#', so repeated calls keep walking backwards. An empty
+        /// result means the start of the text was reached.
+        /// </summary>
+        protected virtual string SearchPreProcessorReverse(ITextBufferReader reader)
+        {
+            string item = "";
+            if (reader.IsAtStart)
+            {
+                return item;
+            }
+            while (!reader.IsAtStart && reader.Peek() != '#')
+            {
+                reader.ReadReverse();
+            }
+            int rlindex = reader.Offset;
+            reader.Read();
+            while (char.IsLetter(reader.Peek()) && !reader.IsAtEnd)
+            {
+                item += reader.Read();
+            }
+            reader.Offset = rlindex - 1;
+            if (reader.Offset < 0)
+            {
+                reader.Offset = 0;
+            }
+            return item;
+        }
+
+        /// <summary>
+        /// Moves forward to the next '#' and returns the letters after it. The reader is left just
+        /// after the '#', which callers use as the key into ppIfBool. An empty string ends the
+        /// callers' scan loops.
+        /// </summary>
+        protected virtual string SearchPreProcessor(ITextBufferReader reader)
+        {
+            string item = "";
+            while (reader.Peek() != '#' && !reader.IsAtEnd)
+            {
+                reader.Read();
+            }
+            reader.Read();
+            int lrindex = reader.Offset;
+            while (char.IsLetter(reader.Peek()) && !reader.IsAtEnd)
+            {
+                item += reader.Read();
+            }
+            reader.Offset = lrindex;
+            return item;
+        }
+
+        /// <summary>
+        /// Parses a number inside a directive and returns its value as a float. Examples: "0x1F" is
+        /// 31, "017" is 15, ".5" is 0.5 and "3.25" is 3.25. A lone "0" goes through the octal
+        /// branch and gives 0.
+        /// </summary>
+        protected virtual int PPParseNumber(ITextBufferReader reader, char ch, out float number)
+        {
+            string bld = ch.ToString();
+            bool real = false;
+            if (ch == '.')
+            {
+                if (char.IsNumber(reader.Peek()))
+                {
+                    real = true;
+                    // The leading dot becomes "0.", so float.TryParse gets a complete literal.
+                    bld = "0." + reader.Read();
+                }
+                else
+                {
+                    number = -1;
+                    return (int)HlslTokenID.UNKNOWN;
+                }
+            }
+            else if (ch == '0')		//Hex Number
+            {
+                string str = "";
+                if (reader.Peek() == 'x' || reader.Peek() == 'X')
+                {
+                    reader.Read();
+                    while ((reader.Peek() >= '0' && reader.Peek() <= '9') ||
+                           (reader.Peek() >= 'a' && reader.Peek() <= 'f') ||
+                           (reader.Peek() >= 'A' && reader.Peek() <= 'F'))
+                    {
+                        str += reader.Read();
+                    }
+
+                    if (!string.IsNullOrEmpty(str))
+                    {
+                        number = System.Convert.ToInt32(str, 16);
+                    }
+                    else
+                    {
+                        number = 0;
+                    }
+                    return (int)HlslTokenID.INTEGER;
+                }
+                else      //Octal Number
+                {
+                    number = 0;
+                    while (reader.Peek() >= '0' && reader.Peek() <= '7')
+                        str += reader.Read();
+                    if (!string.IsNullOrEmpty(str))
+                    {
+                        number = System.Convert.ToInt32(str, 8);
+                    }
+                    else
+                    {
+                        number = 0;
+                    }
+                    return (int)HlslTokenID.INTEGER;
+                }
+            }
+
+            // Only one '.' is taken, so "1.2.3" stops after "1.2".
+            if (reader.Peek() == '.' && real == false)
+            {
+                real = true;
+                bld = ch + "." + reader.Read();
+            }
+
+            while (char.IsNumber(reader.Peek()))
+            {
+                bld += reader.Read();
+                if (reader.Peek() == '.' && !real)
+                {
+                    real = true;
+                    bld += reader.Read();
+                }
+            }
+            if (real)
+            {
+                float result;
+                if (float.TryParse(bld, out result))
+                {
+                    number = result;
+                }
+                else
+                {
+                    number = 0;
+                }
+                return (int)HlslTokenID.REAL;
+
+            }
+            int resulti;
+            if (int.TryParse(bld, out resulti))
+            {
+                number = resulti;
+            }
+            else
+            {
+                number = 0;
+            }
+            if (reader.Peek() == 'u' || reader.Peek() == 'U' ||
+                reader.Peek() == 'l' || reader.Peek() == 'L')
+            {
+                reader.Read();
+            }
+            return (int)HlslTokenID.INTEGER;
+        }
+
+        protected virtual int ParsePPIdentifier(ITextBufferReader reader, char ch, out string text)
+        {
+            int indexorg = reader.Offset - 1;
+
+            while (!reader.IsAtEnd)
+            {
+                char prech = reader.Read();
+                if (!(char.IsLetterOrDigit(prech) || (prech == '_')))
+                {
+                    reader.ReadReverse();
+                    break;
+                }
+            }
+            text = reader.GetSubstring(indexorg, reader.Offset - indexorg);
+            return (int)HlslTokenID.IDENTIFIER;
+        }
+
+        /// <summary>
+        /// Assembly-mode lexing: a whole line up to a newline or ';' is one ASM token, and ';'
+        /// starts a comment that runs to the end of the line.
+        /// </summary>
+        protected virtual int ParseAssembler(ITextBufferReader reader, char ch)
+		{
+			int nResult;
+			if (char.IsWhiteSpace(ch))
+			{
+				while (char.IsWhiteSpace(reader.Peek()))
+				{
+					reader.Read();
+				}
+				nResult = (int)HlslTokenID.WHITESPACE;
+			}
+			else
+			{
+				nResult = (int)HlslTokenID.UNKNOWN;
+				switch (ch)
+				{
+					case '\n':
+						nResult = (int)HlslTokenID.WHITESPACE;
+						break;
+					case ';':
+						nResult = ParseAssemblySingleLineComment(reader);
+						break;
+					default:
+						while (reader.Peek() != '\n' && reader.Peek() != ';')
+						{
+							reader.Read();
+						}
+						nResult = (int)HlslTokenID.ASM;
+						break;
+				}
+			}
+
+			return nResult;
+		}
+
+		protected virtual int ParseAssemblySingleLineComment(ITextBufferReader reader)
+		{
+			reader.Read();
+
+			while (!reader.IsAtEnd && reader.Peek() != '\n')
+			{
+				reader.Read();
+			}
+
+			return (int)HlslTokenID.COMMENT_SINGLE;
+		}
+
+    }
+}
