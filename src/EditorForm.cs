@@ -12,6 +12,7 @@ using ActiproSoftware.SyntaxEditor.Addons.CSharp;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom;
 using ActiproSoftware.SyntaxEditor.Addons.DotNet.SyntaxLanguages;
 using CaltaZa.Ast;
+using CaltaZa.hlsl;
 
 
 namespace CaltaZa

@@ -13,6 +13,11 @@ namespace CaltaZa.Ast {
             name = _name;
         }
 
+        public Identifier(string _type, string _name) {
+            type = _type;
+            name = _name;
+        }
+
         public Identifier() { }
 
         public Identifier(TextRange textRange) :
