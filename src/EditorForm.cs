@@ -1148,7 +1148,7 @@ namespace CaltaZa
             // Whitespace is skipped, so "foo (" is also treated as a function call.
             if (ts.GoToNextNonWhitespaceToken())
             {
-                isFunction = (ts.Token.ID == (int)HlslTokenID.OpenBracket);
+                isFunction = (ts.Token.ID == (int)HlslTokenID.OpenParenthesis);
             }
         }
 
