@@ -264,6 +264,7 @@ namespace CaltaZa
             EffectName = effecttext.Name;
             Author = effecttext.Author;
             Version = effecttext.Version;
+            Description = effecttext.Description;
             Edge = effecttext.drawEdge;
             SelfShadow = effecttext.drawSelfShadow;
 
@@ -680,7 +681,7 @@ namespace CaltaZa
                 int offset;
                 foreach (var error in errorlist)
                 {
-                    offset = editor.Document.PositionToOffset(new DocumentPosition(error.Row, error.Column));
+                    offset = editor.Document.PositionToOffset(new DocumentPosition(error.Row - 1, error.Column - 1));
                     if (!editor.errorIndicatorLayer.Contains(offset))
                     {
                         editor.errorIndicatorLayer.Add(new CompilerErrorSpanIndicator(), offset, 1);

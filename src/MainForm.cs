@@ -548,6 +548,7 @@ namespace CaltaZa
 
 		private void exitMenuItem_ItemClick(object sender, DevExpress.XtraBars.ItemClickEventArgs e)
 		{
+			Close();
 		}
 
 		//Cancel commanded.

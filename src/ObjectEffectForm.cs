@@ -344,6 +344,29 @@ public class Script
             this.DefaultCarretOffset = 0;
         }
 
+        /// <summary>
+        /// Same sections as the scene form: the three command blocks, then the whole HLSL document.
+        /// </summary>
+        protected override void SaveCore(StreamWriter stream)
+        {
+            this.SetRangeString(stream, this.commandEditor, 1, "CommandDeclare");
+            this.SetRangeString(stream, this.commandEditor, 5, "CommandInitialize");
+            this.SetRangeString(stream, this.commandEditor, 3, "RenderCommands");
+
+            stream.Write(@"<Code>" + this.HlslEditor.Document.Text + "</Code>");
+        }
+
+        protected override void LoadCore(EffectText effecttext)
+        {
+            // Last section first, so earlier sections keep their line positions.
+            this.SetElement(this.commandEditor, 5, effecttext.CommandInitialize, true);
+            this.SetElement(this.commandEditor, 3, effecttext.RenderCommands, true);
+            this.SetElement(this.commandEditor, 1, effecttext.CommandDeclare, true);
+
+            this.HlslEditor.Document.DeleteText(ActiproSoftware.SyntaxEditor.DocumentModificationType.Uncategorized, new ActiproSoftware.SyntaxEditor.TextRange(0, this.HlslEditor.Document.Length));
+            this.HlslEditor.Document.InsertText(ActiproSoftware.SyntaxEditor.DocumentModificationType.Formatting, 0, effecttext.Code);
+        }
+
         #endregion
     }
 }
