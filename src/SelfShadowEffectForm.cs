@@ -154,6 +154,9 @@ namespace CaltaZa
         {
             this.SetRangeString(stream, this.HlslEditor, 1, "Declare");
             this.SetRangeString(stream, this.HlslEditor, 3, "Code");
+            this.SetRangeString(stream, this.commandEditor, 1, "CommandDeclare");
+            this.SetRangeString(stream, this.commandEditor, 5, "CommandInitialize");
+            this.SetRangeString(stream, this.commandEditor, 3, "RenderCommands");
         }
         /// <summary>
         /// The reverse of SaveCore. Declare goes into range 1 and Code into range 3, in the same
@@ -163,6 +166,9 @@ namespace CaltaZa
         {
             this.SetElement(this.HlslEditor, 1, effecttext.Declare, false);
             this.SetElement(this.HlslEditor, 3, effecttext.Code, false);
+            this.SetElement(this.commandEditor, 5, effecttext.CommandInitialize, true);
+            this.SetElement(this.commandEditor, 3, effecttext.RenderCommands, true);
+            this.SetElement(this.commandEditor, 1, effecttext.CommandDeclare, true);
         }
     }
 }
