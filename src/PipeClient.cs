@@ -67,7 +67,20 @@ namespace CaltaZa
         {
             // This runs on a pool thread, not the UI thread, so ReceivedMessage handlers must
             // marshal to the UI themselves.
-            pipeClient.EndRead(result);
+            int count;
+            try
+            {
+                count = pipeClient.EndRead(result);
+            }
+            catch(ObjectDisposedException)
+            {
+                return;
+            }
+            // The host closing its end reads 0 bytes, which ends the loop.
+            if (count == 0)
+            {
+                return;
+            }
 
             string text = Encoding.Unicode.GetString(received);
             // The text ends at the first NUL padding char.
@@ -107,7 +120,7 @@ namespace CaltaZa
                 PipeClient.OnReceivedMessage(filename, compile);
             }
 
-            // Re-armed after every message so reading goes on until the pipe is disposed.
+            // Re-armed after every message so reading goes on until the pipe is closed.
             PipeClient.BeginRead();
         }
 
