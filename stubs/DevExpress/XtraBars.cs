@@ -293,13 +293,12 @@ namespace DevExpress.XtraBars
 			}
 		}
 
-		// Alt+F4 still goes on to close the window after its item has run.
 		internal bool ProcessShortcut(Keys keys)
 		{
 			var item = Items.FirstOrDefault(i => i.ItemShortcut != null && i.ItemShortcut.Key == keys && i.Enabled);
 			if (item == null) return false;
 			item.PerformClick();
-			return keys != (Keys.Alt | Keys.F4);
+			return true;
 		}
 
 		internal static void AddLinks(ToolStripItemCollection target, IEnumerable<LinkPersistInfo> links, bool inMenu)
