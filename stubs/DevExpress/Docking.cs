@@ -12,12 +12,9 @@ namespace DevExpress.XtraBars.Docking
 {
 	public enum DockingStyle
 	{
-		Float,
-		Top,
-		Bottom,
-		Left,
+		Fill,
 		Right,
-		Fill
+		Bottom
 	}
 
 	public enum DockVisibility
@@ -90,8 +87,7 @@ namespace DevExpress.XtraBars.Docking
 			{
 				dock = value;
 				// Fill panels are placed by their container.
-				base.Dock = value == DockingStyle.Right ? DockStyle.Right : value == DockingStyle.Left ? DockStyle.Left
-					: value == DockingStyle.Top ? DockStyle.Top : value == DockingStyle.Bottom ? DockStyle.Bottom : DockStyle.None;
+				base.Dock = value == DockingStyle.Right ? DockStyle.Right : value == DockingStyle.Bottom ? DockStyle.Bottom : DockStyle.None;
 			}
 		}
 

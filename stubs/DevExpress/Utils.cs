@@ -139,7 +139,6 @@ namespace DevExpress.XtraSplashScreen
 {
 	public enum ShowMode
 	{
-		Form,
 		Image
 	}
 

@@ -12,29 +12,23 @@ namespace DevExpress.XtraBars
 {
 	public enum BarDockStyle
 	{
-		None,
-		Left,
 		Top,
-		Right,
 		Bottom
 	}
 
 	public enum BarCanDockStyle
 	{
-		All,
 		Bottom
 	}
 
 	public enum BarItemPaintStyle
 	{
 		Standard,
-		Caption,
 		CaptionGlyph
 	}
 
 	public enum BarItemLinkAlignment
 	{
-		Default,
 		Left,
 		Right
 	}
@@ -42,7 +36,6 @@ namespace DevExpress.XtraBars
 	public enum BarStaticItemSize
 	{
 		None,
-		Content,
 		Spring
 	}
 

@@ -57,10 +57,6 @@ namespace DevExpress.XtraEditors
 	{
 		bool isChecked;
 
-		public CheckButton()
-		{
-		}
-
 		public CheckButton(bool check)
 		{
 			SetLook(isChecked = check);
@@ -400,7 +396,6 @@ namespace DevExpress.XtraEditors.Mask
 {
 	public enum AutoCompleteType
 	{
-		Default,
 		None
 	}
 

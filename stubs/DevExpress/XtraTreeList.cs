@@ -23,9 +23,7 @@ namespace DevExpress.XtraTreeList
 
 	public enum LineStyle
 	{
-		None,
-		Percent50,
-		Solid
+		Percent50
 	}
 
 	public class TreeListHitInfo
