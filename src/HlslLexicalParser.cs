@@ -375,7 +375,7 @@ namespace CaltaZa
                     case '>':
                         switch (reader.Peek())
                         {
-                            case '<':
+                            case '>':
                                 reader.Read();
                                 if (reader.Peek() == '=')
                                 {
@@ -1167,11 +1167,9 @@ namespace CaltaZa
                                         {
                                             outb = true;
                                         }
-                                        // Only a bool false result deactivates the block. A
-                                        // numeric result such as the one from "#if 0" is an int,
-                                        // not a bool, so its block stays active. A condition that
-                                        // fails to parse becomes 0 the same way.
-                                        if ((ob is bool && (bool)ob == false) && outb)
+                                        // A bool false or an int 0 result deactivates the block;
+                                        // a condition that fails to parse stays active.
+                                        if ((ob is bool && (bool)ob == false || ob is int && (int)ob == 0 && !exp.HasErrors()) && outb)
                                         {
                                             // Skips the inactive block, counting nested
                                             // #if/#ifdef/#ifndef on a stack. Only an #else, #elif

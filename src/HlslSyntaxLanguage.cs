@@ -1759,7 +1759,7 @@ namespace CaltaZa
                 Stack<bool> st = new Stack<bool>();
                 int pos = tokenStream.Position;
                 token = tokenStream.ReadReverse();
-                while (tokenStream.Position > 0 && st.Count == 0)
+                while (tokenStream.Position > 0)
                 {
                     if (token.ID == HlslTokenID.CloseBraceDelimiter)
                     {
@@ -1776,6 +1776,7 @@ namespace CaltaZa
                                 tokenAction = OutliningNodeAction.End;
                                 return;
                             }
+                            break;
                         }
                         else
                         {

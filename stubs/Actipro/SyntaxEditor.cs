@@ -837,7 +837,10 @@ namespace ActiproSoftware.SyntaxEditor
 
 		#region Drawing
 
-		/// <summary>Measures the font; a proportional font is drawn with the generic monospace family so columns line up.</summary>
+		/// <summary>
+		/// Measures the font. Columns need equal advances and no ligatures, so a font failing that
+		/// is drawn with the system's monospace family instead.
+		/// </summary>
 		private void EnsureMetrics()
 		{
 			if (metricsFont == Font)
@@ -852,12 +855,29 @@ namespace ActiproSoftware.SyntaxEditor
 			using (Bitmap bitmap = new Bitmap(1, 1))
 			using (Graphics g = Graphics.FromImage(bitmap))
 			{
-				float narrow = g.MeasureString("iiiiiiiiii", Font, PointF.Empty, StringFormat.GenericTypographic).Width;
-				float wide = g.MeasureString("MMMMMMMMMM", Font, PointF.Empty, StringFormat.GenericTypographic).Width;
-				drawFont = Math.Abs(wide - narrow) < 1 ? Font : new Font(FontFamily.GenericMonospace, Font.Size, Font.Style);
+				drawFont = Font;
+				foreach (string family in new[] { "monospace", FontFamily.GenericMonospace.Name })
+				{
+					if (IsMonospace(g, drawFont))
+					{
+						break;
+					}
+					if (drawFont != Font)
+					{
+						drawFont.Dispose();
+					}
+					drawFont = new Font(family, Font.Size, Font.Style);
+				}
 				cellWidth = g.MeasureString("MMMMMMMMMM", drawFont, PointF.Empty, StringFormat.GenericTypographic).Width / 10;
 				lineHeight = Math.Max(1, drawFont.Height);
 			}
+		}
+
+		private static bool IsMonospace(Graphics g, Font font)
+		{
+			float wide = g.MeasureString("MMMMMMMMMM", font, PointF.Empty, StringFormat.GenericTypographic).Width;
+			return Math.Abs(g.MeasureString("iiiiiiiiii", font, PointF.Empty, StringFormat.GenericTypographic).Width - wide) < 1 &&
+				Math.Abs(g.MeasureString("ffiflffifl", font, PointF.Empty, StringFormat.GenericTypographic).Width - wide) < 1;
 		}
 
 		private static bool IsWide(char c)
