@@ -81,7 +81,8 @@ namespace CaltaZa.hlsl
 				{
 					if (!Skipped(t.ID))
 					{
-						toks.Add(new Tok { Id = t.ID, S = t.StartOffset, E = t.EndOffset, Text = parser.TextBufferReader.GetSubstring(t.StartOffset, t.Length).Trim() });
+						string text = parser.TextBufferReader.GetSubstring(t.StartOffset, t.Length).Trim();
+						toks.Add(new Tok { Id = t.ID, S = t.StartOffset, E = t.StartOffset + text.Length, Text = text });
 					}
 					docEnd = t.EndOffset;
 					t = parser.NextToken();
@@ -773,6 +774,11 @@ namespace CaltaZa.hlsl
 			int depth = 0;
 			for (int start = p; Id != HlslTokenID.SemiColon && Id != HlslTokenID.DocumentEnd; p++)
 			{
+				// "type name" cannot continue an expression: a ';' is missing before a declaration.
+				if (depth == 0 && IsTypeKeyword(Id) && IsName(Peek(1)))
+				{
+					return;
+				}
 				switch (Id)
 				{
 					case HlslTokenID.OpenParenthesis:
@@ -851,9 +857,8 @@ namespace CaltaZa.hlsl
 			{
 				return;
 			}
-			Tok prev = T(p - 1);
 			int q = p - 1;
-			if (prev.Id == HlslTokenID.CloseBracket)
+			while (T(q).Id == HlslTokenID.CloseBracket)
 			{
 				for (int depth = 0; q >= 0; q--)
 				{
