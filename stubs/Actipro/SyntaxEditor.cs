@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using ActiproSoftware.Drawing;
 
@@ -684,6 +685,25 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 			base.OnLostFocus(e);
 			Invalidate();
+		}
+
+		/// <summary>
+		/// Windows keeps a form's active control while the focus is in another form (the main
+		/// window's find box, a menu); Mono clears it, which would leave the form's commands without
+		/// their editor, so the editor puts itself back once the focus has moved.
+		/// </summary>
+		protected override void OnLeave(EventArgs e)
+		{
+			base.OnLeave(e);
+			BeginInvoke((Action)(() =>
+			{
+				ContainerControl container = GetContainerControl() as ContainerControl;
+				FieldInfo active = typeof(ContainerControl).GetField("active_control", BindingFlags.NonPublic | BindingFlags.Instance);
+				if (!IsDisposed && Visible && container != null && container.ActiveControl == null && !container.ContainsFocus && active != null)
+				{
+					active.SetValue(container, this);
+				}
+			}));
 		}
 
 		private void Redraw()

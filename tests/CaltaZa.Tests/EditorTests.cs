@@ -266,6 +266,23 @@ public class EditorTests
 	}
 
 	[Fact]
+	public void The_main_window_find_box_still_searches_the_editor_that_had_the_focus()
+	{
+		using (var main = new Form { IsMdiContainer = true })
+		using (var box = new TextBox())
+		{
+			main.Controls.Add(box);
+			main.Show();
+			var form = Open(new FxEffectForm(null) { MdiParent = main });
+			Type(Hlsl(form), "ab ab");
+			box.Focus();
+			Application.DoEvents();
+			form.Search("ab", false, false);
+			Assert.Equal(2, Hlsl(form).findIndicatorLayer.Count);
+		}
+	}
+
+	[Fact]
 	public void Comment_out_and_uncomment_the_selected_lines_as_one_undo_step_each()
 	{
 		using (var form = Open(new FxEffectForm(null)))
