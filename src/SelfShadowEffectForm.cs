@@ -164,8 +164,8 @@ namespace CaltaZa
         /// </summary>
         protected override void LoadCore(EffectScript.EffectText effecttext)
         {
-            this.SetElement(this.HlslEditor, 1, effecttext.Declare, false);
-            this.SetElement(this.HlslEditor, 3, effecttext.Code, false);
+            this.SetElement(this.HlslEditor, 1, effecttext.Declare, true);
+            this.SetElement(this.HlslEditor, 3, effecttext.Code, true);
             this.SetElement(this.commandEditor, 5, effecttext.CommandInitialize, true);
             this.SetElement(this.commandEditor, 3, effecttext.RenderCommands, true);
             this.SetElement(this.commandEditor, 1, effecttext.CommandDeclare, true);

@@ -78,7 +78,7 @@ namespace CaltaZa
         /// </summary>
         protected override void LoadCore(EffectText effecttext)
         {
-            this.SetElement(this.HlslEditor, 1, effecttext.Code, false);
+            this.SetElement(this.HlslEditor, 1, effecttext.Code, true);
         }
         
         /// <summary>
