@@ -67,6 +67,7 @@ namespace CaltaZa
         {
             // This runs on a pool thread, not the UI thread, so ReceivedMessage handlers must
             // marshal to the UI themselves.
+            // A pipe disposed here or closed by the host (a reset, or 0 bytes read) ends the loop.
             int count;
             try
             {
@@ -76,7 +77,10 @@ namespace CaltaZa
             {
                 return;
             }
-            // The host closing its end reads 0 bytes, which ends the loop.
+            catch(System.IO.IOException)
+            {
+                return;
+            }
             if (count == 0)
             {
                 return;

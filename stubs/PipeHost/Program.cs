@@ -1,5 +1,6 @@
 // Stands in for the host program's end of the "CaltaZaPipe" named pipe that CaltaZa -pipe connects to.
 using System;
+using System.IO;
 using System.IO.Pipes;
 using System.Text;
 using System.Threading;
@@ -18,15 +19,22 @@ namespace PipeHost
 			{
 				Console.WriteLine("waiting for the editor");
 				pipe.WaitForConnection();
-				foreach (string request in args)
+				try
 				{
-					// The editor connects before its window exists and can only take a request
-					// once it is shown; the pause also keeps requests apart on the byte stream.
-					Thread.Sleep(3000);
-					byte[] data = Encoding.Unicode.GetBytes(request);
-					pipe.Write(data, 0, data.Length);
-					pipe.Flush();
-					Console.WriteLine("sent " + request);
+					foreach (string request in args)
+					{
+						// The editor connects before its window exists and can only take a request
+						// once it is shown; the pause also keeps requests apart on the byte stream.
+						Thread.Sleep(3000);
+						byte[] data = Encoding.Unicode.GetBytes(request);
+						pipe.Write(data, 0, data.Length);
+						pipe.Flush();
+						Console.WriteLine("sent " + request);
+					}
+				}
+				catch (IOException)
+				{
+					Console.WriteLine("the editor closed the pipe");
 				}
 				Thread.Sleep(1000);
 			}
