@@ -490,6 +490,14 @@ namespace ActiproSoftware.SyntaxEditor
 				group.Add(mod);
 				return;
 			}
+			// Characters typed one after another on a line undo together.
+			List<DocumentModification> last = undoSteps.Count > 0 ? undoSteps[undoSteps.Count - 1] : null;
+			if (last != null && last.Count == 1 && Typed(last[0]) && Typed(mod) && last[0].InsertionEndOffset == mod.StartOffset)
+			{
+				last[0] = new DocumentModification(mod.Type, last[0].StartOffset, "", last[0].InsertedText + mod.InsertedText,
+					last[0].StartLineIndex, last[0].StartLineIndex);
+				return;
+			}
 			undoSteps.Add(new List<DocumentModification> { mod });
 			document.RaiseUndoRedoStateChanged();
 		}
@@ -499,6 +507,11 @@ namespace ActiproSoftware.SyntaxEditor
 			undoSteps.Clear();
 			redoSteps.Clear();
 			document.RaiseUndoRedoStateChanged();
+		}
+
+		private static bool Typed(DocumentModification mod)
+		{
+			return mod.Type == DocumentModificationType.UserTyping && mod.DeletedText.Length == 0 && mod.InsertedText.IndexOf('\n') < 0;
 		}
 
 		private static List<DocumentModification> Pop(List<List<DocumentModification>> steps)

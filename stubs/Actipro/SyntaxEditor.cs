@@ -169,7 +169,7 @@ namespace ActiproSoftware.SyntaxEditor
 			}
 		}
 
-		protected virtual void OnIntelliPromptTipImageRequested(IntelliPromptTipImageRequestedEventArgs e)
+		protected internal virtual void OnIntelliPromptTipImageRequested(IntelliPromptTipImageRequestedEventArgs e)
 		{
 			if (IntelliPromptTipImageRequested != null)
 			{

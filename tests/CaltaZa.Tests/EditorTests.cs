@@ -201,7 +201,10 @@ public class EditorTests
 			Assert.True(form.CanUndo);
 			form.Undo();
 			Assert.Equal("ab", hlsl.Document.Text);
+			form.Undo();
+			Assert.False(form.CanUndo);
 			Assert.True(form.CanRedo);
+			form.Redo();
 			form.Redo();
 			Assert.Equal("ab\n", hlsl.Document.Text);
 			Assert.True(raised > 0);
