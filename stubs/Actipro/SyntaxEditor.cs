@@ -91,7 +91,7 @@ namespace ActiproSoftware.SyntaxEditor
 				{
 					document.Editors.Remove(this);
 				}
-				document = value ?? new Document();
+				document = value;
 				document.Editors.Add(this);
 				OnDocumentLoaded();
 			}
@@ -102,7 +102,7 @@ namespace ActiproSoftware.SyntaxEditor
 			get { return renderer; }
 			set
 			{
-				renderer = value ?? new VisualStudio2005SyntaxEditorRenderer();
+				renderer = value;
 				Redraw();
 			}
 		}
@@ -277,7 +277,7 @@ namespace ActiproSoftware.SyntaxEditor
 		/// <summary>Replaces the selection with text and leaves the caret after it; false if nothing changed.</summary>
 		internal bool ReplaceSelection(string text, DocumentModificationType type)
 		{
-			int start = Math.Min(anchor, caret), end = Math.Max(anchor, caret);
+			int start = Math.Min(anchor, caret), end = Math.Max(anchor, caret), oldAnchor = anchor, oldCaret = caret;
 			anchor = start;
 			caret = end;
 			int version = document.Version;
@@ -285,9 +285,14 @@ namespace ActiproSoftware.SyntaxEditor
 			{
 				SetSelection(start + Document.Normalize(text).Length, start + Document.Normalize(text).Length, true);
 			}
-			else
+			else if (document.Version != version)
 			{
 				SetSelection(caret, caret, true);
+			}
+			else
+			{
+				anchor = oldAnchor;
+				caret = oldCaret;
 			}
 			return document.Version != version;
 		}
@@ -379,7 +384,7 @@ namespace ActiproSoftware.SyntaxEditor
 				if (link.Enabled)
 				{
 					link.Command(this);
-					e.Handled = true;
+					e.Handled = e.SuppressKeyPress = true;
 				}
 				return;
 			}
@@ -625,9 +630,9 @@ namespace ActiproSoftware.SyntaxEditor
 				{
 					region.Collapsed = false;
 					collapsedStarts.Remove(region.StartOffset);
+					RebuildDisplayLines();
 				}
 			}
-			RebuildDisplayLines();
 			if (ClientSize.Height >= LineHeight)
 			{
 				int index = DisplayIndexOf(line);
