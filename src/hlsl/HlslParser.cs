@@ -254,19 +254,36 @@ namespace CaltaZa.hlsl
 			return stat;
 		}
 
-		/// <summary>A VariantItem on a struct name, looked up innermost scope first.</summary>
+		/// <summary>The variable a name means at this point, innermost scope first.</summary>
+		private static Identifier Variable(Statement owner, string name)
+		{
+			Identifier id = null;
+			for (int k = owner.DeclaresList.Declares.Count - 1; k >= 0 && id == null; k--)
+			{
+				owner.DeclaresList.Declares[k].TryGetIdentifierName(name, out id);
+			}
+			return id;
+		}
+
+		private static StructDeclare StructType(Statement owner, string name)
+		{
+			StructDeclare sd = null;
+			for (int k = owner.DeclaresList.Declares.Count - 1; k >= 0 && sd == null; k--)
+			{
+				owner.DeclaresList.Declares[k].TryGetTypeName(name, out sd);
+			}
+			return sd;
+		}
+
+		/// <summary>A VariantItem on a struct name.</summary>
 		private bool StructRef(Statement owner, Tok t)
 		{
-			StructDeclare sd;
-			for (int k = owner.DeclaresList.Declares.Count - 1; k >= 0; k--)
+			StructDeclare sd = StructType(owner, t.Text);
+			if (sd != null)
 			{
-				if (owner.DeclaresList.Declares[k].TryGetTypeName(t.Text, out sd))
-				{
-					owner.ItemList.Add(new VariantItem(t.Text, sd, new TextRange(t.S, t.E)));
-					return true;
-				}
+				owner.ItemList.Add(new VariantItem(t.Text, sd, new TextRange(t.S, t.E)));
 			}
-			return false;
+			return sd != null;
 		}
 
 		/// <summary>The SimpleName of a declared type, tokens ts up to te.</summary>
@@ -835,16 +852,12 @@ namespace CaltaZa.hlsl
 				calls.Add(new KeyValuePair<ArrayList, VariantItem>(owner.ItemList, call));
 				return;
 			}
-			Identifier id;
-			for (int k = owner.DeclaresList.Declares.Count - 1; k >= 0; k--)
+			Identifier id = Variable(owner, t.Text);
+			if (id != null)
 			{
-				if (owner.DeclaresList.Declares[k].TryGetIdentifierName(t.Text, out id))
-				{
-					owner.ItemList.Add(new VariantItem(t.Text, id, range));
-					return;
-				}
+				owner.ItemList.Add(new VariantItem(t.Text, id, range));
 			}
-			if (StructRef(owner, t) && members)
+			else if (StructRef(owner, t) && members)
 			{
 				owner.ChildNodes.Add(new SimpleName(t.Text, range));
 			}
@@ -881,6 +894,20 @@ namespace CaltaZa.hlsl
 				end = Peek(2) == HlslTokenID.OpenParenthesis ? T(p + 2).E + 1 : next.E + 1;
 			}
 			AddNode(owner, Statement.NodeContextID, new Member(recv), Cur.S, Math.Min(end, docEnd));
+			// A struct member's use refers to its declaration in the struct.
+			Identifier id = Variable(owner, recv);
+			StructDeclare sd = id == null ? null : StructType(owner, id.Type);
+			if (sd != null)
+			{
+				foreach (Identifier member in sd.Members)
+				{
+					if (member.Name == next.Text)
+					{
+						owner.ItemList.Add(new VariantItem(next.Text, member, new TextRange(next.S, next.E)));
+						break;
+					}
+				}
+			}
 		}
 		#endregion
 

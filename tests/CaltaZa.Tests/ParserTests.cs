@@ -69,6 +69,7 @@ public class ParserTests
 		Assert.Equal(new[] { "float4 pos" }, sd.Members.Cast<Identifier>().Select(m => m.DisplayText));
 		Assert.Same(sd, Target(cu, "S", 0));
 		Assert.Same(sd, Target(cu, "S", 1));
+		Assert.Same(sd.Members[0], Target(cu, "pos", 1));
 		var f = (Function)cu.Functions[0];
 		int dot = text.IndexOf('.');
 		var member = (Member)cu.FindNodeRecursive(dot);
