@@ -963,10 +963,10 @@ namespace CaltaZa
 
             CompilationUnit cu = editor.Document.SemanticParseData as CompilationUnit;
             List<VariantItem> list = new List<VariantItem>();
-            // A top-level declaration can be used anywhere, so the unit itself and every function
-            // body are searched. A declaration inside a statement is searched only in that
-            // statement and its nested statements.
-            if (node.ParentNode == null || node.ParentNode == cu)
+            // A top-level declaration or a struct member can be used anywhere, so the unit itself
+            // and every function body are searched. A declaration inside a statement is searched
+            // only in that statement and its nested statements.
+            if (node.ParentNode == null || node.ParentNode == cu || node.ParentNode is StructDeclare)
             {
                 FindAllReference(cu, node, list);
                 foreach (Function func in cu.Functions)

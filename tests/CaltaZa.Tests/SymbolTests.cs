@@ -226,4 +226,19 @@ public class SymbolTests
 			Assert.Equal("float k (2 references)", refs[0].Text);
 		}
 	}
+
+	[Fact]
+	public void References_of_a_struct_member_include_its_uses_in_functions()
+	{
+		using (var main = new MainForm())
+		{
+			main.Show();
+			LineReadOnlySyntaxEditor hlsl;
+			int at;
+			var form = Open(main, out hlsl, out at);
+			form.SetSelection(Of(at, "Tex"), Of(at, "Tex"));
+			var refs = form.FindAllReferences();
+			Assert.Contains(Of(at, "Tex"), refs.Skip(1).Select(r => r.StartOffset));
+		}
+	}
 }
