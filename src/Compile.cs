@@ -69,7 +69,7 @@ namespace CaltaZa
 			messages = new List<ErrorMessage>();
 			try
 			{
-				string dir = Path.GetDirectoryName(typeof(Compile).Assembly.Location);
+				string dir = AppDomain.CurrentDomain.BaseDirectory;
 				var parameters = new CompilerParameters(new string[] { "mscorlib.dll", "System.dll",
 					Path.Combine(dir, "EffectScript.dll"), Path.Combine(dir, "SharpDX.dll"), Path.Combine(dir, "SharpDX.Mathematics.dll") });
 				parameters.GenerateInMemory = true;
