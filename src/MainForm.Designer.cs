@@ -382,6 +382,7 @@ namespace CaltaZa
 			this.cutButtonItem.CategoryGuid = new System.Guid("7667fe09-1abf-4e6f-b11d-576f4e859cef");
 			this.cutButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("cutButtonItem.Glyph")));
 			this.cutButtonItem.Id = 24;
+			this.cutButtonItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X));
 			this.cutButtonItem.Name = "cutButtonItem";
 			this.cutButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.cutButtonItem_ItemClick);
 			// 
@@ -391,6 +392,7 @@ namespace CaltaZa
 			this.copyButtonItem.CategoryGuid = new System.Guid("7667fe09-1abf-4e6f-b11d-576f4e859cef");
 			this.copyButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("copyButtonItem.Glyph")));
 			this.copyButtonItem.Id = 23;
+			this.copyButtonItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C));
 			this.copyButtonItem.Name = "copyButtonItem";
 			this.copyButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.copyButtonItem_ItemClick);
 			// 
@@ -400,6 +402,7 @@ namespace CaltaZa
 			this.pasteButtonItem.CategoryGuid = new System.Guid("7667fe09-1abf-4e6f-b11d-576f4e859cef");
 			this.pasteButtonItem.Glyph = ((System.Drawing.Image)(resources.GetObject("pasteButtonItem.Glyph")));
 			this.pasteButtonItem.Id = 25;
+			this.pasteButtonItem.ItemShortcut = new DevExpress.XtraBars.BarShortcut((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.V));
 			this.pasteButtonItem.Name = "pasteButtonItem";
 			this.pasteButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.pasteButtonItem_ItemClick);
 			// 

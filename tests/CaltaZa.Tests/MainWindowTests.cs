@@ -104,6 +104,25 @@ public class MainWindowTests
 	}
 
 	[Fact]
+	public void ClipboardKeysInAnEditorCutCopyAndPasteThroughTheMainWindow()
+	{
+		using (var form = new MainForm())
+		{
+			form.Show();
+			var tab = Add(form, new FxEffectForm(null), "A");
+			var editor = Field<ActiproSoftware.SyntaxEditor.SyntaxEditor>(tab, "HlslEditor");
+			editor.Document.Text = "ab";
+			tab.SelectAll();
+			var key = typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.NonPublic | BindingFlags.Instance);
+			foreach (Keys k in new[] { Keys.C, Keys.X, Keys.V, Keys.V })
+			{
+				key.Invoke(editor, new object[] { new Message(), Keys.Control | k });
+			}
+			Assert.Equal("abab", editor.Document.Text);
+		}
+	}
+
+	[Fact]
 	public void TabsFollowTheActiveChildAndCloseThroughTheForm()
 	{
 		using (var form = new MainForm())
