@@ -1517,14 +1517,14 @@ namespace CaltaZa
 
         /// <summary>
         /// Reads a call's argument list that starts at index start. It returns the index of the
-        /// closing ')', or the last index reached when there is no ')'. When no '(' follows, it
-        /// returns start-1, so the caller re-reads from start.
+        /// closing ')', or the last index reached when there is no ')'. When no '(' follows, or
+        /// nothing follows it, it returns start-1, so the caller re-reads from start.
         /// </summary>
         protected int GetArguments(List<PPTokenData> pptokenlist, int start, out string[] args)
         {
             args = new string[0];
             int lp = start - 1;
-            if (pptokenlist.Count > lp + 1 && pptokenlist[lp + 1].item.ToString() == "(")
+            if (pptokenlist.Count > lp + 2 && pptokenlist[lp + 1].item.ToString() == "(")
             {
                 lp += 2;
                 string str = pptokenlist[lp].item.ToString();

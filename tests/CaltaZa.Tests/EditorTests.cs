@@ -347,6 +347,17 @@ public class EditorTests
 	}
 
 	[Fact]
+	public void A_macro_call_typed_up_to_its_open_parenthesis_lexes()
+	{
+		using (var form = Open(new FxEffectForm(null)))
+		{
+			var hlsl = Hlsl(form);
+			Type(hlsl, "#define M(a) a\n#if M(");
+			Assert.Equal("#if M(", Line(hlsl, hlsl.Caret.Offset));
+		}
+	}
+
+	[Fact]
 	public void A_function_body_with_inner_blocks_folds_from_the_margin()
 	{
 		using (var form = Open(new FxEffectForm(null)))
