@@ -1028,11 +1028,11 @@ namespace CaltaZa
             {
                 s = keyword;
             }
-            else if (s.Length == keyword.Length - 2)
+            else if (s.Length == keyword.Length - 1)
             {
                 s = "vector";
             }
-            else if (s.Length == keyword.Length - 4 && keyword[s.Length + 1] == 'x')
+            else if (s.Length == keyword.Length - 3 && keyword[s.Length + 1] == 'x')
             {
                 s = "matrix";
             }
@@ -1130,21 +1130,21 @@ namespace CaltaZa
                         }
                         else
                         {
-                            // Uses the length of the letter prefix to classify the type. "float4"
-                            // has 5 letters of 6, so the first branch gives an empty list.
-                            // "float12" has 5 of 7 and uses memberDic['1']. "float4x4" has 5 of 8
-                            // with 'x' after, giving the matrix members.
+                            // Uses the length of the letter prefix to classify the type. "float"
+                            // is all letters and gives an empty list. "float4" has 5 letters of 6
+                            // and uses memberDic['4']. "float4x4" has 5 of 8 with 'x' after,
+                            // giving the matrix members.
                             int i = 0;
                             while (i < type.Length && Char.IsLetter(type[i])) i++;
-                            if (i == type.Length - 1)
+                            if (i == type.Length)
                             {
                                 menber = new IntelliPromptMemberListItem[] { };
                             }
-                            else if (i == type.Length - 2 && memberDic.ContainsKey(type[i]))
+                            else if (i == type.Length - 1 && memberDic.ContainsKey(type[i]))
                             {
                                 menber = memberDic[type[i]];
                             }
-                            else if (i == type.Length - 4 && type[i + 1] == 'x')
+                            else if (i == type.Length - 3 && type[i + 1] == 'x')
                             {
                                 menber = memberDic['m'];
                             }
@@ -1501,18 +1501,18 @@ namespace CaltaZa
                             {
                                 int i = 0;
                                 while (i < typestr.Length && Char.IsLetter(typestr[i])) i++;
-                                // "float4" has 5 letters of 6, which gives memberDic['1'].
-                                // "float12" has 5 of 7 and uses memberDic['2']. "float4x4" gives
-                                // the matrix members. Anything else gives an empty list.
-                                if (i == typestr.Length - 1)
+                                // "float" gives memberDic['1']. "float4" has 5 letters of 6 and
+                                // uses memberDic['4']. "float4x4" gives the matrix members.
+                                // Anything else gives an empty list.
+                                if (i == typestr.Length)
                                 {
                                     menber = memberDic['1'];
                                 }
-                                else if (i == typestr.Length - 2 && memberDic.ContainsKey(typestr[i]))
+                                else if (i == typestr.Length - 1 && memberDic.ContainsKey(typestr[i]))
                                 {
                                     menber = memberDic[typestr[i]];
                                 }
-                                else if (i == typestr.Length - 4 && typestr[i + 1] == 'x')
+                                else if (i == typestr.Length - 3 && typestr[i + 1] == 'x')
                                 {
                                     menber = memberDic['m'];
                                 }
@@ -2253,9 +2253,9 @@ namespace CaltaZa
                 Identifier pinfo = ((Identifier)item.Tag);
                 item.Description = GetQuickInfoForFunctionParameter(syntaxEditor, pinfo, false);
             }
-            else if (item.ImageIndex == 51)
+            else if (item.ImageIndex == 1 || item.ImageIndex == 6)
             {
-                item.Description = GetQuickInfoForKeyword(syntaxEditor, "", "", item.Text);
+                item.Description = GetQuickInfoForKeyword(syntaxEditor, "", item.Text, "");
             }
         }
 

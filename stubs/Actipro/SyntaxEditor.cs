@@ -27,6 +27,7 @@ namespace ActiproSoftware.SyntaxEditor
 		private float cellWidth = 8;
 		private int lineHeight = 16;
 		private readonly Dictionary<Color, SolidBrush> brushes = new Dictionary<Color, SolidBrush>();
+		private readonly Timer hoverTimer = new Timer { Interval = SystemInformation.MouseHoverTime };
 
 		public SyntaxEditor()
 		{
@@ -44,6 +45,7 @@ namespace ActiproSoftware.SyntaxEditor
 				}
 			};
 			Controls.Add(scrollBar);
+			hoverTimer.Tick += (o, e) => Hover(PointToClient(MousePosition));
 			CommandLinks = new CommandLinkCollection();
 			CommandLinks.Add(Keys.Control | Keys.C, ed => ed.SelectedView.CopyToClipboard());
 			CommandLinks.Add(Keys.Control | Keys.X, ed => ed.SelectedView.CutToClipboard());
@@ -187,6 +189,7 @@ namespace ActiproSoftware.SyntaxEditor
 		internal void OnDocumentModified(DocumentModificationEventArgs e)
 		{
 			DocumentModification mod = e.Modification;
+			IntelliPrompt.OnDocumentModified(mod);
 			List<int> starts = new List<int>(collapsedStarts);
 			collapsedStarts.Clear();
 			foreach (int start in starts)
@@ -434,7 +437,7 @@ namespace ActiproSoftware.SyntaxEditor
 					TypeText("\t", Keys.Tab, '\t');
 					break;
 				case Keys.Apps:
-					RequestContextMenu(CaretPoint());
+					RequestContextMenu(CaretPoint(caret));
 					break;
 				default:
 					return;
@@ -521,8 +524,14 @@ namespace ActiproSoftware.SyntaxEditor
 			}
 			else if (OffsetAt(e.Location) != hoverOffset)
 			{
+				int index = document.TokenIndexAt(OffsetAt(e.Location));
+				if (index < 0 || document.Tokens[index].StartOffset != IntelliPrompt.QuickInfo.Offset)
+				{
+					IntelliPrompt.QuickInfo.Hide();
+				}
 				hoverOffset = -1;
-				ResetMouseEventArgs();
+				hoverTimer.Stop();
+				hoverTimer.Start();
 			}
 		}
 
@@ -557,11 +566,13 @@ namespace ActiproSoftware.SyntaxEditor
 			SetFirstLine(firstLine - e.Delta / 120 * 3);
 		}
 
-		/// <summary>Lets the language put a tip on the token under the mouse.</summary>
-		protected override void OnMouseHover(EventArgs e)
+		/// <summary>
+		/// Lets the language put a tip on the token under the mouse once the mouse rests there
+		/// (a timer of its own: Mono raises MouseHover only once per entry).
+		/// </summary>
+		private void Hover(Point p)
 		{
-			base.OnMouseHover(e);
-			Point p = PointToClient(MousePosition);
+			hoverTimer.Stop();
 			if (document.Language == null || p.X < MarginWidth)
 			{
 				return;
@@ -575,6 +586,13 @@ namespace ActiproSoftware.SyntaxEditor
 			{
 				IntelliPrompt.QuickInfo.Show(token != null ? token.StartOffset : hoverOffset, args.ToolTipText);
 			}
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			hoverTimer.Stop();
+			IntelliPrompt.QuickInfo.Hide();
 		}
 
 		private void RequestContextMenu(Point location)
@@ -690,6 +708,13 @@ namespace ActiproSoftware.SyntaxEditor
 		{
 			base.OnLostFocus(e);
 			Invalidate();
+			BeginInvoke((Action)(() =>
+			{
+				if (!IsDisposed && !Focused && !IntelliPrompt.ContainsFocus)
+				{
+					IntelliPrompt.Hide();
+				}
+			}));
 		}
 
 		/// <summary>
@@ -957,9 +982,10 @@ namespace ActiproSoftware.SyntaxEditor
 			return OffsetAtColumn(displayLines[index], (p.X - MarginWidth - TextPadding) / cellWidth + firstColumn);
 		}
 
-		private Point CaretPoint()
+		/// <summary>Client point below the line of offset, at its column.</summary>
+		internal Point CaretPoint(int offset)
 		{
-			return new Point((int)ColumnX(ColumnAt(caret)), (DisplayIndexOf(document.LineIndexOf(caret)) - firstLine + 1) * LineHeight);
+			return new Point((int)ColumnX(ColumnAt(offset)), (DisplayIndexOf(document.LineIndexOf(offset)) - firstLine + 1) * LineHeight);
 		}
 
 		private SolidBrush Brush(Color color)
@@ -1119,6 +1145,8 @@ namespace ActiproSoftware.SyntaxEditor
 			{
 				document.Editors.Remove(this);
 				renderer.Dispose();
+				IntelliPrompt.Dispose();
+				hoverTimer.Dispose();
 				foreach (SolidBrush brush in brushes.Values)
 				{
 					brush.Dispose();
