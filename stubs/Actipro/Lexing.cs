@@ -360,27 +360,19 @@ namespace ActiproSoftware.SyntaxEditor
 		/// <summary>From an opening token forward to its partner, counting nesting.</summary>
 		public bool GoToNextMatchingToken(IToken token)
 		{
-			int depth = 0;
-			for (int i = index + 1; i < tokens.Count; i++)
-			{
-				if (tokens[i].ID == token.ID)
-				{
-					depth++;
-				}
-				else if (tokens[i].ID == token.MatchingTokenID && depth-- == 0)
-				{
-					MoveTo(i);
-					return true;
-				}
-			}
-			return false;
+			return GoToMatchingToken(token, 1);
 		}
 
 		/// <summary>From a closing token back to its partner, counting nesting.</summary>
 		public bool GoToPreviousMatchingToken(IToken token)
 		{
+			return GoToMatchingToken(token, -1);
+		}
+
+		private bool GoToMatchingToken(IToken token, int step)
+		{
 			int depth = 0;
-			for (int i = index - 1; i >= 0; i--)
+			for (int i = index + step; i >= 0 && i < tokens.Count; i += step)
 			{
 				if (tokens[i].ID == token.ID)
 				{
