@@ -552,13 +552,13 @@ namespace CaltaZa
                 int off;
                 if (searchUp)
                 {
-                    // FindNext starts one character past the selection so it does not find the
-                    // current match again.
-                    off = editor.SelectedView.Selection.StartOffset - 1;
+                    // FindNext starts at the far side of the selection so it does not find the
+                    // current match again, but finds one that touches it.
+                    off = editor.SelectedView.Selection.StartOffset;
                 }
                 else
                 {
-                    off = editor.SelectedView.Selection.EndOffset + 1;
+                    off = editor.SelectedView.Selection.EndOffset;
                 }
                 FindReplaceResultSet results = editor.Document.FindReplace.Find(opt, off);
                 if (results.Count > 0)
@@ -828,7 +828,7 @@ namespace CaltaZa
                     AstNode node;
                     string tokentext;
                     var list = FindAllReference(editor, offset, out node, out tokentext);
-                    if (list.Count > 0)
+                    if (list != null && list.Count > 0)
                     {
                         foreach (var refitem in list)
                         {
@@ -954,12 +954,15 @@ namespace CaltaZa
 
         /// <summary>
         /// Index 0 of the result is the declaration and the rest are uses. Callers such as Rename
-        /// depend on that order. A null node from GetAstNode is dereferenced here, so this method
-        /// expects the caret to be on a resolvable symbol.
+        /// depend on that order. Returns null when no symbol resolves at the offset.
         /// </summary>
         protected List<ReferenceData> FindAllReference(LineReadOnlySyntaxEditor editor, int offset, out AstNode node, out string tokentext)
         {
             node = GetAstNode(editor, offset, out tokentext);
+            if (node == null)
+            {
+                return null;
+            }
 
             CompilationUnit cu = editor.Document.SemanticParseData as CompilationUnit;
             List<VariantItem> list = new List<VariantItem>();

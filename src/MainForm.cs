@@ -79,11 +79,11 @@ namespace CaltaZa
 						PipeClient.Start(args[i], 1000);
 					}
 				}
-				// "-c" has effect only when "-f" names an existing file; arguments may come in any
-				// order because compilation waits until parsing is done.
+				// "-c" has effect only when "-f" names an existing file of a known effect type;
+				// arguments may come in any order because compilation waits until parsing is done.
 				if(!string.IsNullOrEmpty(filename)){
 					EditorForm form = OpenFile(filename);
-					if(compileFlag)
+					if(compileFlag && form != null)
 					{
 						CompileEffect(form);
 					}
@@ -105,7 +105,7 @@ namespace CaltaZa
 		void PipeMessageReceived(string message, bool compile)
 		{
 			EditorForm form = OpenFile(message);
-			if (compile)
+			if (compile && form != null)
 			{
 				CompileEffect(form);
 			}
@@ -1074,6 +1074,9 @@ namespace CaltaZa
 
 		private void MainForm_DragDrop(object sender, DragEventArgs e)
 		{
+			// The drag image begun on enter ends with the drop.
+			DragImage.ImageList_DragLeave((sender as Control).Handle);
+			DragImage.ImageList_EndDrag();
 			if (e.Data.GetDataPresent(DataFormats.FileDrop))
 			{
 				string[] files = (string[])e.Data.GetData(DataFormats.FileDrop, false);

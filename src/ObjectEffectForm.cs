@@ -282,9 +282,10 @@ public class Script
 
             //command
             StringBuilder cmdcode = new StringBuilder();
-            // Marker lines are dropped and not counted. This template has four property lines and
-            // blank separators, giving ranges (0,19), (19,20), (20,26), (26,27), (27,34), (34,36)
-            // and (36,38).
+            // Marker lines are dropped and not counted. Ranges hold one-based first and last lines
+            // (a first line of 0 means the document start). This template has four property lines
+            // and blank separators, giving ranges (0,19), (20,20), (21,26), (27,27), (28,34),
+            // (35,36) and (37,38).
             using (StringReader sr = new StringReader(codestr))
             {
                 int currentline = 0;

@@ -13,12 +13,12 @@ namespace CaltaZa
 		{
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			// The splash is shown before skins are set so it appears while the main form loads.
-			DevExpress.XtraSplashScreen.SplashScreenManager.ShowForm(typeof(SplashScreen));
 			// Form skins must be enabled before any skinned form is made for the skin to apply to
 			// its frame.
 			DevExpress.Skins.SkinManager.EnableFormSkins();
 			DevExpress.LookAndFeel.UserLookAndFeel.Default.SetSkinStyle("Visual Studio 2013 Light");
+			// The splash is shown while the main form loads.
+			DevExpress.XtraSplashScreen.SplashScreenManager.ShowForm(typeof(SplashScreen));
 			Application.Run(new MainForm());
 		}
 	}

@@ -182,9 +182,9 @@ public class Script
                 int currentline = 0;
                 int startline = 0;
                 // Markers add no line to the output, so currentline counts only kept lines. A
-                // section's End is therefore the index of the first line after it. For example,
+                // section's End is therefore the one-based number of its last line. For example,
                 // the first marker comes after 14 kept lines, giving range 0 as (0, 14) and range
-                // 1 as (14, 15).
+                // 1 as (15, 15).
                 while (sr.Peek() > -1)
                 {
                     string str = sr.ReadLine();
@@ -204,7 +204,7 @@ public class Script
             }
 
             // The disabled ranges are the declaration, Process body and Initialize body. Here
-            // these cover lines 14 to 15, 21 to 32 and 39 to 41.
+            // these cover lines 15, 22 to 32 and 40 to 41.
             defaultCommandRangeList[1].Enable = false;//CommandDeclare
             defaultCommandRangeList[3].Enable = false;//RenderCommands
             defaultCommandRangeList[5].Enable = false;//CommandInitialize

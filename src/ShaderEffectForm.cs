@@ -368,8 +368,8 @@ technique10 Tech01 < string MMDPass = ""object""; > {
 				while (sr.Peek() > -1) {
 					var line = sr.ReadLine();
 					if (line == "---") {
-						// End is the line number just past the segment. For two markers around a
-						// single line, head = 5 and index = 6 give the range 5..6.
+						// End is the one-based number of the segment's last line. For two markers
+						// around a single line, head = 5 and index = 5 give the range 5..5.
 						defaultRangeList.Add(new LineRange(head, index));
 						// The marker line is not written out, so the next segment starts at the
 						// next emitted line.
@@ -459,9 +459,9 @@ technique10 Tech01 < string MMDPass = ""object""; > {
 			// only after this step.
 			if (effecttext != null)
 				this.LoadEffectFile(effecttext);
-			defaultRangeList[11].SetOffset(HlslEditor);
+			HlslEditor.RangeList[11].SetOffset(HlslEditor);
 			// The caret starts at the Code section, the main place the user edits.
-			DefaultCarretOffset = defaultRangeList[11].StartOffset;
+			DefaultCarretOffset = HlslEditor.RangeList[11].StartOffset;
 		}
 		public override string EffectTypeDisplayName
 		{

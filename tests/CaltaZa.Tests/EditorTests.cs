@@ -249,6 +249,10 @@ public class EditorTests
 			form.Search("ab", false, false);
 			Assert.Equal(2, hlsl.findIndicatorLayer.Count);
 
+			// A match right at the caret is the next one.
+			form.SetSelection(0, 0);
+			form.FindNext("ab", true, false);
+			Assert.Equal(0, hlsl.SelectedView.Selection.StartOffset);
 			form.SetSelection(0, 0);
 			form.FindNext("ab", false, false);
 			Assert.Equal("ab", form.GetSelectedText());

@@ -80,6 +80,12 @@ public class HostTests
 				host.WaitForConnection();
 				Send(host, "-f;" + a);
 				Pump(() => OpenFiles(form).Count == 1);
+				// A file of no known effect type opens no tab, and so nothing is compiled; the
+				// requests after it still come.
+				string u = Path.Combine(dir, "u.eff");
+				File.WriteAllText(u, "<Effect/>\r\n<Type>Unknown</Type>\r\n");
+				Send(host, "-c;-f;" + u);
+				Pump(() => false, 500);
 				Send(host, "-c;-f;" + b);
 				Pump(() => OpenFiles(form).Count == 2);
 				Send(host, "-f;" + Path.Combine(dir, "missing.eff"));
@@ -156,6 +162,9 @@ public class HostTests
 			Assert.Equal(DragDropEffects.Copy, Drag(form, "OnDragEnter", a, c).Effect);
 			Drag(form, "OnDragDrop", a, c);
 			Assert.Equal(new[] { a, c }, OpenFiles(form));
+			// The drop ended the drag image, so the next drag can begin one.
+			Assert.True(DragImage.ImageList_BeginDrag(((ImageList)Field(form, "dragImageList")).Handle, 0, 0, 0));
+			DragImage.ImageList_EndDrag();
 		}
 	}
 

@@ -170,6 +170,11 @@ public class SymbolTests
 			Call(tree, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
 			Assert.Equal(Of(at, "g_scale", 2), hlsl.SelectedView.Selection.StartOffset);
 			Assert.Equal(Of(at, "g_scale", 2) + "g_scale".Length, hlsl.SelectedView.Selection.EndOffset);
+
+			// On blank space there is nothing to list, and the panel keeps the last list.
+			form.SetSelection(at + Code.IndexOf("\t{"), at + Code.IndexOf("\t{"));
+			Field<ToolStripMenuItem>(main, "findAllReferencesToolStripMenuItem").PerformClick();
+			Assert.Same(root, tree.Nodes.Cast<DevExpress.XtraTreeList.Nodes.TreeListNode>().Single());
 		}
 	}
 
@@ -207,6 +212,11 @@ public class SymbolTests
 				box.Close();
 			});
 			Assert.Equal(CaltaZa.Properties.Resources.CanNotRenameMessage, message);
+			Assert.Equal(before, hlsl.Document.Text);
+
+			// On blank space there is nothing to rename.
+			form.SetSelection(at + Code.IndexOf("\t{"), at + Code.IndexOf("\t{"));
+			form.Rename();
 			Assert.Equal(before, hlsl.Document.Text);
 		}
 	}
