@@ -1156,20 +1156,21 @@ namespace CaltaZa
                                             ob = 0;
                                         }
                                         bool outb;
-                                        // For an #elif, a stored flag keyed by this directive's
-                                        // offset decides whether a false condition starts a skip.
-                                        // Without a flag, the #elif acts like a fresh #if.
+                                        // For an #elif, a stored true flag keyed by this
+                                        // directive's offset means an earlier branch was taken, so
+                                        // its body is skipped whatever its condition. Without a
+                                        // flag, the #elif acts like a fresh #if.
                                         if (PPToken == (int)HlslTokenID.PP_ELIF && ppIfBool.ContainsKey(indexorg))
                                         {
                                             outb = ppIfBool[indexorg];
                                         }
                                         else
                                         {
-                                            outb = true;
+                                            outb = false;
                                         }
                                         // A bool false or an int 0 result deactivates the block;
                                         // a condition that fails to parse stays active.
-                                        if ((ob is bool && (bool)ob == false || ob is int && (int)ob == 0 && !exp.HasErrors()) && outb)
+                                        if ((ob is bool && (bool)ob == false || ob is int && (int)ob == 0 && !exp.HasErrors()) || outb)
                                         {
                                             // Skips the inactive block, counting nested
                                             // #if/#ifdef/#ifndef on a stack. Only an #else, #elif
@@ -1292,8 +1293,7 @@ namespace CaltaZa
                                 if (pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER)
                                 {
                                     // #ifdef/#ifndef look only at the first identifier. The branch
-                                    // logic below mirrors #if's, except that its nesting counter
-                                    // only sees "if".
+                                    // logic below mirrors #if's.
                                     string name = pptorkenlist[0].item.ToString();
                                     bool ifdef = false;
                                     if (name != null)
@@ -1310,6 +1310,8 @@ namespace CaltaZa
                                             switch (PreP)
                                             {
                                                 case "if":
+                                                case "ifdef":
+                                                case "ifndef":
                                                     ifList.Push("if");
                                                     break;
                                                 case "endif":
@@ -1358,6 +1360,8 @@ namespace CaltaZa
                                             switch (PreP)
                                             {
                                                 case "if":
+                                                case "ifdef":
+                                                case "ifndef":
                                                     ifList.Push("if");
                                                     break;
                                                 case "endif":
@@ -1405,6 +1409,8 @@ namespace CaltaZa
                                         switch (PreP)
                                         {
                                             case "if":
+                                            case "ifdef":
+                                            case "ifndef":
                                                 ifList.Push("if");
                                                 break;
                                             case "endif":
@@ -1831,7 +1837,7 @@ namespace CaltaZa
                     case "undef":
                         {
                             int index = reader.Offset;
-                            reader.Offset += str.Length;
+                            reader.Offset += str.Length + 2;
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
                             if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER && pptorkenlist[0].item.ToString() == name)
                             {
@@ -1878,6 +1884,7 @@ namespace CaltaZa
                                     }
                                 }
                                 catch (EvaluationException) { }
+                                reader.Offset = start;
                                 return "";
                             }
                             reader.Offset = index;

@@ -784,7 +784,7 @@ namespace CaltaZa
                 node = unit.FindNodeRecursive(offset) as AstNode;
             }
             // With no enclosing node, the unit itself is used. Both stay null when there is no
-            // parse data.
+            // parse data, and then only the built-in functions are looked up.
             if (node == null)
             {
                 node = unit;
@@ -795,6 +795,8 @@ namespace CaltaZa
                 switch (tokenID)
                 {
                     case HlslTokenID.Identifier:
+                        if (unit == null)
+                            break;
                         foreach (Function decl in unit.Functions)
                         {
                             // Only functions that start before the call count. node.ParentNode !=
@@ -856,7 +858,7 @@ namespace CaltaZa
                         break;
                 }
             }
-            else
+            else if (node != null)
             {
                 if (node is Statement)
                 {
@@ -2407,11 +2409,15 @@ namespace CaltaZa
                                 // sbuilder is static, so it is shared by every instance and reset
                                 // before each use.
                                 sbuilder.Clear();
+                                // The '{' line may be the document's first, with no line
+                                // break before it.
                                 while (stream.Token.ID != HlslTokenID.EndOfLineToken)
                                 {
-                                    stream.ReadTokenReverse();
+                                    if (stream.ReadTokenReverse() == null)
+                                        break;
                                 }
-                                stream.ReadToken();
+                                if (stream.Token.ID == HlslTokenID.EndOfLineToken)
+                                    stream.ReadToken();
 
                                 while (stream.Token.IsWhitespace)
                                 {

@@ -46,9 +46,13 @@ namespace CaltaZa
 		/// </summary>
 		public void SetOffset(SyntaxEditor editor)
 		{
-			// A range starting at line 0, or past the end of the document, is clamped to offset 0.
-			if (Start == 0 || Start > editor.Document.Lines.Count) {
+			// A range starting at line 0 starts at offset 0; one past the end of the document
+			// starts at its end.
+			if (Start == 0) {
 				StartOffset = 0;
+			}
+			else if (Start > editor.Document.Lines.Count) {
+				StartOffset = editor.Document.Length;
 			}
 			else{
 				StartOffset = editor.Document.PositionToOffset(new DocumentPosition(Start - 1, 0));

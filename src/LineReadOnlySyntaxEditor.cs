@@ -50,6 +50,7 @@ namespace CaltaZa
 			RoRenderer = new LineReadOnlyRenderer(RangeList, Color.White, Color.WhiteSmoke);
 			Renderer = RoRenderer;
 			FontChanged += new EventHandler(LineReadOnlySyntaxEditor_FontChanged);
+			LineReadOnlySyntaxEditor_FontChanged(this, EventArgs.Empty);
 			this.DocumentIndicatorAdded += new IndicatorEventHandler(LineReadOnlySyntaxEditor_DocumentIndicatorChanged);
 			this.DocumentIndicatorRemoved += new IndicatorEventHandler(LineReadOnlySyntaxEditor_DocumentIndicatorChanged);
 			this.DocumentIndicatorResized += new IndicatorEventHandler(LineReadOnlySyntaxEditor_DocumentIndicatorChanged);
@@ -154,8 +155,12 @@ namespace CaltaZa
 								{
 									// Keeps the text before the range and moves the cursor past
 									// it. Example: deleting 10..50 over a range at 20..30 gives
-									// the piece 10..19, and the rest restarts at 31.
-									texts.Add(new TextRange(delStart, range.StartOffset - 1));
+									// the piece 10..19, and the rest restarts at 31. A deletion
+									// from the range's first character has no piece before it.
+									if (delStart < range.StartOffset)
+									{
+										texts.Add(new TextRange(delStart, range.StartOffset - 1));
+									}
 									delStart = range.EndOffset + 1;
 									del = true;
 								}
@@ -191,9 +196,9 @@ namespace CaltaZa
 						//挿入処理
 						if (e.Modification.InsertionEndOffset - e.Modification.StartOffset > 0)
 						{
-							// Inserted text goes at the original start offset, which stays
-							// editable because the first piece always begins there.
-							Document.InsertText(DocumentModificationType.UserTyping, e.Modification.StartOffset, e.Modification.InsertedText);
+							// Inserted text goes where the first piece began, which is editable
+							// even when the original start lies in a range.
+							Document.InsertText(DocumentModificationType.UserTyping, texts[0].StartOffset, e.Modification.InsertedText);
 						}
 						Document.UndoRedo.EndGroup();
 					}
@@ -352,7 +357,7 @@ namespace CaltaZa
 				ActiproSoftware.WinUICore.ScrollBar VScroll = thumb.ScrollBar;
 				if (ErrorLines.Count + FindLines.Count > 0)
 				{
-					e.Graphics.Clip = new Region(e.ClipRectangle);
+					e.Graphics.SetClip(e.ClipRectangle);
 
 					// Half of the bar width minus margins, so the two columns of marks sit side by
 					// side.

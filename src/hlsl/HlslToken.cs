@@ -51,8 +51,8 @@ namespace CaltaZa.hlsl {
 		public override bool IsPairedEnd {
 			get {
 				switch (this.ID) {
-					case 150:
-					case 152:
+					case 151:
+					case 153:
 						return true;
 				}
 				
@@ -64,8 +64,8 @@ namespace CaltaZa.hlsl {
 		public override bool IsPairedStart {
 			get {
 				switch (this.ID) {
-					case 151:
-					case 153:
+					case 150:
+					case 152:
 						return true;
 				}
 				

@@ -146,6 +146,18 @@ public class EditorTests
 	}
 
 	[Fact]
+	public void An_edit_from_a_locked_line_into_the_next_changes_only_the_text_after_the_lock()
+	{
+		var editor = new LineReadOnlySyntaxEditor();
+		editor.Document.Text = "a\nbb\ncd\ne\n";
+		editor.AddReadOnlyRange(new LineRange(2, 2));
+		editor.Document.ReplaceText(DocumentModificationType.UserTyping, 2, 4, "x");
+		Assert.Equal("a\nbb\nxd\ne\n", editor.Document.Text);
+		editor.Document.ReplaceText(DocumentModificationType.UserTyping, 3, 3, "y");
+		Assert.Equal("a\nbb\nyd\ne\n", editor.Document.Text);
+	}
+
+	[Fact]
 	public void Line_breaks_above_a_locked_range_move_it_and_a_split_deletion_undoes_at_once()
 	{
 		var editor = new LineReadOnlySyntaxEditor();

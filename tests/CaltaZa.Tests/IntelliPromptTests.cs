@@ -213,5 +213,14 @@ public class IntelliPromptTests
 			Type(hlsl, "float b;\n}");
 			Assert.Equal("}", Line(hlsl));
 		}
+		// An opening brace on the document's first line.
+		using (var fx = new FxEffectForm(null))
+		{
+			fx.Show();
+			fx.ActivateEditor();
+			hlsl = (LineReadOnlySyntaxEditor)Get(fx, "HlslEditor");
+			Type(hlsl, "  void f() {\nreturn;\n}");
+			Assert.Equal("  }", Line(hlsl));
+		}
 	}
 }
