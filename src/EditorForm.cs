@@ -1152,7 +1152,7 @@ namespace CaltaZa
             // Whitespace is skipped, so "foo (" is also treated as a function call.
             if (ts.GoToNextNonWhitespaceToken())
             {
-                isFunction = (ts.Token.ID == (int)HlslTokenID.OpenParenthesis);
+                isFunction = (ts.Token.ID == HlslTokenID.OpenParenthesis);
             }
         }
 

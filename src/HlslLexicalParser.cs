@@ -90,165 +90,165 @@ namespace CaltaZa
                     }
                 }
             }
-            // C++ words that are reserved but unused in HLSL are mapped to J_WHITESPACE so they
+            // C++ words that are reserved but unused in HLSL are mapped to ReservedKeyword so they
             // are not shown as identifiers.
-            caseSensitiveKeywords.Add("auto", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("catch", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("char", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("class", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("const_cast", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("delete", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("dynamic_cast", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("enum", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("explicit", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("friend", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("goto", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("long", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("mutable", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("new", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("operator", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("private", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("protected", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("public", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("reinterpret_cast", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("short", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("signed", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("sizeof", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("static_cast", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("template", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("this", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("throw", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("try", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("typename", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("union", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("unsigned", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("using", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("virtual", (int)HlslTokenID.J_WHITESPACE);
-            caseSensitiveKeywords.Add("vs_4_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("vs_4_1", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("vs_5_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("ps_4_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("ps_4_1", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("ps_5_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("gs_4_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("gs_4_1", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("gs_5_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("ds_5_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("hs_5_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("cs_4_0", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("cs_4_1", (int)HlslTokenID.K_TARGET);
-            caseSensitiveKeywords.Add("cs_5_0", (int)HlslTokenID.K_TARGET);
+            caseSensitiveKeywords.Add("auto", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("catch", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("char", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("class", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("const_cast", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("delete", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("dynamic_cast", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("enum", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("explicit", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("friend", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("goto", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("long", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("mutable", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("new", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("operator", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("private", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("protected", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("public", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("reinterpret_cast", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("short", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("signed", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("sizeof", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("static_cast", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("template", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("this", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("throw", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("try", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("typename", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("union", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("unsigned", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("using", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("virtual", HlslTokenID.ReservedKeyword);
+            caseSensitiveKeywords.Add("vs_4_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("vs_4_1", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("vs_5_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("ps_4_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("ps_4_1", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("ps_5_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("gs_4_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("gs_4_1", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("gs_5_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("ds_5_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("hs_5_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("cs_4_0", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("cs_4_1", HlslTokenID.ShaderProfile);
+            caseSensitiveKeywords.Add("cs_5_0", HlslTokenID.ShaderProfile);
 
             // These keys must be upper case because lookups use sstr.ToUpper().
-            notSensitiveKeywords.Add("MIN_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("MIN_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("MIN_POINT_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("MIN_POINT_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("MIN_LINEAR_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("MIN_LINEAR_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("MIN_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("MIN_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("ANISOTROPIC", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_POINT_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_POINT_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_LINEAR_MAG_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_LINEAR_MAG_POINT_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_LINEAR_MIP_POINT", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_MIP_LINEAR", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("COMPARISON_ANISOTROPIC", (int)HlslTokenID.K_FILTER);
-            notSensitiveKeywords.Add("TEXT_1BIT", (int)HlslTokenID.K_FILTER);
+            notSensitiveKeywords.Add("MIN_MAG_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("MIN_MAG_POINT_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("MIN_POINT_MAG_LINEAR_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("MIN_POINT_MAG_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("MIN_LINEAR_MAG_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("MIN_LINEAR_MAG_POINT_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("MIN_MAG_LINEAR_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("MIN_MAG_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("ANISOTROPIC", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_POINT_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_POINT_MAG_LINEAR_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_POINT_MAG_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_LINEAR_MAG_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_LINEAR_MAG_POINT_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_LINEAR_MIP_POINT", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_MIN_MAG_MIP_LINEAR", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("COMPARISON_ANISOTROPIC", HlslTokenID.SamplerFilter);
+            notSensitiveKeywords.Add("TEXT_1BIT", HlslTokenID.SamplerFilter);
 
-            notSensitiveKeywords.Add("NEVER", (int)HlslTokenID.K_CMPFUNC);
-            notSensitiveKeywords.Add("LESS", (int)HlslTokenID.K_CMPFUNC);
-            notSensitiveKeywords.Add("EQUAL", (int)HlslTokenID.K_CMPFUNC);
-            notSensitiveKeywords.Add("LESS_EQUAL", (int)HlslTokenID.K_CMPFUNC);
-            notSensitiveKeywords.Add("GREATER", (int)HlslTokenID.K_CMPFUNC);
-            notSensitiveKeywords.Add("NOT_EQUAL", (int)HlslTokenID.K_CMPFUNC);
-            notSensitiveKeywords.Add("GREATER_EQUAL", (int)HlslTokenID.K_CMPFUNC);
-            notSensitiveKeywords.Add("ALWAYS", (int)HlslTokenID.K_CMPFUNC);
+            notSensitiveKeywords.Add("NEVER", HlslTokenID.SamplerComparisonFunc);
+            notSensitiveKeywords.Add("LESS", HlslTokenID.SamplerComparisonFunc);
+            notSensitiveKeywords.Add("EQUAL", HlslTokenID.SamplerComparisonFunc);
+            notSensitiveKeywords.Add("LESS_EQUAL", HlslTokenID.SamplerComparisonFunc);
+            notSensitiveKeywords.Add("GREATER", HlslTokenID.SamplerComparisonFunc);
+            notSensitiveKeywords.Add("NOT_EQUAL", HlslTokenID.SamplerComparisonFunc);
+            notSensitiveKeywords.Add("GREATER_EQUAL", HlslTokenID.SamplerComparisonFunc);
+            notSensitiveKeywords.Add("ALWAYS", HlslTokenID.SamplerComparisonFunc);
 
-            notSensitiveKeywords.Add("WRAP", (int)HlslTokenID.K_TEXS);
-            notSensitiveKeywords.Add("MIRROR", (int)HlslTokenID.K_TEXS);
-            notSensitiveKeywords.Add("CLAMP", (int)HlslTokenID.K_TEXS);
-            notSensitiveKeywords.Add("BORDER", (int)HlslTokenID.K_TEXS);
-            notSensitiveKeywords.Add("MIRROR_ONCE", (int)HlslTokenID.K_TEXS);
+            notSensitiveKeywords.Add("WRAP", HlslTokenID.SamplerAddress);
+            notSensitiveKeywords.Add("MIRROR", HlslTokenID.SamplerAddress);
+            notSensitiveKeywords.Add("CLAMP", HlslTokenID.SamplerAddress);
+            notSensitiveKeywords.Add("BORDER", HlslTokenID.SamplerAddress);
+            notSensitiveKeywords.Add("MIRROR_ONCE", HlslTokenID.SamplerAddress);
 
-            notSensitiveKeywords.Add("ALPHATOCOVERAGEENABLE", (int)HlslTokenID.K_BSTATE_BOOL);
-            notSensitiveKeywords.Add("BLENDENABLE", (int)HlslTokenID.K_BSTATE_BOOL);
-            notSensitiveKeywords.Add("SRCBLEND", (int)HlslTokenID.K_BSTATE);
-            notSensitiveKeywords.Add("DESTBLEND", (int)HlslTokenID.K_BSTATE);
-            notSensitiveKeywords.Add("BLENDOP", (int)HlslTokenID.K_BOP);
-            notSensitiveKeywords.Add("SRCBLENDALPHA", (int)HlslTokenID.K_BSTATE);
-            notSensitiveKeywords.Add("DESTBLENDALPHA", (int)HlslTokenID.K_BSTATE);
-            notSensitiveKeywords.Add("BLENDOPALPHA", (int)HlslTokenID.K_BOP);
-            notSensitiveKeywords.Add("RENDERTARGETWRITEMASK", (int)HlslTokenID.K_BSTATE_INT);
+            notSensitiveKeywords.Add("ALPHATOCOVERAGEENABLE", HlslTokenID.BlendState_boolean);
+            notSensitiveKeywords.Add("BLENDENABLE", HlslTokenID.BlendState_boolean);
+            notSensitiveKeywords.Add("SRCBLEND", HlslTokenID.BlendState_Blend);
+            notSensitiveKeywords.Add("DESTBLEND", HlslTokenID.BlendState_Blend);
+            notSensitiveKeywords.Add("BLENDOP", HlslTokenID.BlendState_BlendOp);
+            notSensitiveKeywords.Add("SRCBLENDALPHA", HlslTokenID.BlendState_Blend);
+            notSensitiveKeywords.Add("DESTBLENDALPHA", HlslTokenID.BlendState_Blend);
+            notSensitiveKeywords.Add("BLENDOPALPHA", HlslTokenID.BlendState_BlendOp);
+            notSensitiveKeywords.Add("RENDERTARGETWRITEMASK", HlslTokenID.BlendState_array);
 
-            notSensitiveKeywords.Add("DEPTHENABLE", (int)HlslTokenID.K_DSS_BOOL);
-            notSensitiveKeywords.Add("DEPTHWRITEMASK", (int)HlslTokenID.K_DSS_INT);
-            notSensitiveKeywords.Add("DEPTHFUNC", (int)HlslTokenID.K_DSS_CMP);
-            notSensitiveKeywords.Add("STENCILENABLE", (int)HlslTokenID.K_DSS_BOOL);
-            notSensitiveKeywords.Add("STENCILREADMASK", (int)HlslTokenID.K_DSS_INT);
-            notSensitiveKeywords.Add("STENCILWRITEMASK", (int)HlslTokenID.K_DSS_INT);
-            notSensitiveKeywords.Add("FRONTFACESTENCILFAIL", (int)HlslTokenID.K_DSS_STENCIL);
-            notSensitiveKeywords.Add("FRONTFACESTENCILZFAIL", (int)HlslTokenID.K_DSS_STENCIL);
-            notSensitiveKeywords.Add("FRONTFACESTENCILPASS", (int)HlslTokenID.K_DSS_STENCIL);
-            notSensitiveKeywords.Add("FRONTFACESTENCILFUNC", (int)HlslTokenID.K_DSS_CMP);
-            notSensitiveKeywords.Add("BACKFACESTENCILFAIL", (int)HlslTokenID.K_DSS_STENCIL);
-            notSensitiveKeywords.Add("BACKFACESTENCILZFAIL", (int)HlslTokenID.K_DSS_STENCIL);
-            notSensitiveKeywords.Add("BACKFACESTENCILPASS", (int)HlslTokenID.K_DSS_STENCIL);
-            notSensitiveKeywords.Add("BACKFACESTENCILFUNC", (int)HlslTokenID.K_DSS_CMP);
+            notSensitiveKeywords.Add("DEPTHENABLE", HlslTokenID.DepthStencilState_boolean);
+            notSensitiveKeywords.Add("DEPTHWRITEMASK", HlslTokenID.DepthStencilState_value);
+            notSensitiveKeywords.Add("DEPTHFUNC", HlslTokenID.DepthStencilState_CompFunc);
+            notSensitiveKeywords.Add("STENCILENABLE", HlslTokenID.DepthStencilState_boolean);
+            notSensitiveKeywords.Add("STENCILREADMASK", HlslTokenID.DepthStencilState_value);
+            notSensitiveKeywords.Add("STENCILWRITEMASK", HlslTokenID.DepthStencilState_value);
+            notSensitiveKeywords.Add("FRONTFACESTENCILFAIL", HlslTokenID.DepthStencilState_StencilOp);
+            notSensitiveKeywords.Add("FRONTFACESTENCILZFAIL", HlslTokenID.DepthStencilState_StencilOp);
+            notSensitiveKeywords.Add("FRONTFACESTENCILPASS", HlslTokenID.DepthStencilState_StencilOp);
+            notSensitiveKeywords.Add("FRONTFACESTENCILFUNC", HlslTokenID.DepthStencilState_CompFunc);
+            notSensitiveKeywords.Add("BACKFACESTENCILFAIL", HlslTokenID.DepthStencilState_StencilOp);
+            notSensitiveKeywords.Add("BACKFACESTENCILZFAIL", HlslTokenID.DepthStencilState_StencilOp);
+            notSensitiveKeywords.Add("BACKFACESTENCILPASS", HlslTokenID.DepthStencilState_StencilOp);
+            notSensitiveKeywords.Add("BACKFACESTENCILFUNC", HlslTokenID.DepthStencilState_CompFunc);
 
-            notSensitiveKeywords.Add("FILLMODE", (int)HlslTokenID.K_RS_FILLMODE);
-            notSensitiveKeywords.Add("CULLMODE", (int)HlslTokenID.K_RS_CULLMODE);
-            notSensitiveKeywords.Add("FRONTCOUNTERCLOCKWISE", (int)HlslTokenID.K_RS_BOOL);
-            notSensitiveKeywords.Add("DEPTHBIAS", (int)HlslTokenID.K_RS_INT);
-            notSensitiveKeywords.Add("DEPTHBIASCLAMP", (int)HlslTokenID.K_RS_INT);
-            notSensitiveKeywords.Add("SLOPESCALEDDEPTHBIAS", (int)HlslTokenID.K_RS_INT);
-            notSensitiveKeywords.Add("ZCLIPENABLE", (int)HlslTokenID.K_RS_BOOL);
-            notSensitiveKeywords.Add("SCISSORENABLE", (int)HlslTokenID.K_RS_BOOL);
-            notSensitiveKeywords.Add("MULTISAMPLEENABLE", (int)HlslTokenID.K_RS_BOOL);
-            notSensitiveKeywords.Add("ANTIALIASEDLINEENABLE", (int)HlslTokenID.K_RS_BOOL);
+            notSensitiveKeywords.Add("FILLMODE", HlslTokenID.RasterizerState_FillMode);
+            notSensitiveKeywords.Add("CULLMODE", HlslTokenID.RasterizerState_CullMode);
+            notSensitiveKeywords.Add("FRONTCOUNTERCLOCKWISE", HlslTokenID.RasterizerState_boolean);
+            notSensitiveKeywords.Add("DEPTHBIAS", HlslTokenID.RasterizerState_value);
+            notSensitiveKeywords.Add("DEPTHBIASCLAMP", HlslTokenID.RasterizerState_value);
+            notSensitiveKeywords.Add("SLOPESCALEDDEPTHBIAS", HlslTokenID.RasterizerState_value);
+            notSensitiveKeywords.Add("ZCLIPENABLE", HlslTokenID.RasterizerState_boolean);
+            notSensitiveKeywords.Add("SCISSORENABLE", HlslTokenID.RasterizerState_boolean);
+            notSensitiveKeywords.Add("MULTISAMPLEENABLE", HlslTokenID.RasterizerState_boolean);
+            notSensitiveKeywords.Add("ANTIALIASEDLINEENABLE", HlslTokenID.RasterizerState_boolean);
 
-            notSensitiveKeywords.Add("ZERO", (int)HlslTokenID.K_COLOR);
-            notSensitiveKeywords.Add("ONE", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("SRC_COLOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("INV_SRC_COLOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("SRC_ALPHA", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("INV_SRC_ALPHA", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("DEST_ALPHA", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("INV_DEST_ALPHA", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("DEST_COLOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("INV_DEST_COLOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("SRC_ALPHA_SAT", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("BLEND_FACTOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("INV_BLEND_FACTOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("SRC1_COLOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("INV_SRC1_COLOR", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("SRC1_ALPHA", (int)HlslTokenID.K_COLOR_EX);
-            notSensitiveKeywords.Add("INV_SRC1_ALPHA", (int)HlslTokenID.K_COLOR_EX);
+            notSensitiveKeywords.Add("ZERO", HlslTokenID.Zero);
+            notSensitiveKeywords.Add("ONE", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("SRC_COLOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("INV_SRC_COLOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("SRC_ALPHA", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("INV_SRC_ALPHA", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("DEST_ALPHA", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("INV_DEST_ALPHA", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("DEST_COLOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("INV_DEST_COLOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("SRC_ALPHA_SAT", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("BLEND_FACTOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("INV_BLEND_FACTOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("SRC1_COLOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("INV_SRC1_COLOR", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("SRC1_ALPHA", HlslTokenID.Blend);
+            notSensitiveKeywords.Add("INV_SRC1_ALPHA", HlslTokenID.Blend);
 
-            notSensitiveKeywords.Add("ADD", (int)HlslTokenID.K_BLENDOP);
-            notSensitiveKeywords.Add("SUBTRACT", (int)HlslTokenID.K_BLENDOP);
-            notSensitiveKeywords.Add("REV_SUBTRACT", (int)HlslTokenID.K_BLENDOP);
-            notSensitiveKeywords.Add("MIN", (int)HlslTokenID.K_BLENDOP);
-            notSensitiveKeywords.Add("MAX", (int)HlslTokenID.K_BLENDOP);
+            notSensitiveKeywords.Add("ADD", HlslTokenID.BlendOp);
+            notSensitiveKeywords.Add("SUBTRACT", HlslTokenID.BlendOp);
+            notSensitiveKeywords.Add("REV_SUBTRACT", HlslTokenID.BlendOp);
+            notSensitiveKeywords.Add("MIN", HlslTokenID.BlendOp);
+            notSensitiveKeywords.Add("MAX", HlslTokenID.BlendOp);
 
-            notSensitiveKeywords.Add("KEEP", (int)HlslTokenID.K_STENCILOP);
-            notSensitiveKeywords.Add("REPLACE", (int)HlslTokenID.K_STENCILOP);
-            notSensitiveKeywords.Add("INCR_SAT", (int)HlslTokenID.K_STENCILOP);
-            notSensitiveKeywords.Add("DECR_SAT", (int)HlslTokenID.K_STENCILOP);
-            notSensitiveKeywords.Add("INVERT", (int)HlslTokenID.K_STENCILOP);
-            notSensitiveKeywords.Add("INCR", (int)HlslTokenID.K_STENCILOP);
-            notSensitiveKeywords.Add("DECR", (int)HlslTokenID.K_STENCILOP);
+            notSensitiveKeywords.Add("KEEP", HlslTokenID.StencilOp);
+            notSensitiveKeywords.Add("REPLACE", HlslTokenID.StencilOp);
+            notSensitiveKeywords.Add("INCR_SAT", HlslTokenID.StencilOp);
+            notSensitiveKeywords.Add("DECR_SAT", HlslTokenID.StencilOp);
+            notSensitiveKeywords.Add("INVERT", HlslTokenID.StencilOp);
+            notSensitiveKeywords.Add("INCR", HlslTokenID.StencilOp);
+            notSensitiveKeywords.Add("DECR", HlslTokenID.StencilOp);
 
-            notSensitiveKeywords.Add("WIREFRAME", (int)HlslTokenID.K_FILLMODE);
-            notSensitiveKeywords.Add("SOLID", (int)HlslTokenID.K_FILLMODE);
+            notSensitiveKeywords.Add("WIREFRAME", HlslTokenID.FillMode);
+            notSensitiveKeywords.Add("SOLID", HlslTokenID.FillMode);
 
-            notSensitiveKeywords.Add("NONE", (int)HlslTokenID.K_CULLMODE);
-            notSensitiveKeywords.Add("FRONT", (int)HlslTokenID.K_CULLMODE);
-            notSensitiveKeywords.Add("BACK", (int)HlslTokenID.K_CULLMODE);
+            notSensitiveKeywords.Add("NONE", HlslTokenID.CullMode);
+            notSensitiveKeywords.Add("FRONT", HlslTokenID.CullMode);
+            notSensitiveKeywords.Add("BACK", HlslTokenID.CullMode);
             // Turns off NCalc's parsed-expression cache. Every macro body and #if line then gets
             // its own parse, instead of sharing one by text with other Expression objects.
             Expression.CacheEnabled = false;
@@ -299,44 +299,44 @@ namespace CaltaZa
             }
             else if (ch != '\n' && char.IsWhiteSpace(ch))
             {
-                // Whitespace stops before '\n' so that every line end comes out as its own J_EOL
+                // Whitespace stops before '\n' so that every line end comes out as its own LineTerminator
                 // token.
                 while (reader.Peek() != '\n' && char.IsWhiteSpace(reader.Peek()))
                 {
                     reader.Read();
                 }
-                nResult = (int)HlslTokenID.WHITESPACE;
+                nResult = HlslTokenID.Whitespace;
             }
             else
             {
-                nResult = (int)HlslTokenID.UNKNOWN;
+                nResult = HlslTokenID.Invalid;
 
                 switch (ch)
                 {
-                    case ',': nResult = (int)HlslTokenID.COMMA;
+                    case ',': nResult = HlslTokenID.Comma;
                         break;
                     case '.':
-                        nResult = (int)HlslTokenID.PERIOD;
+                        nResult = HlslTokenID.Dot;
                         if (reader.Peek() >= '0' && reader.Peek() <= '9')
                         {
                             // Number here
                             nResult = this.ParseNumber(reader, ch);
                         }
                         break;
-                    case '(': nResult = (int)HlslTokenID.LPAREN;
+                    case '(': nResult = HlslTokenID.OpenParenthesis;
                         break;
-                    case ')': nResult = (int)HlslTokenID.RPAREN;
+                    case ')': nResult = HlslTokenID.CloseParenthesis;
                         break;
-                    case ':': nResult = (int)HlslTokenID.COLON;
+                    case ':': nResult = HlslTokenID.Colon;
                         break;
-                    case ';': nResult = (int)HlslTokenID.SEMICOLON;
+                    case ';': nResult = HlslTokenID.SemiColon;
                         break;
-                    case '\n': nResult = (int)HlslTokenID.J_EOL;
+                    case '\n': nResult = HlslTokenID.LineTerminator;
                         break;
                     case '{':
-                        nResult = (int)HlslTokenID.LBRACE;
+                        nResult = HlslTokenID.OpenCurlyBrace;
                         // After the asm keyword, the next '{' swallows everything up to the first
-                        // '}' as one ASM token, with no nesting. An unterminated block runs to the
+                        // '}' as one AssemblyInstraction token, with no nesting. An unterminated block runs to the
                         // end of the text.
                         if (asm)
                         {
@@ -344,18 +344,18 @@ namespace CaltaZa
                             {
                                 ch = reader.Read();
                             }
-                            nResult = (int)HlslTokenID.ASM;
+                            nResult = HlslTokenID.AssemblyInstraction;
                         }
                         break;
-                    case '}': nResult = (int)HlslTokenID.RBRACE;
+                    case '}': nResult = HlslTokenID.CloseCurlyBrace;
                         break;
-                    case '[': nResult = (int)HlslTokenID.LBRACKET;
+                    case '[': nResult = HlslTokenID.OpenBracket;
                         break;
-                    case ']': nResult = (int)HlslTokenID.RBRACKET;
+                    case ']': nResult = HlslTokenID.CloseBracket;
                         break;
                     case '/':
                         // Comment?
-                        nResult = (int)HlslTokenID.OP_UNKNOWN1;
+                        nResult = HlslTokenID.Slash;
                         switch (reader.Peek())
                         {
                             // C++/C# Styled comments
@@ -367,7 +367,7 @@ namespace CaltaZa
                                 if (reader.Peek() == '=')
                                 {
                                     reader.Read();
-                                    nResult = (int)HlslTokenID.OP_DIVEQ;
+                                    nResult = HlslTokenID.SlashEqual;
                                 }
                                 break;
                         }
@@ -380,19 +380,19 @@ namespace CaltaZa
                                 if (reader.Peek() == '=')
                                 {
                                     reader.Read();
-                                    nResult = (int)HlslTokenID.OP_SRIGHTEQ;
+                                    nResult = HlslTokenID.RightShiftEqual;
                                 }
                                 else
                                 {
-                                    nResult = (int)HlslTokenID.OP_RIGHT2LEFT;
+                                    nResult = HlslTokenID.RightShift;
                                 }
                                 break;
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_GEQ;
+                                nResult = HlslTokenID.GreaterThan;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_GT;
+                                nResult = HlslTokenID.Greater;
                                 break;
                         }
                         break;
@@ -404,19 +404,19 @@ namespace CaltaZa
                                 if (reader.Peek() == '=')
                                 {
                                     reader.Read();
-                                    nResult = (int)HlslTokenID.OP_SLEFTEQ;
+                                    nResult = HlslTokenID.LeftShiftEqual;
                                 }
                                 else
                                 {
-                                    nResult = (int)HlslTokenID.OP_LEFT2RIGHT;
+                                    nResult = HlslTokenID.LeftShift;
                                 }
                                 break;
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_LEQ;
+                                nResult = HlslTokenID.LessThan;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_NOTEQ;
+                                nResult = HlslTokenID.Less;
                                 break;
                         }
                         break;
@@ -425,10 +425,10 @@ namespace CaltaZa
                         {
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_EQEQ;
+                                nResult = HlslTokenID.Equality;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_EQ;
+                                nResult = HlslTokenID.Assignment;
                                 break;
                         }
                         break;
@@ -437,20 +437,20 @@ namespace CaltaZa
                         {
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_NEQ;
+                                nResult = HlslTokenID.Inequality;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_UNKNOWN2;
+                                nResult = HlslTokenID.Exclamation;
                                 break;
                         }
                         break;
                     case '#':
-                        nResult = (int)HlslTokenID.OP_MELODY;
+                        nResult = HlslTokenID.Sharp;
                         {
                             int indexstart = reader.Offset;
                             // A '#' starts a directive only when nothing but spaces or tabs come
                             // before it on its line. This walks back to check, then restores the
-                            // offset. A '#' in the middle of a line stays an OP_MELODY token.
+                            // offset. A '#' in the middle of a line stays a Sharp token.
                             char prech = reader.ReadReverse();
                             while (char.IsWhiteSpace(reader.PeekReverse()) && reader.PeekReverse() != '\n')
                             {
@@ -464,7 +464,7 @@ namespace CaltaZa
                                 // wherever ParsePreProcessorItem left the reader.
                                 indexstart--;
                                 nResult = ParsePreProcessorItem(reader, ch);
-                                if (nResult == (int)HlslTokenID.PP_EDIT || nResult == (int)HlslTokenID.PP_PASSIVE)
+                                if (nResult == HlslTokenID.PreProcessor || nResult == HlslTokenID.Disabled)
                                 {
                                     ppRangeList.Add(new TextRange(indexstart, reader.Offset));
                                 }
@@ -476,21 +476,21 @@ namespace CaltaZa
                         }
                         break;
                     case '?':
-                        nResult = (int)HlslTokenID.OP_Q;
+                        nResult = HlslTokenID.Question;
                         break;
                     case '+':
                         switch (reader.Peek())
                         {
                             case '+':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_PP;
+                                nResult = HlslTokenID.Plus2;
                                 break;
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_ADDEQ;
+                                nResult = HlslTokenID.PlusEqual;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_ADD;
+                                nResult = HlslTokenID.Plus;
                                 break;
                         }
                         break;
@@ -499,14 +499,14 @@ namespace CaltaZa
                         {
                             case '-':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_MM;
+                                nResult = HlslTokenID.Minus2;
                                 break;
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_SUBEQ;
+                                nResult = HlslTokenID.MinusEqual;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_SUB;
+                                nResult = HlslTokenID.Minus;
                                 break;
                         }
                         break;
@@ -515,10 +515,10 @@ namespace CaltaZa
                         {
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_MULEQ;
+                                nResult = HlslTokenID.MultiplyEqual;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_MUL;
+                                nResult = HlslTokenID.Multiply;
                                 break;
                         }
                         break;
@@ -527,10 +527,10 @@ namespace CaltaZa
                         {
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_MODEQ;
+                                nResult = HlslTokenID.PercentEqual;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_MOD;
+                                nResult = HlslTokenID.Percent;
                                 break;
                         }
                         break;
@@ -539,14 +539,14 @@ namespace CaltaZa
                         {
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_ORWEQ;
+                                nResult = HlslTokenID.OrEqual;
                                 break;
                             case '|':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_OROR;
+                                nResult = HlslTokenID.Or2;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_ORW;
+                                nResult = HlslTokenID.Or;
                                 break;
                         }
                         break;
@@ -555,14 +555,14 @@ namespace CaltaZa
                         {
                             case '&':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_AND;
+                                nResult = HlslTokenID.And2;
                                 break;
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_ANDEQ;
+                                nResult = HlslTokenID.AndEqual;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_ANDW;
+                                nResult = HlslTokenID.And;
                                 break;
                         }
                         break;
@@ -571,42 +571,42 @@ namespace CaltaZa
                         {
                             case '=':
                                 reader.Read();
-                                nResult = (int)HlslTokenID.OP_XOREQ;
+                                nResult = HlslTokenID.ExclusiveEqual;
                                 break;
                             default:
-                                nResult = (int)HlslTokenID.OP_XOR;
+                                nResult = HlslTokenID.ExclusiveOr;
                                 break;
                         }
                         break;
                     case '"':
                         // There are no escape sequences. An unterminated string runs to the end of
-                        // the text and is still reported as LITERAL.
+                        // the text and is still reported as TextString.
                         while (reader.Peek() != '"')
                         {
                             reader.Read();
                             if (reader.IsAtEnd)
                             {
-                                nResult = (int)HlslTokenID.UNKNOWN;
+                                nResult = HlslTokenID.Invalid;
                                 break;
                             }
                         }
                         reader.Read();
-                        nResult = (int)HlslTokenID.LITERAL;
+                        nResult = HlslTokenID.TextString;
                         break;
                     case '\'':
                         // Accepts exactly one character between quotes. An empty pair or a longer
-                        // run gives UNKNOWN.
+                        // run gives Invalid.
                         if (reader.Peek() != '\'')
                         {
                             reader.Read();
                             if (reader.Peek() == '\'')
                             {
                                 reader.Read();
-                                nResult = (int)HlslTokenID.CHAR;
+                                nResult = HlslTokenID.Character;
                                 break;
                             }
                         }
-                        nResult = (int)HlslTokenID.UNKNOWN;
+                        nResult = HlslTokenID.Invalid;
                         break;
 
                     default:
@@ -619,7 +619,7 @@ namespace CaltaZa
                 asm = false;
             }
 
-            if (nResult != (int)HlslTokenID.UNKNOWN)
+            if (nResult != HlslTokenID.Invalid)
             {
                 lexicalParseData = new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)nResult);
                 return MatchType.Success;
@@ -648,7 +648,7 @@ namespace CaltaZa
                 }
             }
 
-            // Identifiers starting with '_' skip every lookup and are always IDENTIFIER.
+            // Identifiers starting with '_' skip every lookup and are always Identifier.
             if (char.IsLetter(ch)) // Keyword switch
             {
                 int res;
@@ -666,7 +666,7 @@ namespace CaltaZa
                     reader.Offset = index;
                     if (reader.Peek() == '(')
                     {
-                        return (int)HlslTokenID.J_IDENTIFIER_EMBED;
+                        return HlslTokenID.EmbeddedFunction;
                     }
                 }
                 if (objectfunclist.ContainsKey(sstr))
@@ -679,7 +679,7 @@ namespace CaltaZa
                     reader.Offset = index;
                     if (reader.Peek() == '(')
                     {
-                        return (int)HlslTokenID.J_IDENTIFIER_FUNCTION;
+                        return HlslTokenID.ObjectFunction;
                     }
                 }
                 // State keywords match in any case because their keys are stored in upper case.
@@ -766,7 +766,7 @@ namespace CaltaZa
                 }
                 else if (ppDefineItems.ContainsKey(sstr))
                 {
-                    return (int)HlslTokenID.PP_MACRO;
+                    return HlslTokenID.PreProcessorDefinedValue;
                 }
                 // Matches a scalar type name with an optional vector or matrix suffix of 1–4. With
                 // "float": float, float3 and float4x4 match, float5 and float4x5 do not. The first
@@ -817,16 +817,16 @@ namespace CaltaZa
                 if (lstr == "texture1d" || lstr == "texture2d" || lstr == "texture2darray" || lstr == "texture3d" ||
                     lstr == "texturecube" || lstr == "texturecubearray" || lstr == "texture2dms" || lstr == "texture2dmsarray")
                 {
-                    return (int)HlslTokenID.OBJECT;
+                    return HlslTokenID._Texture;
                 }
                 int resultdif;
                 // A user type only counts after the position where it was declared.
                 if (typedeflist.TryGetValue(sstr, out resultdif) && resultdif < indexorg)
                 {
-                    return (int)HlslTokenID.K_USER;
+                    return HlslTokenID._typedeftype;
                 }
             }
-            return (int)HlslTokenID.IDENTIFIER;
+            return HlslTokenID.Identifier;
         }
 
         /// <summary>
@@ -861,7 +861,7 @@ namespace CaltaZa
                 reader.Read();
             }
 
-            return (int)HlslTokenID.COMMENT_MULTILINE;
+            return HlslTokenID.MultiLineComment;
         }
 
         /// <summary>
@@ -880,7 +880,7 @@ namespace CaltaZa
                 }
                 else
                 {
-                    return (int)HlslTokenID.UNKNOWN;
+                    return HlslTokenID.Invalid;
                 }
             }
             else if (ch == '0')		//Hex Number
@@ -894,13 +894,13 @@ namespace CaltaZa
                     {
                         reader.Read();
                     }
-                    return (int)HlslTokenID.INTEGER;
+                    return HlslTokenID.IntegerNumber;
                 }
                 else if (reader.Peek() >= '0' && reader.Peek() <= '7')  //Octal Number
                 {
                     while (reader.Peek() >= '0' && reader.Peek() <= '7')
                         reader.Read();
-                    return (int)HlslTokenID.INTEGER;
+                    return HlslTokenID.IntegerNumber;
                 }
             }
 
@@ -925,14 +925,14 @@ namespace CaltaZa
                 {
                     reader.Read();
                 }
-                return (int)HlslTokenID.REAL;
+                return HlslTokenID.FloatNumber;
             }
             if (reader.Peek() == 'u' || reader.Peek() == 'U' ||
                 reader.Peek() == 'l' || reader.Peek() == 'L')
             {
                 reader.Read();
             }
-            return (int)HlslTokenID.INTEGER;
+            return HlslTokenID.IntegerNumber;
         }
 
         /// <summary>
@@ -945,7 +945,7 @@ namespace CaltaZa
             {
                 reader.Read();
             }
-            return (int)HlslTokenID.COMMENT_SINGLE;
+            return HlslTokenID.SingleLineComment;
         }
 
         /// <summary>
@@ -969,47 +969,47 @@ namespace CaltaZa
                 switch (reader.GetSubstring(offset, reader.Offset - offset))
                 {
                     case "#define"://マクロ定義
-                        nResult = (int)HlslTokenID.PP_DEFINE;
+                        nResult = HlslTokenID.P_define;
                         break;
 
                     case "#if":
-                        nResult = (int)HlslTokenID.PP_IF;
+                        nResult = HlslTokenID.P_if;
                         break;
 
                     case "#ifdef":
-                        nResult = (int)HlslTokenID.PP_IFDEF;
+                        nResult = HlslTokenID.P_ifdef;
                         break;
 
                     case "#ifndef":
-                        nResult = (int)HlslTokenID.PP_IFNDEF;
+                        nResult = HlslTokenID.P_ifndef;
                         break;
 
                     case "#elif":
-                        nResult = (int)HlslTokenID.PP_ELIF;
+                        nResult = HlslTokenID.P_elif;
                         break;
 
                     case "#else":
-                        nResult = (int)HlslTokenID.PP_ELSE;
+                        nResult = HlslTokenID.P_else;
                         break;
 
                     case "#endif"://ifの終了
-                        nResult = (int)HlslTokenID.PP_ENDIF;
+                        nResult = HlslTokenID.P_endif;
                         break;
 
                     case "#error":
-                        nResult = (int)HlslTokenID.PP_ERROR;
+                        nResult = HlslTokenID.P_error;
                         break;
 
                     case "#include":
-                        nResult = (int)HlslTokenID.PP_INCLUDE;
+                        nResult = HlslTokenID.P_include;
                         break;
 
                     case "#line":
-                        nResult = (int)HlslTokenID.PP_LINE;
+                        nResult = HlslTokenID.P_line;
                         break;
 
                     case "#undef":
-                        nResult = (int)HlslTokenID.PP_UNDEF;
+                        nResult = HlslTokenID.P_undef;
                         break;
                 }
             }
@@ -1024,7 +1024,7 @@ namespace CaltaZa
             {
                 switch (PPToken)
                 {
-                    case (int)HlslTokenID.PP_UNDEF:
+                    case HlslTokenID.P_undef:
                         {
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
                             string name;
@@ -1036,8 +1036,8 @@ namespace CaltaZa
                                 ppDefineItems.Remove(name);
                             }
                         }
-                        return (int)HlslTokenID.PP_EDIT;
-                    case (int)HlslTokenID.PP_DEFINE:
+                        return HlslTokenID.PreProcessor;
+                    case HlslTokenID.P_define:
                         {
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
                             string name;
@@ -1054,9 +1054,9 @@ namespace CaltaZa
                                 ppDefineItems.Add(name, data);//追加
                             }
                         }
-                        return (int)HlslTokenID.PP_EDIT;
-                    case (int)HlslTokenID.PP_IF:
-                    case (int)HlslTokenID.PP_ELIF:
+                        return HlslTokenID.PreProcessor;
+                    case HlslTokenID.P_if:
+                    case HlslTokenID.P_elif:
                         {
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
                             int endindex = reader.Offset;
@@ -1069,7 +1069,7 @@ namespace CaltaZa
                                 // line "#if W(3) > 4" becomes "6>4", which is true.
                                 for (int i = 0; i < pptorkenlist.Count; i++)
                                 {
-                                    if (pptorkenlist[i].ID == (int)HlslTokenID.IDENTIFIER)
+                                    if (pptorkenlist[i].ID == HlslTokenID.Identifier)
                                     {
                                         string name = pptorkenlist[i].item.ToString();
                                         if (ppDefineItems.ContainsKey(name))
@@ -1160,7 +1160,7 @@ namespace CaltaZa
                                         // directive's offset means an earlier branch was taken, so
                                         // its body is skipped whatever its condition. Without a
                                         // flag, the #elif acts like a fresh #if.
-                                        if (PPToken == (int)HlslTokenID.PP_ELIF && ppIfBool.ContainsKey(indexorg))
+                                        if (PPToken == HlslTokenID.P_elif && ppIfBool.ContainsKey(indexorg))
                                         {
                                             outb = ppIfBool[indexorg];
                                         }
@@ -1202,7 +1202,7 @@ namespace CaltaZa
                                                         }
                                                         reader.Read();
 
-                                                        return (int)HlslTokenID.PP_PASSIVE;
+                                                        return HlslTokenID.Disabled;
                                                     case "else":
                                                     case "elif":
                                                         if (ifList.Count != 0)
@@ -1213,7 +1213,7 @@ namespace CaltaZa
                                                         // false for that offset. It then steps one more
                                                         // character back, so the lexer next meets that
                                                         // directive afresh and handles it through the
-                                                        // PP_ELSE/PP_ELIF path.
+                                                        // P_else/P_elif path.
                                                         while (reader.Peek() != '#' && !reader.IsAtStart)
                                                         {
                                                             reader.ReadReverse();
@@ -1225,12 +1225,12 @@ namespace CaltaZa
                                                         ppIfBool.Add(reader.Offset, false);
                                                         reader.ReadReverse();
 
-                                                        return (int)HlslTokenID.PP_PASSIVE;
+                                                        return HlslTokenID.Disabled;
                                                 }
                                                 PreP = SearchPreProcessor(reader);
                                             }
                                             reader.Offset = endindex;
-                                            return (int)HlslTokenID.PP_EDIT;
+                                            return HlslTokenID.PreProcessor;
                                         }
                                         else
                                         {
@@ -1256,7 +1256,7 @@ namespace CaltaZa
                                                             break;
                                                         }
                                                         reader.Offset = endindex;
-                                                        return (int)HlslTokenID.PP_EDIT;
+                                                        return HlslTokenID.PreProcessor;
                                                     case "else":
                                                     case "elif":
                                                         if (ifList.Count == 0)
@@ -1272,7 +1272,7 @@ namespace CaltaZa
                                                 PreP = SearchPreProcessor(reader);
                                             }
                                             reader.Offset = endindex;
-                                            return (int)HlslTokenID.PP_EDIT;
+                                            return HlslTokenID.PreProcessor;
                                         }
                                     }
                                 }
@@ -1283,14 +1283,14 @@ namespace CaltaZa
                             }
                         }
                         break;
-                    case (int)HlslTokenID.PP_IFDEF:
-                    case (int)HlslTokenID.PP_IFNDEF:
+                    case HlslTokenID.P_ifdef:
+                    case HlslTokenID.P_ifndef:
                         {
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
                             int endindex = reader.Offset;
                             if (pptorkenlist.Count > 0)
                             {
-                                if (pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER)
+                                if (pptorkenlist[0].ID == HlslTokenID.Identifier)
                                 {
                                     // #ifdef/#ifndef look only at the first identifier. The branch
                                     // logic below mirrors #if's.
@@ -1300,8 +1300,8 @@ namespace CaltaZa
                                     {
                                         ifdef = ppDefineItems.ContainsKey(name);
                                     }
-                                    if ((ifdef == true && PPToken == (int)HlslTokenID.PP_IFNDEF) ||
-                                        (ifdef == false && PPToken == (int)HlslTokenID.PP_IFDEF))
+                                    if ((ifdef == true && PPToken == HlslTokenID.P_ifndef) ||
+                                        (ifdef == false && PPToken == HlslTokenID.P_ifdef))
                                     {
                                         Stack<string> ifList = new Stack<string>();
                                         string PreP = SearchPreProcessor(reader);
@@ -1326,7 +1326,7 @@ namespace CaltaZa
                                                     }
                                                     reader.Read();
 
-                                                    return (int)HlslTokenID.PP_PASSIVE;
+                                                    return HlslTokenID.Disabled;
                                                 case "else":
                                                 case "elif":
                                                     if (ifList.Count != 0)
@@ -1344,12 +1344,12 @@ namespace CaltaZa
                                                     ppIfBool.Add(reader.Offset, false);
                                                     reader.ReadReverse();
 
-                                                    return (int)HlslTokenID.PP_PASSIVE;
+                                                    return HlslTokenID.Disabled;
                                             }
                                             PreP = SearchPreProcessor(reader);
                                         }
                                         reader.Offset = endindex;
-                                        return (int)HlslTokenID.PP_EDIT;
+                                        return HlslTokenID.PreProcessor;
                                     }
                                     else
                                     {
@@ -1371,7 +1371,7 @@ namespace CaltaZa
                                                         break;
                                                     }
                                                     reader.Offset = endindex;
-                                                    return (int)HlslTokenID.PP_EDIT;
+                                                    return HlslTokenID.PreProcessor;
                                                 case "else":
                                                 case "elif":
                                                     if (ifList.Count == 0)
@@ -1387,13 +1387,13 @@ namespace CaltaZa
                                             PreP = SearchPreProcessor(reader);
                                         }
                                         reader.Offset = endindex;
-                                        return (int)HlslTokenID.PP_EDIT;
+                                        return HlslTokenID.PreProcessor;
                                     }
                                 }
                             }
                         }
                         break;
-                    case (int)HlslTokenID.PP_ELSE:
+                    case HlslTokenID.P_else:
                         {
                             int sind = reader.Offset + 1;
                             // An #else with a stored true flag has its body skipped up to the
@@ -1427,29 +1427,29 @@ namespace CaltaZa
                                                     reader.ReadReverse();
                                                 }
                                                 reader.ReadReverse();
-                                                return (int)HlslTokenID.PP_PASSIVE;
+                                                return HlslTokenID.Disabled;
                                         }
                                         PreP = SearchPreProcessor(reader);
                                     }
                                     reader.Offset = sind;
-                                    return (int)HlslTokenID.PP_EDIT;
+                                    return HlslTokenID.PreProcessor;
                                 }
                             }
                             else
                             {
                                 reader.Offset = sind;
-                                return (int)HlslTokenID.PP_EDIT;
+                                return HlslTokenID.PreProcessor;
                             }
                         }
                         break;
-                    case (int)HlslTokenID.PP_ENDIF:
-                        return (int)HlslTokenID.PP_EDIT;
+                    case HlslTokenID.P_endif:
+                        return HlslTokenID.PreProcessor;
                 }
             }
 
             // Unrecognised directives and unevaluable conditions end up here and colour as
             // whitespace.
-            return (int)HlslTokenID.WHITESPACE;
+            return HlslTokenID.Whitespace;
         }
 
         /// <summary>
@@ -1460,7 +1460,7 @@ namespace CaltaZa
         /// </summary>
         protected void GetArguments(List<PPTokenData> pptokenlist, out string name, out string[] args, out Expression exp)
         {
-            if (pptokenlist.Count > 0 && pptokenlist[0].ID == (int)HlslTokenID.IDENTIFIER)
+            if (pptokenlist.Count > 0 && pptokenlist[0].ID == HlslTokenID.Identifier)
             {
                 name = pptokenlist[0].item.ToString();
                 args = new string[0];
@@ -1577,12 +1577,12 @@ namespace CaltaZa
                     {
                         reader.Read();
                     }
-                    nResult = (int)HlslTokenID.WHITESPACE;
+                    nResult = HlslTokenID.Whitespace;
                 }
                 else
                 {
                     nextLine = false;
-                    nResult = (int)HlslTokenID.UNKNOWN;
+                    nResult = HlslTokenID.Invalid;
 
                     switch (ch)
                     {
@@ -1592,193 +1592,193 @@ namespace CaltaZa
                             nextLine = true;
                             continue;
                         case '(':
-                            nResult = (int)HlslTokenID.LPAREN;
+                            nResult = HlslTokenID.OpenParenthesis;
                             pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
                             break;
                         case ')':
-                            nResult = (int)HlslTokenID.RPAREN;
+                            nResult = HlslTokenID.CloseParenthesis;
                             pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
                             break;
                         case ':':
-                            nResult = (int)HlslTokenID.COLON;
+                            nResult = HlslTokenID.Colon;
                             pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
                             break;
                         case '?':
-                            nResult = (int)HlslTokenID.OP_Q;
+                            nResult = HlslTokenID.Question;
                             pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
                             break;
                         case ';':
-                            nResult = (int)HlslTokenID.SEMICOLON;
+                            nResult = HlslTokenID.SemiColon;
                             pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
                             break;
                         case ',':
-                            nResult = (int)HlslTokenID.COMMA;
+                            nResult = HlslTokenID.Comma;
                             pptorkenlist.Add(new PPTokenData(nResult, ch.ToString()));
                             break;
                         case '!':
-                            nResult = (int)HlslTokenID.OP_UNKNOWN2;
+                            nResult = HlslTokenID.Exclamation;
                             string bs = ch.ToString();
                             ch = reader.Peek();
                             if (ch == '=')
                             {
                                 bs += reader.Read();
-                                nResult = (int)HlslTokenID.OP_NEQ;
+                                nResult = HlslTokenID.Inequality;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '+':
-                            nResult = (int)HlslTokenID.OP_ADD;
+                            nResult = HlslTokenID.Plus;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             switch (ch)
                             {
                                 case '+':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_PP;
+                                    nResult = HlslTokenID.Plus2;
                                     break;
                                 case '=':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_ADDEQ;
+                                    nResult = HlslTokenID.PlusEqual;
                                     break;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '-':
-                            nResult = (int)HlslTokenID.OP_SUB;
+                            nResult = HlslTokenID.Minus;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             switch (ch)
                             {
                                 case '-':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_MM;
+                                    nResult = HlslTokenID.Minus2;
                                     break;
                                 case '=':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_SUBEQ;
+                                    nResult = HlslTokenID.MinusEqual;
                                     break;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '*':
-                            nResult = (int)HlslTokenID.OP_MUL;
+                            nResult = HlslTokenID.Multiply;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             if (ch == '=')
                             {
                                 bs += reader.Read();
-                                nResult = (int)HlslTokenID.OP_MULEQ;
+                                nResult = HlslTokenID.MultiplyEqual;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '/':
-                            nResult = (int)HlslTokenID.OP_UNKNOWN2;
+                            nResult = HlslTokenID.Exclamation;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             if (ch == '=')
                             {
                                 bs += reader.Read();
-                                nResult = (int)HlslTokenID.OP_DIVEQ;
+                                nResult = HlslTokenID.SlashEqual;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '%':
-                            nResult = (int)HlslTokenID.OP_MOD;
+                            nResult = HlslTokenID.Percent;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             if (ch == '=')
                             {
                                 bs += reader.Read();
-                                nResult = (int)HlslTokenID.OP_MODEQ;
+                                nResult = HlslTokenID.PercentEqual;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '&':
-                            nResult = (int)HlslTokenID.OP_ANDW;
+                            nResult = HlslTokenID.And;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             switch (ch)
                             {
                                 case '&':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_AND;
+                                    nResult = HlslTokenID.And2;
                                     break;
                                 case '=':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_ANDEQ;
+                                    nResult = HlslTokenID.AndEqual;
                                     break;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '|':
-                            nResult = (int)HlslTokenID.OP_ORW;
+                            nResult = HlslTokenID.Or;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             switch (ch)
                             {
                                 case '=':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_ORWEQ;
+                                    nResult = HlslTokenID.OrEqual;
                                     break;
                                 case '|':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_OROR;
+                                    nResult = HlslTokenID.Or2;
                                     break;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '=':
-                            nResult = (int)HlslTokenID.OP_EQ;
+                            nResult = HlslTokenID.Assignment;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             if (ch == '=')
                             {
                                 bs += reader.Read();
-                                nResult = (int)HlslTokenID.OP_EQEQ;
+                                nResult = HlslTokenID.Equality;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '<':
-                            nResult = (int)HlslTokenID.OP_NOTEQ;
+                            nResult = HlslTokenID.Less;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             switch (ch)
                             {
                                 case '<':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_LEFT2RIGHT;
+                                    nResult = HlslTokenID.LeftShift;
                                     ch = reader.Peek();
                                     if (ch == '=')
                                     {
                                         bs += reader.Read();
-                                        nResult = (int)HlslTokenID.OP_SLEFTEQ;
+                                        nResult = HlslTokenID.LeftShiftEqual;
                                     }
                                     break;
                                 case '=':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_LEQ;
+                                    nResult = HlslTokenID.LessThan;
                                     break;
                             }
                             pptorkenlist.Add(new PPTokenData(nResult, bs));
                             break;
                         case '>':
-                            nResult = (int)HlslTokenID.OP_GT;
+                            nResult = HlslTokenID.Greater;
                             bs = ch.ToString();
                             ch = reader.Peek();
                             switch (ch)
                             {
                                 case '=':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_GEQ;
+                                    nResult = HlslTokenID.GreaterThan;
                                     break;
                                 case '>':
                                     bs += reader.Read();
-                                    nResult = (int)HlslTokenID.OP_RIGHT2LEFT;
+                                    nResult = HlslTokenID.RightShift;
                                     ch = reader.Peek();
                                     if (ch == '=')
                                     {
                                         bs += reader.Read();
-                                        nResult = (int)HlslTokenID.OP_SRIGHTEQ;
+                                        nResult = HlslTokenID.RightShiftEqual;
                                     }
                                     break;
                             }
@@ -1839,7 +1839,7 @@ namespace CaltaZa
                             int index = reader.Offset;
                             reader.Offset += str.Length + 2;
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
-                            if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER && pptorkenlist[0].item.ToString() == name)
+                            if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == HlslTokenID.Identifier && pptorkenlist[0].item.ToString() == name)
                             {
                                 reader.Offset = start;
                                 return null;
@@ -1852,7 +1852,7 @@ namespace CaltaZa
                             int index = reader.Offset;
                             reader.Offset += str.Length + 2;
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
-                            if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == (int)HlslTokenID.IDENTIFIER && pptorkenlist[0].item.ToString() == name)
+                            if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == HlslTokenID.Identifier && pptorkenlist[0].item.ToString() == name)
                             {
                                 string strings = "";
                                 for (int i = 1; i < pptorkenlist.Count; i++)
@@ -1968,7 +1968,7 @@ namespace CaltaZa
                 else
                 {
                     number = -1;
-                    return (int)HlslTokenID.UNKNOWN;
+                    return HlslTokenID.Invalid;
                 }
             }
             else if (ch == '0')		//Hex Number
@@ -1992,7 +1992,7 @@ namespace CaltaZa
                     {
                         number = 0;
                     }
-                    return (int)HlslTokenID.INTEGER;
+                    return HlslTokenID.IntegerNumber;
                 }
                 else      //Octal Number
                 {
@@ -2007,7 +2007,7 @@ namespace CaltaZa
                     {
                         number = 0;
                     }
-                    return (int)HlslTokenID.INTEGER;
+                    return HlslTokenID.IntegerNumber;
                 }
             }
 
@@ -2038,7 +2038,7 @@ namespace CaltaZa
                 {
                     number = 0;
                 }
-                return (int)HlslTokenID.REAL;
+                return HlslTokenID.FloatNumber;
 
             }
             int resulti;
@@ -2055,7 +2055,7 @@ namespace CaltaZa
             {
                 reader.Read();
             }
-            return (int)HlslTokenID.INTEGER;
+            return HlslTokenID.IntegerNumber;
         }
 
         protected virtual int ParsePPIdentifier(ITextBufferReader reader, char ch, out string text)
@@ -2072,11 +2072,11 @@ namespace CaltaZa
                 }
             }
             text = reader.GetSubstring(indexorg, reader.Offset - indexorg);
-            return (int)HlslTokenID.IDENTIFIER;
+            return HlslTokenID.Identifier;
         }
 
         /// <summary>
-        /// Assembly-mode lexing: a whole line up to a newline or ';' is one ASM token, and ';'
+        /// Assembly-mode lexing: a whole line up to a newline or ';' is one AssemblyInstraction token, and ';'
         /// starts a comment that runs to the end of the line.
         /// </summary>
         protected virtual int ParseAssembler(ITextBufferReader reader, char ch)
@@ -2088,15 +2088,15 @@ namespace CaltaZa
 				{
 					reader.Read();
 				}
-				nResult = (int)HlslTokenID.WHITESPACE;
+				nResult = HlslTokenID.Whitespace;
 			}
 			else
 			{
-				nResult = (int)HlslTokenID.UNKNOWN;
+				nResult = HlslTokenID.Invalid;
 				switch (ch)
 				{
 					case '\n':
-						nResult = (int)HlslTokenID.WHITESPACE;
+						nResult = HlslTokenID.Whitespace;
 						break;
 					case ';':
 						nResult = ParseAssemblySingleLineComment(reader);
@@ -2106,7 +2106,7 @@ namespace CaltaZa
 						{
 							reader.Read();
 						}
-						nResult = (int)HlslTokenID.ASM;
+						nResult = HlslTokenID.AssemblyInstraction;
 						break;
 				}
 			}
@@ -2123,7 +2123,7 @@ namespace CaltaZa
 				reader.Read();
 			}
 
-			return (int)HlslTokenID.COMMENT_SINGLE;
+			return HlslTokenID.SingleLineComment;
 		}
 
     }

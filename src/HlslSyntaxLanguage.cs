@@ -775,7 +775,7 @@ namespace CaltaZa
             // saved first.
             if (stream.GoToNextNonWhitespaceToken())
             {
-                isJustFunction = (stream.Token.ID == HlslTokenID.OpenParenthesisDelimiter);
+                isJustFunction = (stream.Token.ID == HlslTokenID.OpenParenthesis);
             }
             CompilationUnit unit = syntaxEditor.Document.SemanticParseData as CompilationUnit;
             AstNode node = null;
@@ -1582,7 +1582,7 @@ namespace CaltaZa
                 stream.GoToCurrentTokenStart();
             }
             stream.GoToPreviousToken();
-            if (stream.Token.ID != HlslTokenID.OpenParenthesisDelimiter)
+            if (stream.Token.ID != HlslTokenID.OpenParenthesis)
             {
                 return false;
             }
@@ -1725,12 +1725,12 @@ namespace CaltaZa
         {
             IToken token = tokenStream.Peek();
 
-            if (token.ID == HlslTokenID.EndOfLineToken)
+            if (token.ID == HlslTokenID.LineTerminator)
             {
                 if (tokenStream.FindNonWhitespace(true))
                 {
                     // IsMethodDeclaration
-                    if (tokenStream.Peek().ID == HlslTokenID.OpenBraceDelimiter && IsFunction(tokenStream))
+                    if (tokenStream.Peek().ID == HlslTokenID.OpenCurlyBrace && IsFunction(tokenStream))
                     {
                         outliningKey = "CodeBlock";
                         tokenAction = OutliningNodeAction.Start;
@@ -1738,23 +1738,23 @@ namespace CaltaZa
                     }
                 }
             }
-            else if (token.ID == HlslTokenID.OpenBraceDelimiter)
+            else if (token.ID == HlslTokenID.OpenCurlyBrace)
             {
                 // Steps back over whitespace to see whether the '{' shares a line with the
                 // signature. That case is handled here rather than at the line break.
                 tokenStream.ReadReverse();
-                while (tokenStream.Position > 0 && tokenStream.Peek().ID != HlslTokenID.EndOfLineToken && tokenStream.Peek().ID == HlslTokenID.WhitespaceToken)
+                while (tokenStream.Position > 0 && tokenStream.Peek().ID != HlslTokenID.LineTerminator && tokenStream.Peek().ID == HlslTokenID.Whitespace)
                 {
                     tokenStream.ReadReverse();
                 }
-                if (tokenStream.Peek().ID != HlslTokenID.EndOfLineToken && IsFunction(tokenStream))
+                if (tokenStream.Peek().ID != HlslTokenID.LineTerminator && IsFunction(tokenStream))
                 {
                     outliningKey = "CodeBlock";
                     tokenAction = OutliningNodeAction.Start;
                     return;
                 }
             }
-            else if (token.ID == HlslTokenID.CloseBraceDelimiter)
+            else if (token.ID == HlslTokenID.CloseCurlyBrace)
             {
                 // Counts nested '}' while walking back, so only the outermost matching '{' is
                 // tested.
@@ -1763,11 +1763,11 @@ namespace CaltaZa
                 token = tokenStream.ReadReverse();
                 while (tokenStream.Position > 0)
                 {
-                    if (token.ID == HlslTokenID.CloseBraceDelimiter)
+                    if (token.ID == HlslTokenID.CloseCurlyBrace)
                     {
                         st.Push(true);
                     }
-                    else if (token.ID == HlslTokenID.OpenBraceDelimiter)
+                    else if (token.ID == HlslTokenID.OpenCurlyBrace)
                     {
                         if (st.Count == 0)
                         {
@@ -1803,16 +1803,16 @@ namespace CaltaZa
         private bool IsFunction(TokenStream tokenStream)
         {
             IToken token = tokenStream.Peek();
-            while (tokenStream.Position > 0 && token.ID != HlslTokenID.CloseParenthesisDelimiter)
+            while (tokenStream.Position > 0 && token.ID != HlslTokenID.CloseParenthesis)
             {
-                if (token.ID == HlslTokenID.CloseBraceDelimiter)
+                if (token.ID == HlslTokenID.CloseCurlyBrace)
                 {
                     break;
                 }
                 token = tokenStream.ReadReverse();
             }
-            while (tokenStream.Position > 0 && (token.ID != HlslTokenID.OpenParenthesisDelimiter &&
-                    token.ID != HlslTokenID.CloseBraceDelimiter))
+            while (tokenStream.Position > 0 && (token.ID != HlslTokenID.OpenParenthesis &&
+                    token.ID != HlslTokenID.CloseCurlyBrace))
             {
                 token = tokenStream.ReadReverse();
             }
@@ -2024,9 +2024,9 @@ namespace CaltaZa
             {
                 case HlslTokenID.DocumentEnd:
                     return "Document end";
-                case HlslTokenID.WhitespaceToken:
+                case HlslTokenID.Whitespace:
                     return "Whitespace";
-                case HlslTokenID.EndOfLineToken:
+                case HlslTokenID.LineTerminator:
                     return "Line terminator";
                 case HlslTokenID.SingleLineComment:
                     return "Single-line comment";
@@ -2038,107 +2038,105 @@ namespace CaltaZa
                     return "FloatNumber";
                 case HlslTokenID.Identifier:
                     return "Identifier";
-                case HlslTokenID.VoidKeyword:
+                case HlslTokenID._void:
                     return "void";
-                case HlslTokenID.BoolKeyword:
+                case HlslTokenID._bool:
                     return "bool";
-                case HlslTokenID.IntKeyword:
+                case HlslTokenID._int:
                     return "int";
-                case HlslTokenID.UIntKeyword:
+                case HlslTokenID._uint:
                     return "uint";
-                case HlslTokenID.HalfKeyword:
+                case HlslTokenID._half:
                     return "half";
-                case HlslTokenID.FloatKeyword:
+                case HlslTokenID._float:
                     return "float";
-                case HlslTokenID.DoubleKeyword:
+                case HlslTokenID._double:
                     return "double";
-                case HlslTokenID.ReturnKeyword:
+                case HlslTokenID._return:
                     return "return";
-                case HlslTokenID.OpenBraceDelimiter:
+                case HlslTokenID.OpenCurlyBrace:
                     return "{";
-                case HlslTokenID.CloseBraceDelimiter:
+                case HlslTokenID.CloseCurlyBrace:
                     return "}";
-                case HlslTokenID.OpenParenthesisDelimiter:
+                case HlslTokenID.OpenParenthesis:
                     return "(";
-                case HlslTokenID.CloseParenthesisDelimiter:
+                case HlslTokenID.CloseParenthesis:
                     return ")";
-                case HlslTokenID.OpenBracketDelimiter:
+                case HlslTokenID.OpenBracket:
                     return "[";
-                case HlslTokenID.CloseBracketDelimiter:
+                case HlslTokenID.CloseBracket:
                     return "]";
-                case HlslTokenID.CommaDelimiter:
+                case HlslTokenID.Comma:
                     return ",";
-                case HlslTokenID.DotDelimiter:
+                case HlslTokenID.Dot:
                     return ".";
-                case HlslTokenID.ColonDelimiter:
+                case HlslTokenID.Colon:
                     return ":";
-                case HlslTokenID.SemicolonDelimiter:
+                case HlslTokenID.SemiColon:
                     return ";";
-                case HlslTokenID.PreProcessorDelimiter:
+                case HlslTokenID.Sharp:
                     return "#";
-                case HlslTokenID.AdditionOperator:
+                case HlslTokenID.Plus:
                     return "+";
-                case HlslTokenID.SubtractionOperator:
+                case HlslTokenID.Minus:
                     return "-";
-                case HlslTokenID.MultiplicationOperator:
+                case HlslTokenID.Multiply:
                     return "*";
-                case HlslTokenID.DivisionOperator:
+                case HlslTokenID.Slash:
                     return "/";
-                case HlslTokenID.ModulusOperator:
+                case HlslTokenID.Percent:
                     return "%";
-                case HlslTokenID.ConditionalOperator:
+                case HlslTokenID.Question:
                     return "?";
-                case HlslTokenID.NotOperator:
+                case HlslTokenID.Exclamation:
                     return "!";
-                case HlslTokenID.PrefixIncrementOperator:
+                case HlslTokenID.Plus2:
                     return "++";
-                case HlslTokenID.PrefixDecrementOperator:
+                case HlslTokenID.Minus2:
                     return "--";
-                case HlslTokenID.BitwiseAndOperator:
+                case HlslTokenID.And:
                     return "&";
-                case HlslTokenID.BitwiseOrOperator:
+                case HlslTokenID.Or:
                     return "|";
-                case HlslTokenID.LogicalAndOperator:
+                case HlslTokenID.And2:
                     return "&&";
-                case HlslTokenID.LogicalOrOperator:
+                case HlslTokenID.Or2:
                     return "||";
-                case HlslTokenID.BitwiseXorOperator:
+                case HlslTokenID.ExclusiveOr:
                     return "^";
-                case HlslTokenID.CaretOperator:
-                    return "^";
-                case HlslTokenID.AdditionAssignmentOperator:
+                case HlslTokenID.PlusEqual:
                     return "+=";
-                case HlslTokenID.SubtractionAssignmentOperator:
+                case HlslTokenID.MinusEqual:
                     return "-=";
-                case HlslTokenID.MultiplicationAssignmentOperator:
+                case HlslTokenID.MultiplyEqual:
                     return "*=";
-                case HlslTokenID.DivisionAssignmentOperator:
+                case HlslTokenID.SlashEqual:
                     return "/=";
-                case HlslTokenID.BitwiseOrAssignmentOperator:
+                case HlslTokenID.OrEqual:
                     return "|=";
-                case HlslTokenID.BitwiseAndAssignmentOperator:
+                case HlslTokenID.AndEqual:
                     return "&=";
-                case HlslTokenID.ModulusAssignmentOperator:
+                case HlslTokenID.PercentEqual:
                     return "%=";
-                case HlslTokenID.BitwiseExclusiveOrAssignmentOperator:
+                case HlslTokenID.ExclusiveEqual:
                     return "^=";
-                case HlslTokenID.RightShiftAssignmentOperator:
+                case HlslTokenID.RightShiftEqual:
                     return ">>=";
-                case HlslTokenID.LeftShiftAssignmentOperator:
+                case HlslTokenID.LeftShiftEqual:
                     return "<<=";
-                case HlslTokenID.SimpleAssignmentOperator:
+                case HlslTokenID.Assignment:
                     return "=";
-                case HlslTokenID.EqualOperator:
+                case HlslTokenID.Equality:
                     return "==";
-                case HlslTokenID.NotEqualOperator:
+                case HlslTokenID.Inequality:
                     return "!=";
-                case HlslTokenID.LessThanOperator:
+                case HlslTokenID.Less:
                     return "<";
-                case HlslTokenID.GreaterThanOperator:
+                case HlslTokenID.Greater:
                     return ">";
-                case HlslTokenID.LessThanOrEqualOperator:
+                case HlslTokenID.LessThan:
                     return "<=";
-                case HlslTokenID.GreaterThanOrEqualOperator:
+                case HlslTokenID.GreaterThan:
                     return ">=";
             }
 
@@ -2292,17 +2290,17 @@ namespace CaltaZa
                     TextStream stream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
                     int offset = syntaxEditor.Caret.Offset;
                     stream.ReadTokenReverse();
-                    while (stream.Token.ID != HlslTokenID.EndOfLineToken && stream.Token.ID != 2)
+                    while (stream.Token.ID != HlslTokenID.LineTerminator && stream.Token.ID != 2)
                     {
                         stream.ReadTokenReverse();
                     }
                     stream.ReadTokenReverse();
 
-                    while (stream.Token.IsWhitespace && stream.Token.ID != HlslTokenID.EndOfLineToken && stream.Offset > 0)
+                    while (stream.Token.IsWhitespace && stream.Token.ID != HlslTokenID.LineTerminator && stream.Offset > 0)
                     {
                         stream.ReadTokenReverse();
                     }
-                    if (stream.Token.ID == HlslTokenID.OpenBraceDelimiter)
+                    if (stream.Token.ID == HlslTokenID.OpenCurlyBrace)
                     {
                         syntaxEditor.Document.ReplaceText((DocumentModificationType)1, new TextRange(offset, offset), "\t");
                     }
@@ -2352,7 +2350,7 @@ namespace CaltaZa
                                     stream.GoToPreviousToken();
 
                                     // 閉じ中括弧
-                                    if (stream.Token.ID == HlslTokenID.CloseBraceDelimiter)
+                                    if (stream.Token.ID == HlslTokenID.CloseCurlyBrace)
                                     {
                                         removeTextRange = stream.Token.TextRange;
                                     }
@@ -2367,12 +2365,12 @@ namespace CaltaZa
                             // 改行を探す
                             int offset;
                             IToken token = stream.ReadTokenReverse();
-                            while (token.IsWhitespace && token.ID != HlslTokenID.EndOfLineToken)
+                            while (token.IsWhitespace && token.ID != HlslTokenID.LineTerminator)
                             {
                                 token = stream.ReadTokenReverse();
                             }
                             // nline records whether the '}' already starts its own line.
-                            bool nline = (token.ID == HlslTokenID.EndOfLineToken);
+                            bool nline = (token.ID == HlslTokenID.LineTerminator);
                             offset = stream.Token.EndOffset;
 
                             Stack<int> st = new Stack<int>();
@@ -2380,17 +2378,17 @@ namespace CaltaZa
                             {
                                 bool isSingleLine = true;
                                 // 対応する開き中括弧を探索
-                                while (token.ID != HlslTokenID.OpenBraceDelimiter || st.Count > 0)
+                                while (token.ID != HlslTokenID.OpenCurlyBrace || st.Count > 0)
                                 {
-                                    if (token.ID == HlslTokenID.EndOfLineToken)
+                                    if (token.ID == HlslTokenID.LineTerminator)
                                     {
                                         isSingleLine = false;
                                     }
-                                    if (token.ID == HlslTokenID.CloseBraceDelimiter)
+                                    if (token.ID == HlslTokenID.CloseCurlyBrace)
                                     {
                                         st.Push(token.ID);
                                     }
-                                    else if (token.ID == HlslTokenID.OpenBraceDelimiter && st.Count > 0)
+                                    else if (token.ID == HlslTokenID.OpenCurlyBrace && st.Count > 0)
                                     {
                                         st.Pop();
                                     }
@@ -2411,12 +2409,12 @@ namespace CaltaZa
                                 sbuilder.Clear();
                                 // The '{' line may be the document's first, with no line
                                 // break before it.
-                                while (stream.Token.ID != HlslTokenID.EndOfLineToken)
+                                while (stream.Token.ID != HlslTokenID.LineTerminator)
                                 {
                                     if (stream.ReadTokenReverse() == null)
                                         break;
                                 }
-                                if (stream.Token.ID == HlslTokenID.EndOfLineToken)
+                                if (stream.Token.ID == HlslTokenID.LineTerminator)
                                     stream.ReadToken();
 
                                 while (stream.Token.IsWhitespace)
@@ -2542,11 +2540,11 @@ namespace CaltaZa
                 IToken token = stream.ReadTokenReverse();
                 switch (token.ID)
                 {
-                    case HlslTokenID.CloseBraceDelimiter:
-                    case HlslTokenID.CloseParenthesisDelimiter:       // Hide parameter popups when we enter a scope balance area
+                    case HlslTokenID.CloseCurlyBrace:
+                    case HlslTokenID.CloseParenthesis:       // Hide parameter popups when we enter a scope balance area
                         stream.GoToPreviousMatchingToken(token);
                         break;
-                    case HlslTokenID.OpenParenthesisDelimiter:
+                    case HlslTokenID.OpenParenthesis:
                         startOffset = token.EndOffset;
                         exit = true;
                         break;

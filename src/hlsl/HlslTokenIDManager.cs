@@ -255,56 +255,6 @@ namespace CaltaZa.hlsl
         public const int MaxTokenID = 213;
 
         /// <summary>
-        /// Other names the lexer and the language use for the kinds above; they come after them, so
-        /// GetTokenKey still returns the first name. '^' lexes as ExclusiveOr, so CaretOperator
-        /// names no token.
-        /// </summary>
-		public const int K_BLENDOP=BlendOp, K_BOP=BlendState_BlendOp, K_BSTATE=BlendState_Blend,
-			K_BSTATE_BOOL=BlendState_boolean, K_BSTATE_INT=BlendState_array, K_CMPFUNC=SamplerComparisonFunc,
-			K_COLOR=Zero, K_COLOR_EX=Blend, K_CULLMODE=CullMode, K_DSS_BOOL=DepthStencilState_boolean,
-			K_DSS_CMP=DepthStencilState_CompFunc, K_DSS_INT=DepthStencilState_value,
-			K_DSS_STENCIL=DepthStencilState_StencilOp, K_FILLMODE=FillMode, K_FILTER=SamplerFilter,
-			K_RS_BOOL=RasterizerState_boolean, K_RS_CULLMODE=RasterizerState_CullMode,
-			K_RS_FILLMODE=RasterizerState_FillMode, K_RS_INT=RasterizerState_value, K_STENCILOP=StencilOp,
-			K_TARGET=ShaderProfile, K_TEXS=SamplerAddress, K_USER=_typedeftype;
-		public const int OP_ADD=Plus, OP_ADDEQ=PlusEqual, OP_AND=And2, OP_ANDEQ=AndEqual, OP_ANDW=And, OP_DIVEQ=SlashEqual,
-			OP_EQ=Assignment, OP_EQEQ=Equality, OP_GEQ=GreaterThan, OP_GT=Greater, OP_LEFT2RIGHT=LeftShift,
-			OP_LEQ=LessThan, OP_MELODY=Sharp, OP_MM=Minus2, OP_MOD=Percent, OP_MODEQ=PercentEqual,
-			OP_MUL=Multiply, OP_MULEQ=MultiplyEqual, OP_NEQ=Inequality, OP_NOTEQ=Less, OP_OROR=Or2, OP_ORW=Or,
-			OP_ORWEQ=OrEqual, OP_PP=Plus2, OP_Q=Question, OP_RIGHT2LEFT=RightShift, OP_SLEFTEQ=LeftShiftEqual,
-			OP_SRIGHTEQ=RightShiftEqual, OP_SUB=Minus, OP_SUBEQ=MinusEqual, OP_UNKNOWN1=Slash,
-			OP_UNKNOWN2=Exclamation, OP_XOR=ExclusiveOr, OP_XOREQ=ExclusiveEqual;
-		public const int PP_DEFINE=P_define, PP_EDIT=PreProcessor, PP_ELIF=P_elif, PP_ELSE=P_else, PP_ENDIF=P_endif,
-			PP_ERROR=P_error, PP_IF=P_if, PP_IFDEF=P_ifdef, PP_IFNDEF=P_ifndef, PP_INCLUDE=P_include,
-			PP_LINE=P_line, PP_MACRO=PreProcessorDefinedValue, PP_PASSIVE=Disabled, PP_UNDEF=P_undef;
-		public const int ASM=AssemblyInstraction, CHAR=Character, COLON=Colon, COMMA=Comma,
-			COMMENT_MULTILINE=MultiLineComment, COMMENT_SINGLE=SingleLineComment, IDENTIFIER=Identifier,
-			INTEGER=IntegerNumber, J_EOL=LineTerminator, J_IDENTIFIER_EMBED=EmbeddedFunction,
-			J_IDENTIFIER_FUNCTION=ObjectFunction, J_WHITESPACE=ReservedKeyword, LBRACE=OpenCurlyBrace,
-			LBRACKET=OpenBracket, LITERAL=TextString, LPAREN=OpenParenthesis, OBJECT=_Texture, PERIOD=Dot,
-			RBRACE=CloseCurlyBrace, RBRACKET=CloseBracket, REAL=FloatNumber, RPAREN=CloseParenthesis,
-			SEMICOLON=SemiColon, UNKNOWN=Invalid, WHITESPACE=Whitespace;
-		public const int BoolKeyword=_bool, DoubleKeyword=_double, EndOfLineToken=LineTerminator, FloatKeyword=_float,
-			HalfKeyword=_half, IntKeyword=_int, ReturnKeyword=_return, UIntKeyword=_uint, VoidKeyword=_void,
-			WhitespaceToken=Whitespace;
-		public const int CloseBraceDelimiter=CloseCurlyBrace, CloseBracketDelimiter=CloseBracket,
-			CloseParenthesisDelimiter=CloseParenthesis, ColonDelimiter=Colon, CommaDelimiter=Comma,
-			DotDelimiter=Dot, OpenBraceDelimiter=OpenCurlyBrace, OpenBracketDelimiter=OpenBracket,
-			OpenParenthesisDelimiter=OpenParenthesis, PreProcessorDelimiter=Sharp, SemicolonDelimiter=SemiColon;
-		public const int AdditionAssignmentOperator=PlusEqual, AdditionOperator=Plus, BitwiseAndAssignmentOperator=AndEqual,
-			BitwiseAndOperator=And, BitwiseExclusiveOrAssignmentOperator=ExclusiveEqual,
-			BitwiseOrAssignmentOperator=OrEqual, BitwiseOrOperator=Or, BitwiseXorOperator=ExclusiveOr,
-			ConditionalOperator=Question, DivisionAssignmentOperator=SlashEqual, DivisionOperator=Slash,
-			EqualOperator=Equality, GreaterThanOperator=Greater, GreaterThanOrEqualOperator=GreaterThan,
-			LeftShiftAssignmentOperator=LeftShiftEqual, LessThanOperator=Less, LessThanOrEqualOperator=LessThan,
-			LogicalAndOperator=And2, LogicalOrOperator=Or2, ModulusAssignmentOperator=PercentEqual,
-			ModulusOperator=Percent, MultiplicationAssignmentOperator=MultiplyEqual,
-			MultiplicationOperator=Multiply, NotEqualOperator=Inequality, NotOperator=Exclamation,
-			PrefixDecrementOperator=Minus2, PrefixIncrementOperator=Plus2,
-			RightShiftAssignmentOperator=RightShiftEqual, SimpleAssignmentOperator=Assignment,
-			SubtractionAssignmentOperator=MinusEqual, SubtractionOperator=Minus, CaretOperator=MaxTokenID;
-
-        /// <summary>
         /// IDからトークンキー名を取得します
         /// </summary>
         public static string GetTokenKey( int id )
