@@ -6,8 +6,8 @@ namespace CaltaZa.Ast {
 	public class Annotation : RangeObject {
 		private string typeName;
 
-		public const byte ItemContextID = (byte)5;
-		protected const byte AnnotationContextIDBase = (byte)6;
+		public const byte ItemContextID = 5;
+		protected const byte AnnotationContextIDBase = 6;
 
 		/// <summary>Initializes a new instance of the <see cref="Annotation"/> class.</summary>
 		public Annotation(): base() {}

@@ -6,7 +6,7 @@ namespace CaltaZa.Ast {
 	public class AnnotationItem : RangeObject {
 		private string typeName;
 		private string name;
-		protected const byte AnnotationItemContextIDBase = (byte)5;
+		protected const byte AnnotationItemContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="AnnotationItem"/> class.</summary>
 		public AnnotationItem(string _typename, string _name, TextRange textRange): this(textRange) {

@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class BlendState_Blend : RangeObject {
-		protected const byte BlendState_BlendContextIDBase = (byte)5;
+		protected const byte BlendState_BlendContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="BlendState_Blend"/> class.</summary>
 		public BlendState_Blend(): base() {}

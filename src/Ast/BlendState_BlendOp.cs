@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class BlendState_BlendOp : RangeObject {
-		protected const byte BlendState_BlendOpContextIDBase = (byte)5;
+		protected const byte BlendState_BlendOpContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="BlendState_BlendOp"/> class.</summary>
 		public BlendState_BlendOp(): base() {}

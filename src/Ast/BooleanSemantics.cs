@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class BooleanSemantics : RangeObject {
-		protected const byte BooleanSemanticsContextIDBase = (byte)5;
+		protected const byte BooleanSemanticsContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="BooleanSemantics"/> class.</summary>
 		public BooleanSemantics(): base() {}

@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class BooleanValue : RangeObject {
-		protected const byte BooleanValueContextIDBase = (byte)5;
+		protected const byte BooleanValueContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="BooleanValue"/> class.</summary>
 		public BooleanValue(): base() {}

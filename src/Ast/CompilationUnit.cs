@@ -10,8 +10,8 @@ namespace CaltaZa.Ast {
 		private bool hasLanguageTransitions;
 		private ArrayList syntaxErrors;
 
-		public const byte FunctionContextID = (byte)7;
-		protected const byte CompilationUnitContextIDBase = (byte)8;
+		public const byte FunctionContextID = 7;
+		protected const byte CompilationUnitContextIDBase = 8;
 
 		/// <summary>Initializes a new instance of the <b>CompilationUnit</b> class.</summary>
 		public CompilationUnit(): base() {}

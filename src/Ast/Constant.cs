@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public  class Constant : AstNode {
-		protected const byte ConstantContextIDBase = (byte)5;
+		protected const byte ConstantContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="Constant"/> class.</summary>
 		public Constant(): base() {}

@@ -4,8 +4,8 @@ namespace CaltaZa.Ast {
 	public class DepthStencilDeclare : RangeObject {
 		private string name;
 
-		public const byte ParameterContextID = (byte)5;
-		protected const byte DepthStencilDeclareContextIDBase = (byte)6;
+		public const byte ParameterContextID = 5;
+		protected const byte DepthStencilDeclareContextIDBase = 6;
 
 		/// <summary>Initializes a new instance of the <see cref="DepthStencilDeclare"/> class.</summary>
 		public DepthStencilDeclare(): base() {}
@@ -44,7 +44,7 @@ namespace CaltaZa.Ast {
 		/// Gets a list of the node's member nodes.
 		/// </summary>
 		public IAstNodeList Parameters {
-			get { return new AstNodeListWrapper(this, (byte)5); }
+			get { return new AstNodeListWrapper(this, ParameterContextID); }
 		}
 	}
 }

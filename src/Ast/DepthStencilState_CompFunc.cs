@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class DepthStencilState_CompFunc : RangeObject {
-		protected const byte DepthStencilState_CompFuncContextIDBase = (byte)5;
+		protected const byte DepthStencilState_CompFuncContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="DepthStencilState_CompFunc"/> class.</summary>
 		public DepthStencilState_CompFunc(): base() {}

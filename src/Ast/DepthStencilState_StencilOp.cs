@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class DepthStencilState_StencilOp : RangeObject {
-		protected const byte DepthStencilState_StencilOpContextIDBase = (byte)5;
+		protected const byte DepthStencilState_StencilOpContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="DepthStencilState_StencilOp"/> class.</summary>
 		public DepthStencilState_StencilOp(): base() {}

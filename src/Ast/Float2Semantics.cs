@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class Float2Semantics : RangeObject {
-		protected const byte Float2SemanticsContextIDBase = (byte)5;
+		protected const byte Float2SemanticsContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="Float2Semantics"/> class.</summary>
 		public Float2Semantics(): base() {}

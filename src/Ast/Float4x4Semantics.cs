@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class Float4x4Semantics : RangeObject {
-		protected const byte Float4x4SemanticsContextIDBase = (byte)5;
+		protected const byte Float4x4SemanticsContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="Float4x4Semantics"/> class.</summary>
 		public Float4x4Semantics(): base() {}

@@ -2,7 +2,7 @@ using ActiproSoftware.SyntaxEditor;
 
 namespace CaltaZa.Ast {
 	public class FloatSemantics : RangeObject {
-		protected const byte FloatSemanticsContextIDBase = (byte)5;
+		protected const byte FloatSemanticsContextIDBase = 5;
 
 		/// <summary>Initializes a new instance of the <see cref="FloatSemantics"/> class.</summary>
 		public FloatSemantics(): base() {}

@@ -4,7 +4,7 @@ namespace CaltaZa.Ast {
 	public class FloatingConstant : Constant {
 		private string constant;
 
-		protected const byte FloatingConstantContextIDBase = (byte)5;
+		protected const byte FloatingConstantContextIDBase = 5;
 		public FloatingConstant(string _constant, TextRange textRange): this(textRange) {
 			constant = _constant;
 		}

@@ -25,8 +25,8 @@ namespace CaltaZa.Ast {
             set { this.jpnDescription = value; }
         }
 
-		public const byte NodeContextID = (byte)7;
-		protected const byte FunctionContextIDBase = (byte)8;
+		public const byte NodeContextID = 7;
+		protected const byte FunctionContextIDBase = 8;
 
 		private ArrayList parameters;
 

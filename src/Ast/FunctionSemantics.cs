@@ -26,6 +26,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte FunctionSemanticsContextIDBase = (byte)5;
+        protected const byte FunctionSemanticsContextIDBase = 5;
     }
 }

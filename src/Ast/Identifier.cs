@@ -66,7 +66,7 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte IdentifierContextIDBase = (byte)5;
+        protected const byte IdentifierContextIDBase = 5;
 
         private string type;
         private string name;
@@ -108,7 +108,7 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte SimpleNameContextIDBase = (byte)5;
+        protected const byte SimpleNameContextIDBase = 5;
 
         public override string DisplayText {
             get {

@@ -58,7 +58,7 @@ namespace CaltaZa.Ast {
         #endregion
 
         #region Fields
-        protected const byte IntegerConstantContextIDBase = (byte)5;
+        protected const byte IntegerConstantContextIDBase = 5;
 
         private string constant;
         #endregion

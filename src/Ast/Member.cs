@@ -40,7 +40,7 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte MemberContextIDBase = (byte)5;
+        protected const byte MemberContextIDBase = 5;
 
         private string name;
     }

@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte ObjectFunctionContextIDBase = (byte)5;
+        protected const byte ObjectFunctionContextIDBase = 5;
     }
 }

@@ -53,7 +53,7 @@ namespace CaltaZa.Ast {
         /// <summary>
         /// Base 7 follows Statement's list IDs 5 and 6, so lists added here do not clash with them.
         /// </summary>
-        protected const byte ParameterContextIDBase = (byte)7;
+        protected const byte ParameterContextIDBase = 7;
 
         private string name;
         private int index;

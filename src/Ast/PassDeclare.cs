@@ -37,13 +37,13 @@ namespace CaltaZa.Ast {
         /// <summary>
         /// The two list IDs must stay distinct, because children are sorted into lists by this tag.
         /// </summary>
-        public const byte StateGroupListContextID = (byte)5;
+        public const byte StateGroupListContextID = 5;
 
-        public const byte ShaderStateListContextID = (byte)6;
+        public const byte ShaderStateListContextID = 6;
 
         /// <summary>
         /// The next free ID after the two lists, for derived classes.
         /// </summary>
-        protected const byte PassDeclareContextIDBase = (byte)7;
+        protected const byte PassDeclareContextIDBase = 7;
     }
 }

@@ -45,7 +45,7 @@ namespace CaltaZa.Ast {
         #endregion
 
         #region Fields
-        protected const byte RangeObjectContextIDBase = (byte)5;
+        protected const byte RangeObjectContextIDBase = 5;
         #endregion
 
         #region ICollapsibleNode Implementation

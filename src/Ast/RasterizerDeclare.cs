@@ -44,9 +44,9 @@ namespace CaltaZa.Ast {
         /// Parameters use ID 5. Derived classes start at 6, so their lists do not mix with this
         /// one.
         /// </summary>
-        public const byte ParameterContextID = (byte)5;
+        public const byte ParameterContextID = 5;
 
-        protected const byte RasterizerDeclareContextIDBase = (byte)6;
+        protected const byte RasterizerDeclareContextIDBase = 6;
 
         private string name;
     }

@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte RasterizerState_CullModeContextIDBase = (byte)5;
+        protected const byte RasterizerState_CullModeContextIDBase = 5;
     }
 }

@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte RasterizerState_FillModeContextIDBase = (byte)5;
+        protected const byte RasterizerState_FillModeContextIDBase = 5;
     }
 }

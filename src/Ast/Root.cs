@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte RootContextIDBase = (byte)5;
+        protected const byte RootContextIDBase = 5;
     }
 }

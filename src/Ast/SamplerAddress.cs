@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte SamplerAddressContextIDBase = (byte)5;
+        protected const byte SamplerAddressContextIDBase = 5;
     }
 }

@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte SamplerComparisonFuncContextIDBase = (byte)5;
+        protected const byte SamplerComparisonFuncContextIDBase = 5;
     }
 }

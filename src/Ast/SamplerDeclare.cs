@@ -43,9 +43,9 @@ namespace CaltaZa.Ast {
         /// <summary>
         /// Parameters use ID 5. Derived classes begin at 6, which keeps their lists separate.
         /// </summary>
-        public const byte ParameterContextID = (byte)5;
+        public const byte ParameterContextID = 5;
 
-        protected const byte SamplerDeclareContextIDBase = (byte)6;
+        protected const byte SamplerDeclareContextIDBase = 6;
 
         private string name;
     }

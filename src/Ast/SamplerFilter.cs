@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte SamplerFilterContextIDBase = (byte)5;
+        protected const byte SamplerFilterContextIDBase = 5;
     }
 }

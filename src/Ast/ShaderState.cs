@@ -43,9 +43,9 @@ namespace CaltaZa.Ast {
         /// <summary>
         /// CompileShader uses ID 5. Derived classes start at 6, so the lists stay apart.
         /// </summary>
-        public const byte CompileShaderContextID = (byte)5;
+        public const byte CompileShaderContextID = 5;
 
-        protected const byte ShaderStateContextIDBase = (byte)6;
+        protected const byte ShaderStateContextIDBase = 6;
 
         private string name;
     }

@@ -43,9 +43,9 @@ namespace CaltaZa.Ast {
         /// <summary>
         /// Parameters use ID 5. Derived lists start at 6 so they never mix with it.
         /// </summary>
-        public const byte ParameterContextID = (byte)5;
+        public const byte ParameterContextID = 5;
 
-        protected const byte StateGroupContextIDBase = (byte)6;
+        protected const byte StateGroupContextIDBase = 6;
 
         private string name;
     }

@@ -82,11 +82,11 @@ namespace CaltaZa.Ast {
         #endregion
 
         #region Fields
-        public const byte StatementContextID = (byte)5;
+        public const byte StatementContextID = 5;
 
-        public const byte NodeContextID = (byte)6;
+        public const byte NodeContextID = 6;
 
-        protected const byte StatementContextIDBase = (byte)7;
+        protected const byte StatementContextIDBase = 7;
 
         private DeclaresList declaresList;
         private Declares declares;

@@ -49,9 +49,9 @@ namespace CaltaZa.Ast {
         /// Base 6 follows MemberContextID 5, so a derived class's first list cannot collide with
         /// Members.
         /// </summary>
-        protected const byte StructDeclareContextIDBase = (byte)6;
+        protected const byte StructDeclareContextIDBase = 6;
 
-        public const byte MemberContextID = (byte)5;
+        public const byte MemberContextID = 5;
 
         private string name;
 

@@ -34,8 +34,8 @@ namespace CaltaZa.Ast {
         /// <summary>
         /// Passes use ID 5; derived lists start at 6.
         /// </summary>
-        public const byte PassListContextID = (byte)5;
+        public const byte PassListContextID = 5;
 
-        protected const byte TechniqueDeclareContextIDBase = (byte)6;
+        protected const byte TechniqueDeclareContextIDBase = 6;
     }
 }

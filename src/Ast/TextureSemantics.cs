@@ -25,6 +25,6 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte TextureSemanticsContextIDBase = (byte)5;
+        protected const byte TextureSemanticsContextIDBase = 5;
     }
 }

@@ -50,7 +50,7 @@ namespace CaltaZa.Ast {
             }
         }
 
-        protected const byte VariantItemContextIDBase = (byte)5;
+        protected const byte VariantItemContextIDBase = 5;
 
         private string name;
         private AstNode relatedID;
