@@ -22,10 +22,10 @@ namespace CaltaZa.hlsl {
 				
 				if (token.LexicalState == ((SyntaxLanguage)this.Language).DefaultLexicalState) {
 					switch (token.ID) {
-						case 4:
-						case 5:
-						case 6:
-						case 7:
+						case HlslTokenID.Whitespace:
+						case HlslTokenID.LineTerminator:
+						case HlslTokenID.SingleLineComment:
+						case HlslTokenID.MultiLineComment:
 							// Loop for more tokens
 							break;
 						default:

@@ -28,8 +28,8 @@ namespace CaltaZa.hlsl {
 		public override bool IsComment {
 			get {
 				switch (this.ID) {
-					case 6: // COMMENT
-					case 7: // BLOCK_COMMENT
+					case HlslTokenID.SingleLineComment:
+					case HlslTokenID.MultiLineComment:
 						return true;
 				}
 
@@ -51,8 +51,8 @@ namespace CaltaZa.hlsl {
 		public override bool IsPairedEnd {
 			get {
 				switch (this.ID) {
-					case 151:
-					case 153:
+					case HlslTokenID.CloseCurlyBrace:
+					case HlslTokenID.CloseParenthesis:
 						return true;
 				}
 				
@@ -64,8 +64,8 @@ namespace CaltaZa.hlsl {
 		public override bool IsPairedStart {
 			get {
 				switch (this.ID) {
-					case 150:
-					case 152:
+					case HlslTokenID.OpenCurlyBrace:
+					case HlslTokenID.OpenParenthesis:
 						return true;
 				}
 				
@@ -79,11 +79,11 @@ namespace CaltaZa.hlsl {
 		public override bool IsWhitespace {
 			get {
 				switch (this.ID) {
-					case 1:
-					case 4:
-					case 5:
-					case 209:
-					case 211:
+					case HlslTokenID.DocumentEnd:
+					case HlslTokenID.Whitespace:
+					case HlslTokenID.LineTerminator:
+					case HlslTokenID.PreProcessor:
+					case HlslTokenID.Disabled:
 						return true;
 				}
 				
@@ -104,14 +104,14 @@ namespace CaltaZa.hlsl {
 		public override int MatchingTokenID {
 			get {
 				switch (this.ID) {
-					case 151:
-						return 150;
-					case 150:
-						return 151;
-					case 153:
-						return 152;
-					case 152:
-						return 153;
+					case HlslTokenID.CloseCurlyBrace:
+						return HlslTokenID.OpenCurlyBrace;
+					case HlslTokenID.OpenCurlyBrace:
+						return HlslTokenID.CloseCurlyBrace;
+					case HlslTokenID.CloseParenthesis:
+						return HlslTokenID.OpenParenthesis;
+					case HlslTokenID.OpenParenthesis:
+						return HlslTokenID.CloseParenthesis;
 				}
 				
 				return (int)TokenTag.None;
