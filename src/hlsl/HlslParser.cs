@@ -114,7 +114,7 @@ namespace CaltaZa.hlsl
 		#region Tokens
 		private static bool Skipped(int id)
 		{
-			return id == HlslTokenID.Invalid || (id >= 2 && id <= 7) || id == HlslTokenID.ReservedKeyword ||
+			return id == HlslTokenID.Invalid || (id >= HlslTokenID.LanguageTransitionStart && id <= HlslTokenID.MultiLineComment) || id == HlslTokenID.ReservedKeyword ||
 				(id >= HlslTokenID.Sharp && id <= HlslTokenID.PreProcessor) || id == HlslTokenID.Disabled || id == HlslTokenID.AssemblyInstraction;
 		}
 
@@ -955,7 +955,7 @@ namespace CaltaZa.hlsl
 				return;
 			}
 			PassDeclare pass = new PassDeclare();
-			AddNode(tech, PassDeclare.StateGroupListContextID, pass, Cur.S, docEnd);
+			AddNode(tech, TechniqueDeclare.PassListContextID, pass, Cur.S, docEnd);
 			p++;
 			while (Id != HlslTokenID.CloseCurlyBrace && Id != HlslTokenID.DocumentEnd)
 			{
