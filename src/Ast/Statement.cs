@@ -97,44 +97,44 @@ namespace CaltaZa.Ast {
         /// <summary>
         /// 增加Token为语法树节点
         /// </summary>
-        /// <param name="obj">Statement节点</param>
+        /// <param name="node">Statement节点</param>
         /// <param name="token">当前Token语素</param>
         /// <param name="offset">Token偏移量</param>
-        public void SetRangeObject(RangeObject obj, IToken token, int offset) {
+        public void SetRangeObject(RangeObject node, IToken token, int offset) {
             if (token != null) {
                 // The end is pushed past the token by offset. For example, a token at 10..15 with
                 // offset 2 gives 10..17. A null token adds nothing.
-                obj.SetRange(token.TextRange.StartOffset, token.TextRange.EndOffset + offset);
-                this.Nodes.Add(obj);
+                node.SetRange(token.TextRange.StartOffset, token.TextRange.EndOffset + offset);
+                this.Nodes.Add(node);
             }
         }
 
         /// <summary>
         /// 增加2个Token为语法树节点
         /// </summary>
-        /// <param name="obj">Statement节点</param>
+        /// <param name="node">Statement节点</param>
         /// <param name="fromtoken">开始Token语素</param>
         /// <param name="totoken">结束Token语素</param>
-        public void SetRangeObject(RangeObject obj, IToken fromtoken, IToken totoken) {
+        public void SetRangeObject(RangeObject node, IToken fromtoken, IToken totoken) {
             if (fromtoken != null && totoken != null) {
                 // The span ends where totoken starts, so totoken itself lies outside it. Tokens at
                 // 5..6 and 30..31 give 5..30. Nothing is added if either token is null.
-                obj.SetRange(fromtoken.TextRange.StartOffset, totoken.TextRange.StartOffset);
-                this.Nodes.Add(obj);
+                node.SetRange(fromtoken.TextRange.StartOffset, totoken.TextRange.StartOffset);
+                this.Nodes.Add(node);
             }
         }
 
         /// <summary>
         /// 增加指定文本起始偏移量到结束偏移量至语法树
         /// </summary>
-        /// <param name="obj">Statement节点</param>
+        /// <param name="node">Statement节点</param>
         /// <param name="start">文本起始偏移量</param>
         /// <param name="end">文本结束偏移量</param>
-        public void SetRangeObject(RangeObject obj, int start, int end) {
+        public void SetRangeObject(RangeObject node, int start, int end) {
             // Empty or reversed spans are dropped, so every node added here has start before end.
             if (start < end) {
-                obj.SetRange(start, end);
-                this.Nodes.Add(obj);
+                node.SetRange(start, end);
+                this.Nodes.Add(node);
             }
         }
 
@@ -165,9 +165,9 @@ namespace CaltaZa.Ast {
             // Same search over the struct lists: the first exact name match wins, and null means
             // there is none.
             foreach (Declares decls in this.DeclaresList.Declares) {
-                foreach (StructDeclare sub in decls.StructList) {
-                    if (sub.Name == name) {
-                        return sub;
+                foreach (StructDeclare declare in decls.StructList) {
+                    if (declare.Name == name) {
+                        return declare;
                     }
                 }
             }
