@@ -402,13 +402,13 @@ namespace CaltaZa
 		}
 
 		//To add a new editor tab.
-		private void AddNewEditorForm(EditorForm form, string ex)
+		private void AddNewEditorForm(EditorForm form, string extension)
 		{
 			if (string.IsNullOrEmpty(form.FileName))
 			{
 				// A new, unsaved effect is titled from its effect name plus the extension chosen
 				// for its type, for example "MyEffect.eff".
-				form.Text = form.EffectName + ex;
+				form.Text = form.EffectName + extension;
 			}
 			else
 			{
@@ -463,7 +463,7 @@ namespace CaltaZa
 		//Open file
 		private EditorForm OpenFile(string filename)
 		{
-			var ex = System.IO.Path.GetExtension(filename);
+			var extension = System.IO.Path.GetExtension(filename);
 			EffectScript.EffectText effectText;
 			// An already open file is activated instead of being opened in a second tab; the match
 			// uses exact string comparison of paths.
@@ -508,7 +508,7 @@ namespace CaltaZa
 				form.FileName = filename;
 				// The real file extension is passed on, but AddNewEditorForm uses it only when
 				// FileName is empty, which it is not here.
-				AddNewEditorForm(form, ex);
+				AddNewEditorForm(form, extension);
 			}
 
 			return form;
@@ -758,9 +758,9 @@ namespace CaltaZa
 			// Compile.CompileEffect fills messages; the same variable is reused for the command
 			// pass, so the HLSL messages are already in the tree and the editor before it is
 			// overwritten.
-			bool result = Compile.CompileEffect(form.GetHlslText(), out messages);
+			bool hlslResult = Compile.CompileEffect(form.GetHlslText(), out messages);
 			count++;
-			if (result)
+			if (hlslResult)
 			{
 				messageMemoEdit.Text += "successful. " + Environment.NewLine;
 				success++;
@@ -795,15 +795,15 @@ namespace CaltaZa
 			}
 
 			//Compile of command.
-			bool result2=true;
-			// Forms without a command section skip that pass, and result2 stays true so only the
-			// HLSL result counts.
+			bool commandResult=true;
+			// Forms without a command section skip that pass, and commandResult stays true so only
+			// the HLSL result counts.
 			if(form.IsCommandEnable)
 			{
 				messageMemoEdit.Text += form.Text + ": Compiling Command...";
-				result2 = Compile.CompileCommand(form.GetCommandText(), out messages);
+				commandResult = Compile.CompileCommand(form.GetCommandText(), out messages);
 				count++;
-				if (result2)
+				if (commandResult)
 				{
 					messageMemoEdit.Text += "successful. " + Environment.NewLine;
 					success++;
@@ -838,7 +838,7 @@ namespace CaltaZa
 
 
 			//Completion notice
-			if (result & result2)
+			if (hlslResult & commandResult)
 			{
 				informationStaticItem.Caption = Properties.Resources.CompileEndMessageOnStatusBar;
 				messageMemoEdit.Text += string.Format(Properties.Resources.CompileResultMessage + Environment.NewLine, count, success, error);
@@ -878,10 +878,10 @@ namespace CaltaZa
 					form.SelectEditor(data.EditorType);
 					// Compiler rows and columns are 1-based, while GetOffset takes 0-based values.
 					// Example: row 3, column 5 becomes GetOffset(2, 4).
-					int ret = form.GetOffset(data.Row - 1, data.Column - 1);
+					int offset = form.GetOffset(data.Row - 1, data.Column - 1);
 					// A one-character selection marks the error position without selecting a whole
 					// token.
-					form.SetSelection(ret, ret + 1);
+					form.SetSelection(offset, offset + 1);
 				}
 
 			}
@@ -1051,8 +1051,8 @@ namespace CaltaZa
 			{
 				// Only the first dropped file decides whether the drop is accepted; the extension
 				// is compared in lower case.
-				string ex = System.IO.Path.GetExtension(((string[])e.Data.GetData(DataFormats.FileDrop, false))[0]).ToLower();
-				if (ex == ".eff" || ex == ".effsub" || ex == ".fx")
+				string extension = System.IO.Path.GetExtension(((string[])e.Data.GetData(DataFormats.FileDrop, false))[0]).ToLower();
+				if (extension == ".eff" || extension == ".effsub" || extension == ".fx")
 				{
 					// The drag image is begun only for accepted types, before the effect is set to
 					// Copy.
@@ -1081,13 +1081,13 @@ namespace CaltaZa
 			{
 				string[] files = (string[])e.Data.GetData(DataFormats.FileDrop, false);
 				if (files.Length == 0) return;
-				string ex = System.IO.Path.GetExtension(files[0]).ToLower();
+				string extension = System.IO.Path.GetExtension(files[0]).ToLower();
 				for (int i = 0; i < files.Length; i++)
 				{
-					ex = System.IO.Path.GetExtension(files[i]).ToLower();
+					extension = System.IO.Path.GetExtension(files[i]).ToLower();
 					// Files are opened in order; the first file with another extension ends the
 					// loop, and files after it are not opened.
-					if (ex == ".eff" || ex == ".effsub" || ex == ".fx")
+					if (extension == ".eff" || extension == ".effsub" || extension == ".fx")
 					{
 						OpenFile(files[i]);
 					}
