@@ -87,7 +87,7 @@ namespace CaltaZa
 
             headerPanel.Height = 32;
 
-            int lm = 5, x = lm;
+            int margin = 5, x = margin;
 
             commandButton = new SimpleButton();
             commandButton.Text = "Command";
@@ -96,11 +96,11 @@ namespace CaltaZa
             commandButton.ImageToTextAlignment = ImageAlignToText.LeftCenter;
             commandButton.Dock = DockStyle.None;
             commandPanel.Controls.Add(commandButton);
-            commandButton.Location = new Point(x, lm);
+            commandButton.Location = new Point(x, margin);
             commandButton.Image = Properties.Resources.arrow_Sync_16xLG;
-            x += commandButton.Width + lm;
+            x += commandButton.Width + margin;
 
-            commandButton.Click += new EventHandler(CommandCheckBox_Click);
+            commandButton.Click += new EventHandler(CommandButton_Click);
 
             // The resolver caches reflection data next to the executing assembly, and Dispose
             // prunes that cache.
@@ -310,7 +310,7 @@ namespace CaltaZa
             }
         }
 
-        void CommandCheckBox_Click(object sender, EventArgs e)
+        void CommandButton_Click(object sender, EventArgs e)
         {
             if (commandEditor.Visible)
             {
@@ -418,8 +418,7 @@ namespace CaltaZa
         protected void Editor_IntelliPromptTipImageRequested(object sender, IntelliPromptTipImageRequestedEventArgs e)
         {
             // The tip image is loaded by using the tip's source name as a resource key.
-            object obj = Properties.Resources.ResourceManager.GetObject(e.Source, Properties.Resources.Culture);
-            e.Image = (Bitmap)obj;
+            e.Image = (Bitmap)Properties.Resources.ResourceManager.GetObject(e.Source, Properties.Resources.Culture);
         }
 
         protected override void Dispose(bool disposing)
@@ -1062,7 +1061,7 @@ namespace CaltaZa
             if (this.ActiveControl is LineReadOnlySyntaxEditor)
             {
                 var editor = this.ActiveControl as LineReadOnlySyntaxEditor;
-                SetSelection(editor, start, start + (end - start));
+                SetSelection(editor, start, end);
             }
         }
         
@@ -1104,10 +1103,10 @@ namespace CaltaZa
                     Statement stat = mem.ParentNode as Statement;
                     // For a member access, the owner's declared type picks the struct whose
                     // members are matched against the token.
-                    Identifier ip = stat.FindIdentifier(mem.Name);
-                    if (ip != null)
+                    Identifier owner = stat.FindIdentifier(mem.Name);
+                    if (owner != null)
                     {
-                        StructDeclare sd = stat.FindStruct(ip.Type);
+                        StructDeclare sd = stat.FindStruct(owner.Type);
                         if (sd != null)
                         {
                             foreach (Identifier item in sd.Members)
