@@ -414,44 +414,44 @@ technique10 Tech01 < string MMDPass = ""object""; > {
 
 			// The value 5 serves both as the margin from the panel edge and as the gap between
 			// toggles, so each button is placed just after the previous one.
-			int height = 5, width = height;
+			int margin = 5, x = margin;
 
 			#region チェックボックス
 			worldMatrixCheckBox = InitCheckBox("World Matrix", false);
-			worldMatrixCheckBox.Location = new System.Drawing.Point(width, height);
-			width += worldMatrixCheckBox.Width + height;
+			worldMatrixCheckBox.Location = new System.Drawing.Point(x, margin);
+			x += worldMatrixCheckBox.Width + margin;
 			// A checked toggle unlocks its section for override. The numbers passed here must
 			// match the odd range indices in SaveCore and LoadCore.
 			worldMatrixCheckBox.CheckedChanged += (o, e) => SetSectionEnable(1, (o as CheckButton).Checked);
 
 			viewMatrixCheckBox = InitCheckBox("View Matrix", false);
-			viewMatrixCheckBox.Location = new System.Drawing.Point(width, height);
-			width += viewMatrixCheckBox.Width + height;
+			viewMatrixCheckBox.Location = new System.Drawing.Point(x, margin);
+			x += viewMatrixCheckBox.Width + margin;
 			viewMatrixCheckBox.CheckedChanged += (o, e) => SetSectionEnable(3, (o as CheckButton).Checked);
 
 			projMatrixCheckBox = InitCheckBox("Proj Matrix", false);
-			projMatrixCheckBox.Location = new System.Drawing.Point(width, height);
-			width += projMatrixCheckBox.Width + height;
+			projMatrixCheckBox.Location = new System.Drawing.Point(x, margin);
+			x += projMatrixCheckBox.Width + margin;
 			projMatrixCheckBox.CheckedChanged += (o, e) => SetSectionEnable(5, (o as CheckButton).Checked);
 
 			vertexColorCheckBox = InitCheckBox("Vertex Color", false);
-			vertexColorCheckBox.Location = new System.Drawing.Point(width, height);
-			width += vertexColorCheckBox.Width + height;
+			vertexColorCheckBox.Location = new System.Drawing.Point(x, margin);
+			x += vertexColorCheckBox.Width + margin;
 			vertexColorCheckBox.CheckedChanged += (o, e) => SetSectionEnable(9, (o as CheckButton).Checked);
 
 			blendStateCheckBox = InitCheckBox("Blend State", false);
-			blendStateCheckBox.Location = new System.Drawing.Point(width, height);
-			width += blendStateCheckBox.Width + height;
+			blendStateCheckBox.Location = new System.Drawing.Point(x, margin);
+			x += blendStateCheckBox.Width + margin;
 			blendStateCheckBox.CheckedChanged += (o, e) => SetSectionEnable(13, (o as CheckButton).Checked);
 
 			depthStateCheckBox = InitCheckBox("DepthStencil State", false);
-			depthStateCheckBox.Location = new System.Drawing.Point(width, height);
-			width += depthStateCheckBox.Width + height;
+			depthStateCheckBox.Location = new System.Drawing.Point(x, margin);
+			x += depthStateCheckBox.Width + margin;
 			depthStateCheckBox.CheckedChanged += (o, e) => SetSectionEnable(15, (o as CheckButton).Checked);
 
 			rasterizerStateCheckBox = InitCheckBox("Rasterizer State", false);
-			rasterizerStateCheckBox.Location = new System.Drawing.Point(width, height);
-			width += rasterizerStateCheckBox.Width + height;
+			rasterizerStateCheckBox.Location = new System.Drawing.Point(x, margin);
+			x += rasterizerStateCheckBox.Width + margin;
 			rasterizerStateCheckBox.CheckedChanged += (o, e) => SetSectionEnable(17, (o as CheckButton).Checked);
 			#endregion
 
