@@ -187,15 +187,15 @@ public class Script
                 // 1 as (15, 15).
                 while (sr.Peek() > -1)
                 {
-                    string str = sr.ReadLine();
-                    if (str == "---")
+                    string line = sr.ReadLine();
+                    if (line == "---")
                     {
                         defaultCommandRangeList.Add(new LineRange(startline, currentline));
                         startline = currentline + 1;
                     }
                     else
                     {
-                        cmdcode.Append(str);
+                        cmdcode.Append(line);
                         cmdcode.Append(Environment.NewLine);
                         currentline++;
                     }

@@ -125,13 +125,13 @@ namespace CaltaZa
             // Each editor gets its own clone rather than the shared static object, so this
             // editor's handling of the range does not touch the static defaults that later forms
             // reuse.
-            foreach (LineRange current in CaltaZa.SelfShadowEffectForm.defaultRangeList)
+            foreach (LineRange range in CaltaZa.SelfShadowEffectForm.defaultRangeList)
             {
-                this.HlslEditor.AddReadOnlyRange(current.Clone());
+                this.HlslEditor.AddReadOnlyRange(range.Clone());
             }
-            foreach (LineRange current2 in CaltaZa.SelfShadowEffectForm.defaultCommandRangeList)
+            foreach (LineRange range in CaltaZa.SelfShadowEffectForm.defaultCommandRangeList)
             {
-                this.commandEditor.AddReadOnlyRange(current2.Clone());
+                this.commandEditor.AddReadOnlyRange(range.Clone());
             }
             // With no effect text, the editor keeps the template's own placeholder code in the
             // user ranges.
