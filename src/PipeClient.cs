@@ -88,10 +88,10 @@ namespace CaltaZa
 
             string text = Encoding.Unicode.GetString(received);
             // The text ends at the first NUL padding char.
-            int n = text.IndexOf('\0');
-            if (n > 0)
+            int length = text.IndexOf('\0');
+            if (length > 0)
             {
-                text = text.Substring(0, n);
+                text = text.Substring(0, length);
             }
 
             bool compile = false;
