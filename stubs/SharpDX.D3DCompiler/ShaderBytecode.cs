@@ -83,8 +83,8 @@ namespace SharpDX.D3DCompiler
                 Report(errors, startRow, startCol, "X1004", "unexpected end of file in comment");
             if (state == '"')
                 Report(errors, startRow, startCol, "X1010", "newline in string");
-            foreach (var o in open)
-                Report(errors, o[1], o[2], "X3000", "syntax error: unexpected end of file, '" + (char)o[0] + "' is not closed");
+            foreach (var bracket in open)
+                Report(errors, bracket[1], bracket[2], "X3000", "syntax error: unexpected end of file, '" + (char)bracket[0] + "' is not closed");
             return new CompilationResult(errors.Length > 0, errors.ToString());
         }
 
