@@ -18,7 +18,7 @@ namespace CaltaZa
 			this.undoButtonItem = new DevExpress.XtraBars.BarButtonItem();
 			this.redoButtonItem = new DevExpress.XtraBars.BarButtonItem();
 			this.compileButtonItem = new DevExpress.XtraBars.BarButtonItem();
-			this.bar2 = new DevExpress.XtraBars.Bar();
+			this.mainMenuBar = new DevExpress.XtraBars.Bar();
 			this.fileSubItem = new DevExpress.XtraBars.BarSubItem();
 			this.saveAsButtonItem = new DevExpress.XtraBars.BarButtonItem();
 			this.exitButtonItem = new DevExpress.XtraBars.BarButtonItem();
@@ -82,7 +82,7 @@ namespace CaltaZa
 			this.controlContainer4 = new DevExpress.XtraBars.Docking.ControlContainer();
 			this.messageMemoEdit = new DevExpress.XtraEditors.MemoEdit();
 			this.referenceDockPanel = new DevExpress.XtraBars.Docking.DockPanel();
-			this.dockPanel1_Container = new DevExpress.XtraBars.Docking.ControlContainer();
+			this.referenceDockPanel_Container = new DevExpress.XtraBars.Docking.ControlContainer();
 			this.symbolTreeList = new DevExpress.XtraTreeList.TreeList();
 			this.referenceItemColumn = new DevExpress.XtraTreeList.Columns.TreeListColumn();
 			this.treeListToolTipController = new DevExpress.Utils.ToolTipController(this.components);
@@ -131,7 +131,7 @@ namespace CaltaZa
 			this.controlContainer4.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.messageMemoEdit.Properties)).BeginInit();
 			this.referenceDockPanel.SuspendLayout();
-			this.dockPanel1_Container.SuspendLayout();
+			this.referenceDockPanel_Container.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.symbolTreeList)).BeginInit();
 			this.compileDockPanel.SuspendLayout();
 			this.controlContainer3.SuspendLayout();
@@ -164,7 +164,7 @@ namespace CaltaZa
 			// 
 			this.mainBarManager.Bars.AddRange(new DevExpress.XtraBars.Bar[] {
             this.fileBar,
-            this.bar2,
+            this.mainMenuBar,
             this.mainBottomBar,
             this.editBar});
 			this.mainBarManager.Categories.AddRange(new DevExpress.XtraBars.BarManagerCategory[] {
@@ -213,7 +213,7 @@ namespace CaltaZa
             this.referencePanelCheckItem,
             this.compilePanelCheckItem,
             this.messagePanelCheckItem});
-			this.mainBarManager.MainMenu = this.bar2;
+			this.mainBarManager.MainMenu = this.mainMenuBar;
 			this.mainBarManager.MaxItemId = 69;
 			this.mainBarManager.RepositoryItems.AddRange(new DevExpress.XtraEditors.Repository.RepositoryItem[] {
             this.repositoryItemSearchControl1});
@@ -311,21 +311,21 @@ namespace CaltaZa
 			this.compileButtonItem.PaintStyle = DevExpress.XtraBars.BarItemPaintStyle.CaptionGlyph;
 			this.compileButtonItem.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.compileButtonItem_ItemClick);
 			// 
-			// bar2
+			// mainMenuBar
 			// 
-			this.bar2.BarName = "Main menu";
-			this.bar2.DockCol = 0;
-			this.bar2.DockRow = 0;
-			this.bar2.DockStyle = DevExpress.XtraBars.BarDockStyle.Top;
-			this.bar2.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
+			this.mainMenuBar.BarName = "Main menu";
+			this.mainMenuBar.DockCol = 0;
+			this.mainMenuBar.DockRow = 0;
+			this.mainMenuBar.DockStyle = DevExpress.XtraBars.BarDockStyle.Top;
+			this.mainMenuBar.LinksPersistInfo.AddRange(new DevExpress.XtraBars.LinkPersistInfo[] {
             new DevExpress.XtraBars.LinkPersistInfo(this.fileSubItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.editSubItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.viewSubItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.toolSubItem),
             new DevExpress.XtraBars.LinkPersistInfo(this.helpSubItem)});
-			this.bar2.OptionsBar.MultiLine = true;
-			this.bar2.OptionsBar.UseWholeRow = true;
-			resources.ApplyResources(this.bar2, "bar2");
+			this.mainMenuBar.OptionsBar.MultiLine = true;
+			this.mainMenuBar.OptionsBar.UseWholeRow = true;
+			resources.ApplyResources(this.mainMenuBar, "mainMenuBar");
 			// 
 			// fileSubItem
 			// 
@@ -867,7 +867,7 @@ namespace CaltaZa
 			// 
 			// referenceDockPanel
 			// 
-			this.referenceDockPanel.Controls.Add(this.dockPanel1_Container);
+			this.referenceDockPanel.Controls.Add(this.referenceDockPanel_Container);
 			this.referenceDockPanel.Dock = DevExpress.XtraBars.Docking.DockingStyle.Fill;
 			this.referenceDockPanel.FloatVertical = true;
 			this.referenceDockPanel.ID = new System.Guid("da4dfe71-139f-4d4a-950d-7911cb3b250e");
@@ -875,11 +875,11 @@ namespace CaltaZa
 			this.referenceDockPanel.Name = "referenceDockPanel";
 			this.referenceDockPanel.OriginalSize = new System.Drawing.Size(194, 247);
 			// 
-			// dockPanel1_Container
+			// referenceDockPanel_Container
 			// 
-			this.dockPanel1_Container.Controls.Add(this.symbolTreeList);
-			resources.ApplyResources(this.dockPanel1_Container, "dockPanel1_Container");
-			this.dockPanel1_Container.Name = "dockPanel1_Container";
+			this.referenceDockPanel_Container.Controls.Add(this.symbolTreeList);
+			resources.ApplyResources(this.referenceDockPanel_Container, "referenceDockPanel_Container");
+			this.referenceDockPanel_Container.Name = "referenceDockPanel_Container";
 			// 
 			// symbolTreeList
 			// 
@@ -1119,7 +1119,7 @@ namespace CaltaZa
 			this.controlContainer4.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.messageMemoEdit.Properties)).EndInit();
 			this.referenceDockPanel.ResumeLayout(false);
-			this.dockPanel1_Container.ResumeLayout(false);
+			this.referenceDockPanel_Container.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.symbolTreeList)).EndInit();
 			this.compileDockPanel.ResumeLayout(false);
 			this.controlContainer3.ResumeLayout(false);
@@ -1140,14 +1140,14 @@ namespace CaltaZa
 		private DevExpress.XtraBars.BarDockControl barDockControlTop;
 		private DevExpress.XtraBars.BarManager mainBarManager;
 		private DevExpress.XtraBars.Bar fileBar;
-		private DevExpress.XtraBars.Bar bar2;
+		private DevExpress.XtraBars.Bar mainMenuBar;
 		private DevExpress.XtraBars.Bar mainBottomBar;
 		private DevExpress.XtraTreeList.Columns.TreeListColumn referenceColumn;
 		private DevExpress.XtraBars.BarStaticItem barStaticItem1;
 		private DevExpress.XtraBars.BarStaticItem barStaticItem2;
 		private DevExpress.XtraBars.Docking2010.Views.Tabbed.DocumentGroup documentGroup1;
 		private DevExpress.XtraBars.Docking.DockPanel referenceDockPanel;
-		private DevExpress.XtraBars.Docking.ControlContainer dockPanel1_Container;
+		private DevExpress.XtraBars.Docking.ControlContainer referenceDockPanel_Container;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
 		private System.Windows.Forms.ToolStripMenuItem copyToolStripMenuItem;
