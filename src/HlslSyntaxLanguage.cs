@@ -762,11 +762,11 @@ namespace CaltaZa
             // Only identifiers and a fixed set of token IDs are considered. Any other token gets
             // no quick info.
             if (tokenID != HlslTokenID.Identifier &&
-                tokenID != 157 &&
-                tokenID != 158 &&
-                tokenID != 126 &&
-                (tokenID < 88 || tokenID > 100) &&
-                (tokenID < 12 || tokenID > 26))
+                tokenID != HlslTokenID.EmbeddedFunction &&
+                tokenID != HlslTokenID.ObjectFunction &&
+                tokenID != HlslTokenID._Texture &&
+                (tokenID < HlslTokenID.ShaderFunctionStart || tokenID > HlslTokenID.ShaderFunctionEnd) &&
+                (tokenID < HlslTokenID.ScalerTypeStart || tokenID > HlslTokenID.ScalerTypeEnd))
                 return null;
 
             string obj = stream.TokenText;
@@ -807,7 +807,7 @@ namespace CaltaZa
                             }
                         }
                         break;
-                    case 157:
+                    case HlslTokenID.EmbeddedFunction:
                         if (functionDic.TryGetValue(obj, out fList))
                         {
                             if (fList.Count > 0)
@@ -817,7 +817,7 @@ namespace CaltaZa
                             }
                         }
                         break;
-                    case 158:
+                    case HlslTokenID.ObjectFunction:
                         if (node is Member && node.ParentNode is Statement)
                         {
                             Identifier id = (node.ParentNode as Statement).FindIdentifier((node as Member).Name);
@@ -839,15 +839,15 @@ namespace CaltaZa
                             }
                         }
                         break;
-                    case 89:
-                    case 90:
-                    case 91:
-                    case 92:
-                    case 93:
-                    case 94:
-                    case 95:
-                    case 96:
-                    case 97:
+                    case HlslTokenID._SetBlendState:
+                    case HlslTokenID._SetDepthStencilState:
+                    case HlslTokenID._SetRasterizerState:
+                    case HlslTokenID._SetVertexShader:
+                    case HlslTokenID._SetPixelShader:
+                    case HlslTokenID._SetGeometryShader:
+                    case HlslTokenID._SetDomainShader:
+                    case HlslTokenID._SetHullShader:
+                    case HlslTokenID._SetComputeShader:
                         if (shaderFunctionDic.TryGetValue(obj, out fList))
                         {
                             if (fList.Count > 0)
@@ -1116,7 +1116,7 @@ namespace CaltaZa
                 if (proposeList.TryGetValue(HlslNodeType.Root, out item))
                     menber = item;
             }
-            else if (node.NodeType == HlslNodeType.Member && stream.Token.ID == 158)
+            else if (node.NodeType == HlslNodeType.Member && stream.Token.ID == HlslTokenID.ObjectFunction)
             {
                 Member mem = node as Member;
                 Statement stat = mem.ParentNode as Statement;
@@ -1589,9 +1589,9 @@ namespace CaltaZa
             stream.GoToPreviousToken();
             int tokenID = stream.Token.ID;
             if (tokenID != HlslTokenID.Identifier &&
-                tokenID != 157 &&
-                tokenID != 158 &&
-                (tokenID < 88 || tokenID > 100))
+                tokenID != HlslTokenID.EmbeddedFunction &&
+                tokenID != HlslTokenID.ObjectFunction &&
+                (tokenID < HlslTokenID.ShaderFunctionStart || tokenID > HlslTokenID.ShaderFunctionEnd))
                 return false;
             string obj = stream.TokenText;
             CompilationUnit unit = syntaxEditor.Document.SemanticParseData as CompilationUnit;
@@ -1616,13 +1616,13 @@ namespace CaltaZa
                             fList.Add(func);
                         }
                         break;
-                    case 157:
+                    case HlslTokenID.EmbeddedFunction:
                         if (!functionDic.TryGetValue(obj, out fList))
                         {
                             fList = new List<Function>();
                         }
                         break;
-                    case 158:
+                    case HlslTokenID.ObjectFunction:
                         if (node is Member && node.ParentNode is Statement)
                         {
                             Dictionary<string, List<Function>> list;
@@ -1639,15 +1639,15 @@ namespace CaltaZa
                             }
                         }
                         break;
-                    case 89:
-                    case 90:
-                    case 91:
-                    case 92:
-                    case 93:
-                    case 94:
-                    case 95:
-                    case 96:
-                    case 97:
+                    case HlslTokenID._SetBlendState:
+                    case HlslTokenID._SetDepthStencilState:
+                    case HlslTokenID._SetRasterizerState:
+                    case HlslTokenID._SetVertexShader:
+                    case HlslTokenID._SetPixelShader:
+                    case HlslTokenID._SetGeometryShader:
+                    case HlslTokenID._SetDomainShader:
+                    case HlslTokenID._SetHullShader:
+                    case HlslTokenID._SetComputeShader:
                         if (!shaderFunctionDic.TryGetValue(obj, out fList))
                         {
                             fList = new List<Function>();
@@ -1818,7 +1818,7 @@ namespace CaltaZa
             }
             if (tokenStream.FindNonWhitespace(false) && tokenStream.Peek().ID == HlslTokenID.Identifier &&
                     tokenStream.FindNonWhitespace(false) && tokenStream.Position > 0
-                    && tokenStream.Peek().ID > 12 && tokenStream.PeekReverse().ID < 26
+                    && tokenStream.Peek().ID > HlslTokenID.ScalerTypeStart && tokenStream.PeekReverse().ID < HlslTokenID.ScalerTypeEnd
                 )
             {
                 return true;
@@ -1884,7 +1884,7 @@ namespace CaltaZa
         public override IToken CreateDocumentEndToken(int startOffset, ILexicalState lexicalState)
         {
             // Zero-length marker token at the end of the document.
-            return new HlslToken(startOffset, 0, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)HlslTokenID.DocumentEnd));
+            return new HlslToken(startOffset, 0, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, HlslTokenID.DocumentEnd));
         }
 
         /// <summary>
@@ -1899,7 +1899,7 @@ namespace CaltaZa
         public override IToken CreateInvalidToken(int startOffset, int length, ILexicalState lexicalState)
         {
             // ID 0 marks a token that must be lexed again.
-            return new HlslToken(startOffset, length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)0));
+            return new HlslToken(startOffset, length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, HlslTokenID.Invalid));
         }
 
         /// <summary>
@@ -1955,53 +1955,53 @@ namespace CaltaZa
 
                 case HlslTokenID.IntegerNumber:
                 case HlslTokenID.FloatNumber:
-                case 10:
-                case 210:
+                case HlslTokenID.TextString:
+                case HlslTokenID.PreProcessorDefinedValue:
                     return this.HighlightingStyles["NumberStyle"];
 
-                case 25:
-                case 82:
-                case 83:
-                case 84:
-                case 85:
-                case 126:
+                case HlslTokenID._typedeftype:
+                case HlslTokenID._SamplerState:
+                case HlslTokenID._BlendState:
+                case HlslTokenID._DepthStencilState:
+                case HlslTokenID._RasterizerState:
+                case HlslTokenID._Texture:
                     return this.HighlightingStyles["ObjectStyle"];
 
-                case 89:
-                case 90:
-                case 91:
-                case 92:
-                case 93:
-                case 94:
-                case 95:
-                case 96:
-                case 97:
-                case 157:
+                case HlslTokenID._SetBlendState:
+                case HlslTokenID._SetDepthStencilState:
+                case HlslTokenID._SetRasterizerState:
+                case HlslTokenID._SetVertexShader:
+                case HlslTokenID._SetPixelShader:
+                case HlslTokenID._SetGeometryShader:
+                case HlslTokenID._SetDomainShader:
+                case HlslTokenID._SetHullShader:
+                case HlslTokenID._SetComputeShader:
+                case HlslTokenID.EmbeddedFunction:
                     return this.HighlightingStyles["FunctionStyle"];
 
-                case 209:
+                case HlslTokenID.PreProcessor:
                     return this.HighlightingStyles["PreProcessorStyle"];
 
-                case 211:
+                case HlslTokenID.Disabled:
                     return this.HighlightingStyles["DisableStyle"];
 
-                case 112:
-                case 113:
-                case 114:
-                case 115:
-                case 116:
-                case 117:
-                case 118:
-                case 119:
-                case 120:
-                case 121:
-                case 122:
+                case HlslTokenID._ADDRESSU:
+                case HlslTokenID._ADDRESSV:
+                case HlslTokenID._ADDRESSW:
+                case HlslTokenID._BORDERCOLOR:
+                case HlslTokenID._FILTER:
+                case HlslTokenID._MAXANISOTROPY:
+                case HlslTokenID._MAXLOD:
+                case HlslTokenID._MINLOD:
+                case HlslTokenID._MIPLODBIAS:
+                case HlslTokenID._COMPARISONFUNC:
+                case HlslTokenID._COMPARISONFILTER:
                     return token.LexicalState.DefaultHighlightingStyle;
             }
 
             // Every remaining ID in these two ranges is coloured as a keyword.
-            if (((token.ID > 27) && (token.ID < 125)) ||
-                ((token.ID > 12) && (token.ID < 26)))
+            if (((token.ID > HlslTokenID.CaseSensitiveKeywordStart) && (token.ID < HlslTokenID.KeywordsEnd)) ||
+                ((token.ID > HlslTokenID.ScalerTypeStart) && (token.ID < HlslTokenID.ScalerTypeEnd)))
                 return this.HighlightingStyles["KeywordStyle"];
 
             return token.LexicalState.DefaultHighlightingStyle;
@@ -2017,7 +2017,7 @@ namespace CaltaZa
         public override string GetTokenString(int tokenID)
         {
             // IDs in this range are keywords whose text is their lowercased key.
-            if ((tokenID > 27) && (tokenID < 125))
+            if ((tokenID > HlslTokenID.CaseSensitiveKeywordStart) && (tokenID < HlslTokenID.KeywordsEnd))
                 return HlslTokenID.GetTokenKey(tokenID).ToLower();
 
             switch (tokenID)
@@ -2290,7 +2290,7 @@ namespace CaltaZa
                     TextStream stream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
                     int offset = syntaxEditor.Caret.Offset;
                     stream.ReadTokenReverse();
-                    while (stream.Token.ID != HlslTokenID.LineTerminator && stream.Token.ID != 2)
+                    while (stream.Token.ID != HlslTokenID.LineTerminator && stream.Token.ID != HlslTokenID.LanguageTransitionStart)
                     {
                         stream.ReadTokenReverse();
                     }
