@@ -37,15 +37,15 @@ namespace CaltaZa
             // Token IDs 28–103 are the case-sensitive HLSL keywords, and leading underscores in
             // the key names are dropped. Dictionary.Add throws on a duplicate, so any key
             // appearing twice here or below breaks construction.
-            for (int ind = 28; ind < 104; ind++)
+            for (int ind = HlslTokenID.CaseSensitiveKeywordStart + 1; ind < HlslTokenID.CaseSensitiveKeywordEnd; ind++)
             {
                 caseSensitiveKeywords.Add(HlslTokenID.GetTokenKey(ind).TrimStart('_'), ind);
             }
-            for (int ind = 106; ind < 125; ind++)
+            for (int ind = HlslTokenID.KeywordsStart + 1; ind < HlslTokenID.KeywordsEnd; ind++)
             {
                 notSensitiveKeywords.Add(HlslTokenID.GetTokenKey(ind).TrimStart('_'), ind);
             }
-            for (int ind = 13; ind < 26; ind++)
+            for (int ind = HlslTokenID.ScalerTypeStart + 1; ind < HlslTokenID.ScalerTypeEnd; ind++)
             {
                 // Type names are lowercased for the prefix match in ParseIdentifier.
                 typelist.Add(new TypeData(HlslTokenID.GetTokenKey(ind).TrimStart('_').ToLowerInvariant(), ind));
