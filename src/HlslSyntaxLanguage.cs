@@ -588,10 +588,10 @@ namespace CaltaZa
                 // are skipped. A repeated name throws from Dictionary.Add.
                 while (sr.Peek() > -1)
                 {
-                    string[] sa = sr.ReadLine().Split(new char[] { '|' });
-                    if (sa.Length >= 3)
+                    string[] fields = sr.ReadLine().Split(new char[] { '|' });
+                    if (fields.Length >= 3)
                     {
-                        typeDescriptions.Add(sa[0], new TypeDescription(sa[1], sa[2]));
+                        typeDescriptions.Add(fields[0], new TypeDescription(fields[1], fields[2]));
                     }
                 }
             }
@@ -631,43 +631,43 @@ namespace CaltaZa
             Dictionary<string, bool> funcNameDic = new Dictionary<string, bool>();
             while (sr.Peek() > -1)
             {
-                string[] sa = sr.ReadLine().Split(new char[] { '|' });
-                if (sa.Length >= 5)
+                string[] fields = sr.ReadLine().Split(new char[] { '|' });
+                if (fields.Length >= 5)
                 {
                     // Each name is listed once per call, while every overload still gets its own
                     // Function entry below.
-                    if (!funcNameDic.ContainsKey(sa[0]))
+                    if (!funcNameDic.ContainsKey(fields[0]))
                     {
-                        funclist.Add(new IntelliPromptMemberListItem(sa[0], 2));
-                        funcNameDic.Add(sa[0], true);
+                        funclist.Add(new IntelliPromptMemberListItem(fields[0], 2));
+                        funcNameDic.Add(fields[0], true);
                     }
                     Function func = new Function();
-                    func.Name = sa[0];
-                    func.TypeName = sa[1];
-                    func.Description = sa[3];
-                    func.JpnDescription = sa[4];
+                    func.Name = fields[0];
+                    func.TypeName = fields[1];
+                    func.Description = fields[3];
+                    func.JpnDescription = fields[4];
                     func.Parameters = new ArrayList();
-                    foreach (string s2 in sa[2].Split(new char[] { ',' }))
+                    foreach (string param in fields[2].Split(new char[] { ',' }))
                     {
-                        string[] sa2 = s2.Trim().Split(new char[] { ' ' });
-                        if (sa2.Length == 2)
+                        string[] words = param.Trim().Split(new char[] { ' ' });
+                        if (words.Length == 2)
                         {
-                            func.Parameters.Add(new Identifier(sa2[0], sa2[1]));
+                            func.Parameters.Add(new Identifier(words[0], words[1]));
                         }
-                        else if (sa2.Length == 1)
+                        else if (words.Length == 1)
                         {
                             // A parameter with no type is shown without a type prefix in
                             // GetQuickInfoForFunctionDeclaration.
-                            func.Parameters.Add(new Identifier(null, sa2[0]));
+                            func.Parameters.Add(new Identifier(null, words[0]));
                         }
 
                     }
                     List<Function> funcList;
-                    if (!functionDic.TryGetValue(sa[0], out funcList))
+                    if (!functionDic.TryGetValue(fields[0], out funcList))
                     {
                         funcList = new List<Function>();
                         funcList.Add(func);
-                        functionDic.Add(sa[0], funcList);
+                        functionDic.Add(fields[0], funcList);
                     }
                     else
                     {
@@ -689,42 +689,42 @@ namespace CaltaZa
             Dictionary<string, bool> funcNameDic = new Dictionary<string, bool>();
             while (sr.Peek() > -1)
             {
-                string[] sa = sr.ReadLine().Split(new char[] { '|' });
-                if (sa.Length >= 5)
+                string[] fields = sr.ReadLine().Split(new char[] { '|' });
+                if (fields.Length >= 5)
                 {
-                    if (!funcNameDic.ContainsKey(sa[0]))
+                    if (!funcNameDic.ContainsKey(fields[0]))
                     {
-                        funclist.Add(new IntelliPromptMemberListItem(sa[0], 2));
-                        funcNameDic.Add(sa[0], true);
+                        funclist.Add(new IntelliPromptMemberListItem(fields[0], 2));
+                        funcNameDic.Add(fields[0], true);
                     }
                     Function func = new Function();
-                    func.Name = sa[0];
-                    func.TypeName = sa[1];
-                    func.Description = sa[3];
-                    func.JpnDescription = sa[4];
+                    func.Name = fields[0];
+                    func.TypeName = fields[1];
+                    func.Description = fields[3];
+                    func.JpnDescription = fields[4];
                     func.Parameters = new ArrayList();
-                    foreach (string s2 in sa[2].Split(new char[] { ',' }))
+                    foreach (string param in fields[2].Split(new char[] { ',' }))
                     {
-                        string[] sa2 = s2.Trim().Split(new char[] { ' ' });
-                        if (sa2.Length == 3)
+                        string[] words = param.Trim().Split(new char[] { ' ' });
+                        if (words.Length == 3)
                         {
-                            func.Parameters.Add(new Identifier(sa2[0] + " " + sa2[1], sa2[2]));
+                            func.Parameters.Add(new Identifier(words[0] + " " + words[1], words[2]));
                         }
-                        else if (sa2.Length == 2)
+                        else if (words.Length == 2)
                         {
-                            func.Parameters.Add(new Identifier(sa2[0], sa2[1]));
+                            func.Parameters.Add(new Identifier(words[0], words[1]));
                         }
-                        else if (sa2.Length == 1)
+                        else if (words.Length == 1)
                         {
-                            func.Parameters.Add(new Identifier(null, sa2[0]));
+                            func.Parameters.Add(new Identifier(null, words[0]));
                         }
                     }
                     List<Function> funcList;
-                    if (!functionDic.TryGetValue((string)sa[0], out funcList))
+                    if (!functionDic.TryGetValue(fields[0], out funcList))
                     {
                         funcList = new List<Function>();
                         funcList.Add(func);
-                        functionDic.Add(sa[0], funcList);
+                        functionDic.Add(fields[0], funcList);
                     }
                     else
                     {
@@ -769,7 +769,7 @@ namespace CaltaZa
                 (tokenID < HlslTokenID.ScalerTypeStart || tokenID > HlslTokenID.ScalerTypeEnd))
                 return null;
 
-            string obj = stream.TokenText;
+            string name = stream.TokenText;
             bool isJustFunction = false;
             // A token followed by '(' is treated as a call. This moves the stream, so the name is
             // saved first.
@@ -801,14 +801,14 @@ namespace CaltaZa
                         {
                             // Only functions that start before the call count. node.ParentNode !=
                             // decl leaves out the function the caret is inside.
-                            if (decl.Name == obj && decl.StartOffset < stream.Offset && node.ParentNode != decl)
+                            if (decl.Name == name && decl.StartOffset < stream.Offset && node.ParentNode != decl)
                             {
                                 return GetQuickInfoForFunctionDeclaration(syntaxEditor, decl, -1, true);
                             }
                         }
                         break;
                     case HlslTokenID.EmbeddedFunction:
-                        if (functionDic.TryGetValue(obj, out fList))
+                        if (functionDic.TryGetValue(name, out fList))
                         {
                             if (fList.Count > 0)
                             {
@@ -828,7 +828,7 @@ namespace CaltaZa
                                 string type = id.Type.ToLower();
                                 if (texFunctionDic.TryGetValue(type, out list))
                                 {
-                                    if (list.TryGetValue(obj, out fList))
+                                    if (list.TryGetValue(name, out fList))
                                     {
                                         if (fList.Count > 0)
                                         {
@@ -848,7 +848,7 @@ namespace CaltaZa
                     case HlslTokenID._SetDomainShader:
                     case HlslTokenID._SetHullShader:
                     case HlslTokenID._SetComputeShader:
-                        if (shaderFunctionDic.TryGetValue(obj, out fList))
+                        if (shaderFunctionDic.TryGetValue(name, out fList))
                         {
                             if (fList.Count > 0)
                             {
@@ -872,7 +872,7 @@ namespace CaltaZa
                     {
                         foreach (Identifier exid in stmt.DeclaresList.Declares[i].IdentifierList)
                         {
-                            if (exid.Name == obj)
+                            if (exid.Name == name)
                             {
                                 id = exid;
                                 local = true;
@@ -882,12 +882,12 @@ namespace CaltaZa
                     }
                     if (!local)
                     {
-                        id = stmt.FindIdentifier(obj);
+                        id = stmt.FindIdentifier(name);
                     }
                     if (id != null)
                     {
-                        string spaces = local ? Resources.LocalVariable : Resources.GlobalVariable;
-                        return GetQuickInfoForKeyword(syntaxEditor, spaces, id.Type, id.Name);
+                        string header = local ? Resources.LocalVariable : Resources.GlobalVariable;
+                        return GetQuickInfoForKeyword(syntaxEditor, header, id.Type, id.Name);
                     }
                 }
                 else if (node.NodeType == HlslNodeType.Member)
@@ -908,7 +908,7 @@ namespace CaltaZa
                                 {
                                     foreach (Identifier sid in sdecl.Members)
                                     {
-                                        if (sid.Name == obj)
+                                        if (sid.Name == name)
                                         {
                                             return GetQuickInfoForKeyword(syntaxEditor, Resources.StructMember, sid.Type, sid.Name);
                                         }
@@ -923,24 +923,24 @@ namespace CaltaZa
                     // Takes the leading letters as the base type, e.g. "float4x4" gives "float".
                     // Texture types keep their full lowered name, e.g. "texture2d", because that
                     // is how typeDescriptions is keyed.
-                    string ss = (node as SimpleName).Name.Trim();
+                    string typeName = (node as SimpleName).Name.Trim();
                     int i = 0;
-                    while (i < ss.Length && Char.IsLetter(ss[i])) i++;
-                    string s = ss.Substring(0, i);
-                    if (s.ToLower() == "texture")
+                    while (i < typeName.Length && Char.IsLetter(typeName[i])) i++;
+                    string baseType = typeName.Substring(0, i);
+                    if (baseType.ToLower() == "texture")
                     {
-                        s = ss.ToLower();
+                        baseType = typeName.ToLower();
                     }
-                    if (typeDescriptions.ContainsKey(s))
+                    if (typeDescriptions.ContainsKey(baseType))
                     {
-                        return GetQuickInfoForKeyword(syntaxEditor, Resources.TypeIdentifier, ss, "");
+                        return GetQuickInfoForKeyword(syntaxEditor, Resources.TypeIdentifier, typeName, "");
                     }
 
                     // Struct names get a plain header with no description.
-                    if (node.ParentNode is Statement && (node.ParentNode as Statement).FindStruct(ss) != null)
+                    if (node.ParentNode is Statement && (node.ParentNode as Statement).FindStruct(typeName) != null)
                     {
                         return String.Format("<span style=\"color: gray;\">({0})</span> "
-                                + "<span style=\"color: green;\">{1}</span>", Resources.Struct, ss);
+                                + "<span style=\"color: green;\">{1}</span>", Resources.Struct, typeName);
                     }
                 }
             }
@@ -1593,7 +1593,7 @@ namespace CaltaZa
                 tokenID != HlslTokenID.ObjectFunction &&
                 (tokenID < HlslTokenID.ShaderFunctionStart || tokenID > HlslTokenID.ShaderFunctionEnd))
                 return false;
-            string obj = stream.TokenText;
+            string name = stream.TokenText;
             CompilationUnit unit = syntaxEditor.Document.SemanticParseData as CompilationUnit;
             AstNode node = null;
             if (unit != null)
@@ -1608,7 +1608,7 @@ namespace CaltaZa
                 switch (tokenID)
                 {
                     default:
-                        func = unit.FindFunction(obj);
+                        func = unit.FindFunction(name);
                         // User functions count only if declared earlier and not the one containing
                         // the caret.
                         if (func != null && func.StartOffset < stream.Offset && node.ParentNode != func)
@@ -1617,7 +1617,7 @@ namespace CaltaZa
                         }
                         break;
                     case HlslTokenID.EmbeddedFunction:
-                        if (!functionDic.TryGetValue(obj, out fList))
+                        if (!functionDic.TryGetValue(name, out fList))
                         {
                             fList = new List<Function>();
                         }
@@ -1632,7 +1632,7 @@ namespace CaltaZa
                                 string type = id.Type.ToLower();
                                 // If the texture type is unknown, fList keeps the empty list from
                                 // above.
-                                if (texFunctionDic.TryGetValue(type, out list) && !list.TryGetValue(obj, out fList))
+                                if (texFunctionDic.TryGetValue(type, out list) && !list.TryGetValue(name, out fList))
                                 {
                                     fList = new List<Function>();
                                 }
@@ -1648,7 +1648,7 @@ namespace CaltaZa
                     case HlslTokenID._SetDomainShader:
                     case HlslTokenID._SetHullShader:
                     case HlslTokenID._SetComputeShader:
-                        if (!shaderFunctionDic.TryGetValue(obj, out fList))
+                        if (!shaderFunctionDic.TryGetValue(name, out fList))
                         {
                             fList = new List<Function>();
                         }
@@ -1677,10 +1677,10 @@ namespace CaltaZa
                     syntaxEditor.IntelliPrompt.ParameterInfo.CloseDelimiterCharacter = ')';
                     syntaxEditor.IntelliPrompt.ParameterInfo.ParameterDelimiterCharacter = ',';
                     syntaxEditor.IntelliPrompt.ParameterInfo.UpdateParameterIndex();
-                    foreach (Function flist in fList)
+                    foreach (Function overload in fList)
                     {
                         syntaxEditor.IntelliPrompt.ParameterInfo.Info.Add(
-                            GetQuickInfoForFunctionDeclaration(syntaxEditor, flist, syntaxEditor.IntelliPrompt.ParameterInfo.ParameterIndex, true));
+                            GetQuickInfoForFunctionDeclaration(syntaxEditor, overload, syntaxEditor.IntelliPrompt.ParameterInfo.ParameterIndex, true));
                     }
                     // Context keeps the overloads so UpdateParameterInfoSelectedText can rebuild
                     // the selected entry.
