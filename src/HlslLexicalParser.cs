@@ -266,17 +266,17 @@ namespace CaltaZa
             ppRangeList.Clear();
             ppDefineItems.Clear();
             ppIfBool.Clear();
-            List<string> rml = new List<string>();
+            List<string> staleNames = new List<string>();
             foreach (string name in typedeflist.Keys)
             {
                 if (typedeflist[name] > parseTextRange.StartOffset)
                 {
-                    rml.Add(name);
+                    staleNames.Add(name);
                 }
             }
-            foreach (var s in rml)
+            foreach (var name in staleNames)
             {
-                typedeflist.Remove(s);
+                typedeflist.Remove(name);
             }
         }
 
@@ -819,9 +819,9 @@ namespace CaltaZa
                 {
                     return HlslTokenID._Texture;
                 }
-                int resultdif;
+                int declaredAt;
                 // A user type only counts after the position where it was declared.
-                if (typedeflist.TryGetValue(sstr, out resultdif) && resultdif < indexorg)
+                if (typedeflist.TryGetValue(sstr, out declaredAt) && declaredAt < indexorg)
                 {
                     return HlslTokenID._typedeftype;
                 }
@@ -1062,7 +1062,7 @@ namespace CaltaZa
                             int endindex = reader.Offset;
                             if (pptorkenlist.Count > 0)
                             {
-                                string strings = "";
+                                string exprText = "";
                                 // Builds a plain expression string for NCalc. Each identifier is
                                 // replaced by its macro's evaluated value, or by "0" when it is
                                 // undefined or has no body. Example: with "#define W(x) x*2", the
@@ -1074,8 +1074,8 @@ namespace CaltaZa
                                         string name = pptorkenlist[i].item.ToString();
                                         if (ppDefineItems.ContainsKey(name))
                                         {
-                                            PPDefineData dataed = ppDefineItems[name];
-                                            if (dataed.expression != null)
+                                            PPDefineData define = ppDefineItems[name];
+                                            if (define.expression != null)
                                             {
                                                 string[] args;
                                                 // For a function-like macro this consumes the
@@ -1083,94 +1083,94 @@ namespace CaltaZa
                                                 // closing ')'. Arguments are only bound when their
                                                 // count matches the parameter count.
                                                 i = GetArguments(pptorkenlist, i + 1, out args);
-                                                if (args.Length > 0 && args.Length == dataed.parameters.Length)
+                                                if (args.Length > 0 && args.Length == define.parameters.Length)
                                                 {
                                                     for (int aind = 0; aind < args.Length; aind++)
                                                     {
-                                                        float argff;
+                                                        float argValue;
                                                         // Arguments that are not plain numbers are bound as
                                                         // 0. This writes into the stored Expression, so the
                                                         // values stay on that macro until its next use.
-                                                        if (float.TryParse(args[aind], out argff))
+                                                        if (float.TryParse(args[aind], out argValue))
                                                         {
-                                                            dataed.expression.Parameters[dataed.parameters[aind]] = argff;
+                                                            define.expression.Parameters[define.parameters[aind]] = argValue;
                                                         }
                                                         else
                                                         {
-                                                            dataed.expression.Parameters[dataed.parameters[aind]] = 0;
+                                                            define.expression.Parameters[define.parameters[aind]] = 0;
                                                         }
                                                     }
                                                 }
-                                                if (!dataed.expression.HasErrors())
+                                                if (!define.expression.HasErrors())
                                                 {
                                                     try
                                                     {
-                                                        object ob;
-                                                        if (!dataed.expression.HasErrors())
+                                                        object value;
+                                                        if (!define.expression.HasErrors())
                                                         {
-                                                            ob = dataed.expression.Evaluate();
+                                                            value = define.expression.Evaluate();
                                                         }
                                                         else
                                                         {
-                                                            ob = 0;
+                                                            value = 0;
                                                         }
-                                                        strings += ob.ToString();
+                                                        exprText += value.ToString();
                                                     }
                                                     catch (Exception)
                                                     {
-                                                        strings += "0";
+                                                        exprText += "0";
                                                     }
                                                 }
                                                 else
                                                 {
-                                                    strings += "0";
+                                                    exprText += "0";
                                                 }
                                             }
                                             else
                                             {
-                                                strings += "0";
+                                                exprText += "0";
                                             }
                                         }
                                         else
                                         {
-                                            strings += "0";
+                                            exprText += "0";
                                         }
                                     }
                                     else if (pptorkenlist[i].item != null)
                                     {
-                                        strings += pptorkenlist[i].item.ToString();
+                                        exprText += pptorkenlist[i].item.ToString();
                                     }
                                 }
                                 try
                                 {
-                                    if (!string.IsNullOrEmpty(strings))
+                                    if (!string.IsNullOrEmpty(exprText))
                                     {
-                                        object ob;
-                                        Expression exp = new Expression(strings);
+                                        object value;
+                                        Expression exp = new Expression(exprText);
                                         if (!exp.HasErrors())
                                         {
-                                            ob = exp.Evaluate();
+                                            value = exp.Evaluate();
                                         }
                                         else
                                         {
-                                            ob = 0;
+                                            value = 0;
                                         }
-                                        bool outb;
+                                        bool branchTaken;
                                         // For an #elif, a stored true flag keyed by this
                                         // directive's offset means an earlier branch was taken, so
                                         // its body is skipped whatever its condition. Without a
                                         // flag, the #elif acts like a fresh #if.
                                         if (PPToken == HlslTokenID.P_elif && ppIfBool.ContainsKey(indexorg))
                                         {
-                                            outb = ppIfBool[indexorg];
+                                            branchTaken = ppIfBool[indexorg];
                                         }
                                         else
                                         {
-                                            outb = false;
+                                            branchTaken = false;
                                         }
                                         // A bool false or an int 0 result deactivates the block;
                                         // a condition that fails to parse stays active.
-                                        if ((ob is bool && (bool)ob == false || ob is int && (int)ob == 0 && !exp.HasErrors()) || outb)
+                                        if ((value is bool && (bool)value == false || value is int && (int)value == 0 && !exp.HasErrors()) || branchTaken)
                                         {
                                             // Skips the inactive block, counting nested
                                             // #if/#ifdef/#ifndef on a stack. Only an #else, #elif
@@ -1479,7 +1479,7 @@ namespace CaltaZa
                     }
                     args = str.Split(',');
                 }
-                string strings = "";
+                string exprText = "";
                 for (int i = lp + 1; i < pptokenlist.Count; i++)
                 {
                     if (pptokenlist[i].item != null)
@@ -1492,16 +1492,16 @@ namespace CaltaZa
                                 arg = "[" + arg + "]";
                             }
                         }
-                        strings += arg;
+                        exprText += arg;
                     }
                 }
                 // A define with an empty body gets a null expression. It then counts as 0 inside
                 // #if but still as defined for #ifdef.
-                if (!string.IsNullOrEmpty(strings))
+                if (!string.IsNullOrEmpty(exprText))
                 {
                     try
                     {
-                        exp = new Expression(strings);
+                        exp = new Expression(exprText);
                     }
                     catch (Exception)
                     {
@@ -1854,24 +1854,24 @@ namespace CaltaZa
                             List<PPTokenData> pptorkenlist = ParesePreProcessor(reader);
                             if (pptorkenlist.Count > 0 && pptorkenlist[0].ID == HlslTokenID.Identifier && pptorkenlist[0].item.ToString() == name)
                             {
-                                string strings = "";
+                                string exprText = "";
                                 for (int i = 1; i < pptorkenlist.Count; i++)
                                 {
                                     if (pptorkenlist[i].item != null)
                                     {
-                                        strings += pptorkenlist[i].item.ToString();
+                                        exprText += pptorkenlist[i].item.ToString();
                                     }
                                 }
                                 try
                                 {
                                     pptorkenlist[0].item.ToString();
-                                    if (!string.IsNullOrEmpty(strings))
+                                    if (!string.IsNullOrEmpty(exprText))
                                     {
                                         object result;
                                         try
                                         {
-                                            if (!(new Expression(strings)).HasErrors())
-                                                result = (new Expression(strings)).Evaluate();
+                                            if (!(new Expression(exprText)).HasErrors())
+                                                result = (new Expression(exprText)).Evaluate();
                                             else
                                                 result = 0;
                                         }
