@@ -451,10 +451,10 @@ namespace CaltaZa
                             // A '#' starts a directive only when nothing but spaces or tabs come
                             // before it on its line. This walks back to check, then restores the
                             // offset. A '#' in the middle of a line stays a Sharp token.
-                            char prech = reader.ReadReverse();
+                            reader.ReadReverse();
                             while (char.IsWhiteSpace(reader.PeekReverse()) && reader.PeekReverse() != '\n')
                             {
-                                prech = reader.ReadReverse();
+                                reader.ReadReverse();
                             }
                             if (reader.PeekReverse() == '\n' || reader.IsAtStart == true)
                             {    //行最初の時に限り
