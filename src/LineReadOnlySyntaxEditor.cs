@@ -273,20 +273,20 @@ namespace CaltaZa
 		/// </summary>
 		private void PreTextInsertion(DocumentModificationEventArgs e)
 		{
-			int deleteLineCount = e.Modification.InsertionEndLineIndex - e.Modification.StartLineIndex;
-			if (deleteLineCount > 0)
+			int insertLineCount = e.Modification.InsertionEndLineIndex - e.Modification.StartLineIndex;
+			if (insertLineCount > 0)
 			{
 				foreach (LineRange range in RangeList)
 				{
 					if (e.Modification.StartOffset < range.StartOffset)
 					{
 						//ReadOnlyより前の編集
-						range.Start += deleteLineCount;
+						range.Start += insertLineCount;
 					}
 					else if (e.Modification.StartOffset >= range.StartOffset && e.Modification.StartOffset <= range.EndOffset)
 					{
 						//ReadOnly以降編集なら要素長だけ変更
-						range.End += deleteLineCount;
+						range.End += insertLineCount;
 					}
 				}
 			}
