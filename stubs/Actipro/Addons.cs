@@ -10,19 +10,19 @@ namespace ActiproSoftware.SyntaxEditor.Addons.Dynamic
 		/// <summary>The flag is accepted for the callers' signature; nothing here depends on it.</summary>
 		protected DynamicOutliningSyntaxLanguage(string key, bool secure) : base(key)
 		{
-			AutomaticOutliningBehavior = (AutomaticOutliningBehavior)1;
+			AutomaticOutliningBehavior = AutomaticOutliningBehavior.Automatic;
 		}
 
 		public AutomaticOutliningBehavior AutomaticOutliningBehavior { get; set; }
 
 		public virtual void ResetAutomaticOutliningBehavior()
 		{
-			AutomaticOutliningBehavior = (AutomaticOutliningBehavior)1;
+			AutomaticOutliningBehavior = AutomaticOutliningBehavior.Automatic;
 		}
 
 		public virtual bool ShouldSerializeAutomaticOutliningBehavior()
 		{
-			return AutomaticOutliningBehavior != (AutomaticOutliningBehavior)1;
+			return AutomaticOutliningBehavior != AutomaticOutliningBehavior.Automatic;
 		}
 	}
 }
