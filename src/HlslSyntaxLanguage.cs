@@ -2250,8 +2250,7 @@ namespace CaltaZa
             }
             else if (item.Tag is Identifier)
             {
-                Identifier pinfo = ((Identifier)item.Tag);
-                item.Description = GetQuickInfoForFunctionParameter(syntaxEditor, pinfo, false);
+                item.Description = GetQuickInfoForFunctionParameter(syntaxEditor, (Identifier)item.Tag, false);
             }
             else if (item.ImageIndex == 1 || item.ImageIndex == 6)
             {
